@@ -1,4 +1,3 @@
-using Microsoft.AspNetCore.WebUtilities;
 using System;
 
 namespace Quaberel.DataCollectionIntelligence.Exceptions

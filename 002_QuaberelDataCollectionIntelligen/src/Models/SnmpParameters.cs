@@ -1,5 +1,4 @@
 using Quaberel.DataCollectionIntelligence.Enums;
-using Quaberel.DataCollectionIntelligence.Utilities.Utils;
 
 namespace Quaberel.DataCollectionIntelligence.Models
 {
