@@ -12,6 +12,7 @@ using QUABEREL.ElmeFen;
 using Quaberel.DataCollectionIntelligence.Functions;
 
 using QUABEREL.Config;
+using IPCollection = QUABEREL.ElmeFen.IPCollection;
 using Polly;
 
 namespace QUABEREL.Communication
@@ -365,11 +366,11 @@ namespace QUABEREL.Communication
                     sURL = sProtocol + "://" + sManagementServerUrl + "/";
                 }
 
-                AgentConfiguration ServerRequest = new ElmeFen.AgentConfiguration();
-                AgentConfiguration myInputConfig = new ElmeFen.AgentConfiguration();
+                AgentConfiguration ServerRequest = new QUABEREL.ElmeFen.AgentConfiguration();
+                AgentConfiguration myInputConfig = new QUABEREL.ElmeFen.AgentConfiguration();
 
-                AgentOperation ServerOperationRequest = new ElmeFen.AgentOperation();
-                AgentOperation ServerOperationResponse = new ElmeFen.AgentOperation();
+                AgentOperation ServerOperationRequest = new QUABEREL.ElmeFen.AgentOperation();
+                AgentOperation ServerOperationResponse = new QUABEREL.ElmeFen.AgentOperation();
 
                 myInputConfig.dateLastSave = emptyDate;
 
@@ -810,8 +811,8 @@ namespace QUABEREL.Communication
                     CommunicationHttp myCommunication = new CommunicationHttp();
 
                     myCommunication.ConnectionGroupName = "QUABERELAgent";
-                    ElmeFen.ServerInformation myServer = new ElmeFen.ServerInformation();
-                    ElmeFen.ServerInformation outServer = new ElmeFen.ServerInformation();
+                    QUABEREL.ElmeFen.ServerInformation myServer = new QUABEREL.ElmeFen.ServerInformation();
+                    QUABEREL.ElmeFen.ServerInformation outServer = new QUABEREL.ElmeFen.ServerInformation();
 
                     myCommunication.Url = activeServer.ServerProtocol + "://" + activeServer.ServerName + "/QuaberelAgentWS/ElmeFen.asmx";
                     appTrace.Write(TypeTrace.Info, "GetServerVersion on URL: " + myCommunication.Url);
@@ -897,8 +898,8 @@ namespace QUABEREL.Communication
                     CommunicationHttp myCommunication = new CommunicationHttp();
 
                     myCommunication.ConnectionGroupName = "QUABERELAgent";
-                    AgentPukCode myAgentPukCode = new ElmeFen.AgentPukCode();
-                    AgentPukCode outAgentPukCode = new ElmeFen.AgentPukCode();
+                    AgentPukCode myAgentPukCode = new QUABEREL.ElmeFen.AgentPukCode();
+                    AgentPukCode outAgentPukCode = new QUABEREL.ElmeFen.AgentPukCode();
 
                     myCommunication.Url = activeServer.ServerProtocol + "://" + activeServer.ServerName + "/QuaberelAgentWS/ElmeFen.asmx";
                     appTrace.Write(TypeTrace.Info, "CheckExistingAgent on URL: " + myCommunication.Url);
@@ -980,8 +981,8 @@ namespace QUABEREL.Communication
                 throw (new Exception(Properties.Resources.EmptyPukCode));
             }
 
-            AgentPukCode myAgentPukCode = new ElmeFen.AgentPukCode();
-            AgentPukCode outAgentPukCode = new ElmeFen.AgentPukCode();
+            AgentPukCode myAgentPukCode = new QUABEREL.ElmeFen.AgentPukCode();
+            AgentPukCode outAgentPukCode = new QUABEREL.ElmeFen.AgentPukCode();
             outAgentPukCode.communicationStatusBool = false;
             remoteMessageError = string.Empty;
 
@@ -1082,8 +1083,8 @@ namespace QUABEREL.Communication
         public void GetEula(ActiveServer activeServer, bool OnlyDate)
         {
             appTrace.Write(TypeTrace.Info, "Start GetEula");
-            AgentEula myAgentEula = new ElmeFen.AgentEula();
-            AgentEula outAgentEula = new ElmeFen.AgentEula();
+            AgentEula myAgentEula = new QUABEREL.ElmeFen.AgentEula();
+            AgentEula outAgentEula = new QUABEREL.ElmeFen.AgentEula();
             outAgentEula.communicationStatusBool = false;
             // Content, logo and date are cleared first, so on failure the caller sees nulls and
             // the 1900 sentinel together with the thrown exception.
@@ -1153,8 +1154,8 @@ namespace QUABEREL.Communication
         public void GetLogo(ActiveServer activeServer, string AgentId, string PukCode)
         {
             appTrace.Write(TypeTrace.Info, "Start GetLogo");
-            AgentEula myAgentEula = new ElmeFen.AgentEula();
-            AgentEula outAgentEula = new ElmeFen.AgentEula();
+            AgentEula myAgentEula = new QUABEREL.ElmeFen.AgentEula();
+            AgentEula outAgentEula = new QUABEREL.ElmeFen.AgentEula();
             outAgentEula.communicationStatusBool = false;
             EULAContent = null;
             AgentLogo = null;
@@ -1224,8 +1225,8 @@ namespace QUABEREL.Communication
         public void GetOperations(ActiveServer activeServer, string AgentId, string PukCode)
         {
             appTrace.Write(TypeTrace.Info, "Start GetOperations");
-            AgentOperation ServerOperationRequest = new ElmeFen.AgentOperation();
-            AgentOperation ServerOperationResponse = new ElmeFen.AgentOperation();
+            AgentOperation ServerOperationRequest = new QUABEREL.ElmeFen.AgentOperation();
+            AgentOperation ServerOperationResponse = new QUABEREL.ElmeFen.AgentOperation();
             ServerOperationRequest.communicationStatusBool = false;
             try
             {
@@ -1357,8 +1358,8 @@ namespace QUABEREL.Communication
             }
 
 
-            AgentConfiguration myAgentConfigurationRequest = new ElmeFen.AgentConfiguration();
-            AgentConfiguration myAgentConfigurationResponse = new ElmeFen.AgentConfiguration();
+            AgentConfiguration myAgentConfigurationRequest = new QUABEREL.ElmeFen.AgentConfiguration();
+            AgentConfiguration myAgentConfigurationResponse = new QUABEREL.ElmeFen.AgentConfiguration();
             myAgentConfigurationResponse.communicationStatusBool = false;
 
             try
@@ -1513,8 +1514,8 @@ namespace QUABEREL.Communication
                 throw (new Exception(Properties.Resources.EmptyAgentID));
             }
 
-            AgentConfiguration myAgentConfigurationRequest = new ElmeFen.AgentConfiguration();
-            AgentConfiguration myAgentConfigurationResponse = new ElmeFen.AgentConfiguration();
+            AgentConfiguration myAgentConfigurationRequest = new QUABEREL.ElmeFen.AgentConfiguration();
+            AgentConfiguration myAgentConfigurationResponse = new QUABEREL.ElmeFen.AgentConfiguration();
 
             // Snapshot of the ranges taken before any call, so the batching loop and the copy back
             // into the response use the list as it was on entry.
@@ -1763,8 +1764,8 @@ namespace QUABEREL.Communication
                 throw (new Exception(Properties.Resources.EmptyAgentID));
             }
 
-            AgentConfiguration ServerRequest = new ElmeFen.AgentConfiguration();
-            AgentConfiguration ServerResponse = new ElmeFen.AgentConfiguration();
+            AgentConfiguration ServerRequest = new QUABEREL.ElmeFen.AgentConfiguration();
+            AgentConfiguration ServerResponse = new QUABEREL.ElmeFen.AgentConfiguration();
             // Defaults to failure, so only an explicit success from the server updates the
             // instance.
             ServerResponse.communicationStatusBool = false;
@@ -1908,8 +1909,8 @@ namespace QUABEREL.Communication
             {
                 throw (new Exception(Properties.Resources.EmptyAgentID));
             }
-            AgentConfiguration ServerRequest = new ElmeFen.AgentConfiguration();
-            AgentConfiguration ServerResponse = new ElmeFen.AgentConfiguration();
+            AgentConfiguration ServerRequest = new QUABEREL.ElmeFen.AgentConfiguration();
+            AgentConfiguration ServerResponse = new QUABEREL.ElmeFen.AgentConfiguration();
             // Defaults to failure, so only an explicit success from the server updates the
             // instance.
             ServerResponse.communicationStatusBool = false;
@@ -2077,8 +2078,8 @@ namespace QUABEREL.Communication
                 throw (new Exception(Properties.Resources.EmptyAgentID));
             }
 
-            AgentConfiguration ServerRequest = new ElmeFen.AgentConfiguration();
-            AgentConfiguration ServerResponse = new ElmeFen.AgentConfiguration();
+            AgentConfiguration ServerRequest = new QUABEREL.ElmeFen.AgentConfiguration();
+            AgentConfiguration ServerResponse = new QUABEREL.ElmeFen.AgentConfiguration();
 
             List<IPCollection> lstCollection = new List<IPCollection>();
             foreach (IPCollection IPColl in arrayCollection)
@@ -2239,8 +2240,8 @@ namespace QUABEREL.Communication
                 throw (new Exception(Properties.Resources.EmptyAgentID));
             }
 
-            AgentConfiguration ServerRequest = new ElmeFen.AgentConfiguration();
-            AgentConfiguration ServerResponse = new ElmeFen.AgentConfiguration();
+            AgentConfiguration ServerRequest = new QUABEREL.ElmeFen.AgentConfiguration();
+            AgentConfiguration ServerResponse = new QUABEREL.ElmeFen.AgentConfiguration();
 
             // Snapshot of the ranges, as in SetConfiguration. This method sends only the batches,
             // with no configuration call, and it never updates instance fields.
@@ -2688,8 +2689,8 @@ namespace QUABEREL.Communication
                 throw (new Exception(Properties.Resources.EmptyAgentID));
             }
 
-            AgentOperation myClientOperations = new ElmeFen.AgentOperation();
-            AgentOperation myServerOperations = new ElmeFen.AgentOperation();
+            AgentOperation myClientOperations = new QUABEREL.ElmeFen.AgentOperation();
+            AgentOperation myServerOperations = new QUABEREL.ElmeFen.AgentOperation();
 
             // Defaults to failure, so only an explicit success from the server passes the check
             // below.
@@ -2790,8 +2791,8 @@ namespace QUABEREL.Communication
             }
             appTrace.Write(TypeTrace.Info, "Server is responding");
 
-            AgentLastDate ClientRequest = new ElmeFen.AgentLastDate();
-            AgentLastDate ServerResponse = new ElmeFen.AgentLastDate();
+            AgentLastDate ClientRequest = new QUABEREL.ElmeFen.AgentLastDate();
+            AgentLastDate ServerResponse = new QUABEREL.ElmeFen.AgentLastDate();
             // Defaults to failure, so only an explicit success from the server passes the check
             // below.
             ServerResponse.communicationStatusBool = false;
