@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Xml;
-using QUABEREL.Data;
 using System.Net.Sockets;
 using Quaberel.DataCollectionIntelligence.Functions;
 using System.Reflection;

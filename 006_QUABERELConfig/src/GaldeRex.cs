@@ -1,4 +1,3 @@
-using Quaberel.DataCollectionIntelligence.Dal;
 using Quaberel.DataCollectionIntelligence.Functions;
 using CalviLor.Client;
 using System;
