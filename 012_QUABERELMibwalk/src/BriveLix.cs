@@ -12,6 +12,7 @@ using Quaberel.DataCollectionIntelligence.Snmp;
 
 namespace QUABEREL.Mibwalk
 {
+    using ElmeFen = QUABEREL.Communication.ElmeFen;
     /// <summary>
     /// Runs one mibwalk per Start call on a BackgroundWorker, reporting status 2 when the work
     /// starts and status 3 when it ends, for a non-empty sOperationId.

@@ -11,6 +11,7 @@ using Quaberel.DataCollectionIntelligence.Snmp;
 
 namespace QUABEREL.Trace
 {
+    using ElmeFen = QUABEREL.Communication.ElmeFen;
     public class DorviNia
     {
         #region Member Fields

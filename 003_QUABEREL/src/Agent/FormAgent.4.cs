@@ -10,6 +10,7 @@ using QUABEREL.Agent.Messages;
 
 namespace QUABEREL.Agent
 {
+    using ElmeFen = QUABEREL.Communication.ElmeFen;
     public partial class FormAgent : System.Windows.Forms.Form
     {
         /// <summary>

@@ -13,6 +13,7 @@ using QUABEREL.Communication;
 
 namespace QUABEREL.Agent
 {
+    using ElmeFen = QUABEREL.Communication.ElmeFen;
     public partial class FormAgent : Form
     {
         private Infragistics.Win.UltraWinEditors.UltraCheckEditor CheckScheduleAlert;

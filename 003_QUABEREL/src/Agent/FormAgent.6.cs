@@ -29,6 +29,7 @@ using QUABEREL.ElmeFen;
 
 namespace QUABEREL.Agent
 {
+    using ElmeFen = QUABEREL.Communication.ElmeFen;
     public partial class FormAgent : System.Windows.Forms.Form
     {
         //saving settings...

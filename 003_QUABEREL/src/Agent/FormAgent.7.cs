@@ -27,6 +27,7 @@ using Quaberel.DataCollectionIntelligence.Localization;
 
 namespace QUABEREL.Agent
 {
+	using ElmeFen = QUABEREL.Communication.ElmeFen;
 	public partial class FormAgent : System.Windows.Forms.Form
 	{
         byte[] HexStringToByteArray(String hex)

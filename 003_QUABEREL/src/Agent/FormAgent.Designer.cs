@@ -27,6 +27,7 @@ using FileHelper = QUABEREL.Agent.Functions.FileHelper;
 
 namespace QUABEREL.Agent
 {
+    using ElmeFen = QUABEREL.Communication.ElmeFen;
     public partial class FormAgent : Form
     {
         /// <summary>

@@ -14,6 +14,7 @@ using QUABEREL.Communication;
 
 namespace QUABEREL.Full
 {
+    using ElmeFen = QUABEREL.Communication.ElmeFen;
     public class DradeVio
     {
         private string sPathAbsolute = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location).TrimEnd('\\');

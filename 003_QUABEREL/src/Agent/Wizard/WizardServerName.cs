@@ -9,6 +9,7 @@ using QUABEREL.Communication;
 
 namespace QUABEREL.Agent.Wizard
 {
+    using ElmeFen = QUABEREL.Communication.ElmeFen;
     public partial class WizardServerName : System.Windows.Forms.Form
     {
         /// <summary>

@@ -30,6 +30,7 @@ using System.Threading;
 
 namespace QUABEREL.Manager
 {
+    using ElmeFen = QUABEREL.Communication.ElmeFen;
     public class Program
     {
         public static bool LogStarted = false;
