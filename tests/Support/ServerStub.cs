@@ -64,6 +64,9 @@ public sealed class ServerStub : IDisposable
 
     public string UploadedFile(string name) => Path.Combine(DataDir, "uploads", name);
 
+    /// <summary>Files the stand-in serves on GET, at their path under this folder.</summary>
+    public string FilesDir => Path.Combine(DataDir, "files");
+
     public void Dispose()
     {
         try
