@@ -708,8 +708,8 @@ namespace QUABEREL.Config
                         paramSnmpTimeout.Value = IPcollection.SnmpTimeout.ToString();
                         paramSnmpRetries.Value = IPcollection.SnmpRetries.ToString();
                         paramSnmpVersion.Value = IPcollection.SnmpVersion.ToString();
-                        paramSnmpCommunity.Value = IPcollection.SnmpCommunity.Replace("'", "''");
-                        paramSnmpSecurity.Value = IPcollection.SnmpSecurity.Replace("'", "''");
+                        paramSnmpCommunity.Value = IPcollection.SnmpCommunity;
+                        paramSnmpSecurity.Value = IPcollection.SnmpSecurity;
                         sqlCommand.ExecuteNonQuery();
                         IdCollection += 1;
                     }
