@@ -309,7 +309,7 @@ namespace QUABEREL.Classes
             // UNCOMPRESS FILES
 
             string zipPath = this.sPathRepair + "\\Source\\" + this.LocalUrlFile;
-            string extractPath = this.sPathRepair + "\\Source";
+            string extractPath = Path.GetFullPath(this.sPathRepair + "\\Source");
 
             if (!extractPath.EndsWith(Path.DirectorySeparatorChar.ToString(), StringComparison.Ordinal))
             {

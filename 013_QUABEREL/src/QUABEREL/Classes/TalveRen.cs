@@ -6,7 +6,6 @@ using System.ServiceProcess;
 using System.Security.Principal;
 using Quaberel.DataCollectionIntelligence.Functions;
 using QUABEREL.Repair.Config;
-using TalveRen.Functions;
 using QUABEREL.Models;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
@@ -156,7 +155,7 @@ namespace QUABEREL.Classes
                     string strExtend = quaberelConfSettings.GetProtocol();
                     // Any protocol value other than the HTTPS enum name, including an empty one,
                     // selects plain http.
-                    strExtend = (strExtend == SeltaVo.QUABERELProtocol.protocolHTTPS.ToString()) ? "https" : "http";
+                    strExtend = (strExtend == AppProtocol.GetHttps()) ? "https" : "http";
                     appTrace.Write(TypeTrace.Information, "Selected protocol: " + strExtend);
                     //SSL on if HTTPS protocol
                     if (strExtend == "https")

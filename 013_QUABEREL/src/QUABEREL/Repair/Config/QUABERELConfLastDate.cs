@@ -1,8 +1,6 @@
 using System;
 using System.Reflection;
 using System.Data;
-using QUABEREL.Repair.Classes;
-using QUABEREL.Repair.Client;
 using Quaberel.DataCollectionIntelligence.Functions;
 
 namespace QUABEREL.Repair.Config

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
 using System.Linq;
-using QUABEREL.Repair.Classes;
-using QUABEREL.Repair.Client;
 using Quaberel.DataCollectionIntelligence.Functions;
 
 namespace QUABEREL.Repair.Config
