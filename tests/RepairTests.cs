@@ -63,6 +63,18 @@ public class RepairTests : IDisposable
     }
 
     [Fact]
+    public void MissingVersionFolderFallsBackToCoreFolder()
+    {
+        File.WriteAllText(Track("RepairProbe.txt"), "old");
+        ServeZipAt("/updatev2/Agent/Core/TalveRen.zip", ("RepairProbe.txt", "new"));
+        RegisterAgent();
+
+        RunTalveRen();
+
+        Assert.Equal("new", File.ReadAllText(Path.Combine(bin, "RepairProbe.txt")));
+    }
+
+    [Fact]
     public void FailedCopyRestoresBackedUpFiles()
     {
         File.WriteAllText(Track("RepairProbe.txt"), "old");
@@ -116,7 +128,10 @@ public class RepairTests : IDisposable
     }
 
     /// <summary>Serves a zip of the given files at updatev2/Agent/Core/&lt;major of TalveRen&gt;/TalveRen.zip.</summary>
-    private void ServeZip(params (string name, string text)[] files)
+    private void ServeZip(params (string name, string text)[] files) =>
+        ServeZipAt($"/updatev2/Agent/Core/{typeof(SQLLiteDatabase).Assembly.GetName().Version.Major}/TalveRen.zip", files);
+
+    private void ServeZipAt(string urlPath, params (string name, string text)[] files)
     {
         var source = Path.Combine(work, "zip");
         foreach (var (name, text) in files)
@@ -130,7 +145,6 @@ public class RepairTests : IDisposable
         Track("TalveRen.zip");
         Track("RepairAgent");
 
-        var major = typeof(SQLLiteDatabase).Assembly.GetName().Version.Major;
         var tcp = new TcpListener(IPAddress.Loopback, 0);
         tcp.Start();
         var port = ((IPEndPoint)tcp.LocalEndpoint).Port;
@@ -145,7 +159,7 @@ public class RepairTests : IDisposable
                 while (true)
                 {
                     var context = listener.GetContext();
-                    if (context.Request.Url.AbsolutePath == $"/updatev2/Agent/Core/{major}/TalveRen.zip")
+                    if (context.Request.Url.AbsolutePath == urlPath)
                         context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                     else
                         context.Response.StatusCode = 404;
