@@ -1,16 +1,14 @@
 using System.Diagnostics;
 using System.IO.Compression;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using Quaberel.DataCollectionIntelligence.Functions;
 using QUABEREL.Repair.Config;
+using Quaberel.Tests.Support;
 using Xunit;
 
 namespace Quaberel.Tests;
 
 /// <summary>
-/// TalveRen.exe /Auto run beside bin/ against a registered agent, with a small HttpListener on
+/// TalveRen.exe /Auto run beside bin/ against a registered agent, with the server stand-in on
 /// 127.0.0.1 serving updatev2/Agent/Core/&lt;major&gt;/TalveRen.zip.
 /// </summary>
 [Collection("bin")]
@@ -22,7 +20,7 @@ public class RepairTests : IDisposable
     private readonly string bin = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
     private readonly string work = Path.Combine(Path.GetTempPath(), "RepairTests-" + Guid.NewGuid().ToString("N"));
     private readonly List<string> created = new();
-    private HttpListener listener;
+    private ServerStub server;
 
     public RepairTests()
     {
@@ -34,7 +32,7 @@ public class RepairTests : IDisposable
 
     public void Dispose()
     {
-        listener?.Close();
+        server?.Dispose();
         foreach (var name in DtbFiles)
         {
             File.Delete(Path.Combine(bin, name));
@@ -120,7 +118,7 @@ public class RepairTests : IDisposable
         trace.StartTrace(work, "RepairTests", 0, false);
         var agent = new QUABERELConfAgent(trace, bin);
         agent.GetServer();
-        agent.AgentServer = listener.Prefixes.First().Substring("http://".Length).TrimEnd('/');
+        agent.AgentServer = server.Address;
         agent.AgentId = "repair-test";
         agent.AgentIsRegistered = true;
         agent.SetServer();
@@ -139,35 +137,12 @@ public class RepairTests : IDisposable
             Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(source, name)));
             File.WriteAllText(Path.Combine(source, name), text);
         }
-        var zip = Path.Combine(work, "TalveRen.zip");
+        server = new ServerStub();
+        var zip = Path.Combine(server.DataDir, "files", urlPath.TrimStart('/'));
+        Directory.CreateDirectory(Path.GetDirectoryName(zip));
         ZipFile.CreateFromDirectory(source, zip);
-        var bytes = File.ReadAllBytes(zip);
         Track("TalveRen.zip");
         Track("RepairAgent");
-
-        var tcp = new TcpListener(IPAddress.Loopback, 0);
-        tcp.Start();
-        var port = ((IPEndPoint)tcp.LocalEndpoint).Port;
-        tcp.Stop();
-        listener = new HttpListener();
-        listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-        listener.Start();
-        new Thread(() =>
-        {
-            try
-            {
-                while (true)
-                {
-                    var context = listener.GetContext();
-                    if (context.Request.Url.AbsolutePath == urlPath)
-                        context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                    else
-                        context.Response.StatusCode = 404;
-                    context.Response.Close();
-                }
-            }
-            catch (Exception) { }
-        }) { IsBackground = true }.Start();
     }
 
     private void RunTalveRen()
