@@ -6,7 +6,6 @@ using Quaberel.DataCollectionIntelligence.Models;
 using Quaberel.DataCollectionIntelligence.Functions;
 using Quaberel.DataCollectionIntelligence.PrintMib;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Json;
-using Quaberel.DataCollectionIntelligence.Manufacturers.Snmp;
 using Quaberel.DataCollectionIntelligence.Exceptions;
 using Quaberel.DataCollectionIntelligence.PrintMib.Services;
 

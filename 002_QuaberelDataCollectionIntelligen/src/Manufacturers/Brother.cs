@@ -2330,8 +2330,8 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                                     // would garble them.
                                     if (currentLanguage == "ja")
                                     {
-                                        byte[] bytes = Functions.HexStringToByteArray(api.GetOidHexString(oidtemp), true);
-                                        pPrinterWarningsCodeHuman = Functions.ByteArrayToStringWithSpecificEncoding(bytes, languageHelper.getPanelCharset(api, currentLanguage));
+                                        byte[] bytes = Functions.Functions.HexStringToByteArray(api.GetOidHexString(oidtemp), true);
+                                        pPrinterWarningsCodeHuman = Functions.Functions.ByteArrayToStringWithSpecificEncoding(bytes, languageHelper.getPanelCharset(api, currentLanguage));
                                     }
 
                                     // Entries are joined with ";" and code and text with "-".

@@ -18,16 +18,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
     /// </summary>
     public partial class Canon
     {
-        public AppTrace TTrace;
-        public bool withFullTrace;
 
-        public string Name
-        {
-            get
-            {
-                return "Canon";
-            }
-        }
 
         /// <summary>
         /// Returns a toner level as a whole percentage from a max-capacity OID and a current-level

@@ -5,8 +5,6 @@ using System.Text;
 
 namespace Quaberel.DataCollectionIntelligence.Manufacturers {
     public partial class Canon {
-        public Functions.AppTrace TTrace;
-        public bool withFullTrace;
 
         private void GetCanon(Snmp.IApi api, Functions.Task task, Models.AuditInfo auditinfo) {
             string sessionId = "";

@@ -10,8 +10,6 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 {
     public partial class Canon
     {
-        public AppTrace TTrace;
-        public bool withFullTrace;
 
         #region Canon
 

@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using CSnmp;
 using Quaberel.DataCollectionIntelligence.Functions;
-using Quaberel.DataCollectionIntelligence.Logging;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Json;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Services;
 using Quaberel.DataCollectionIntelligence.Models;
@@ -18,9 +17,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
         public int ipIndex = -1;
         SnmpStatus snmpStatus = SnmpStatus.None;
         private string logManufacturer = "Canon";
-        public AppTrace TTrace;
         JsonSupplyRoot jsonSupplyRoot = new JsonSupplyRoot();
-        public bool withFullTrace;
         /// <summary>
         /// Walks the label table starting from labelOID and, for each label value listed below,
         /// stores the count read from the meter table at the same index, with the OID it came from

@@ -13,15 +13,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 {
     public partial class Canon
     {
-        //
-        // Summary:
-        //     Trace component.
-        public AppTrace TTrace;
 
-        //
-        // Summary:
-        //     Flag used to set in maximum trac mode component.
-        public bool withFullTrace;
 
         /// <summary>
         /// Reads the meter "canonCount" under canon1, and tries canon2 only when the first read

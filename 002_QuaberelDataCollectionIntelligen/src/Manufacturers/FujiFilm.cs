@@ -3,7 +3,6 @@ using Quaberel.DataCollectionIntelligence.Manufacturers.Services;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacturers.FujiFilm;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacturers.FujiFilm.Counters;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacturers.FujiFilm.Parts;
-using Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacturers.FujiFilm.Supplies;
 using Quaberel.DataCollectionIntelligence.Models;
 using Quaberel.DataCollectionIntelligence.PrintMib.Services;
 using Quaberel.DataCollectionIntelligence.Snmp;

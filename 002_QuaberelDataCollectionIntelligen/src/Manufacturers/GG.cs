@@ -168,7 +168,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             var supplyLevel = api.GetOidNumber(supplyLevelOid, -1, out var supplyLevelSnmpStatus);
             // A capacity of zero or less is rejected before the division below, and negative
             // levels (Printer MIB unknown or other markers) are ignored; a level of 0 is kept.
-            if (supplyCapacityStatus != SnmpStatus.Ok || supplyCapacity <= 0 || supplyLevelSnmpStatus != SnmpStatus.Ok ||
+            if (supplyCapacityStatus != SnmpStatus.ExistOid || supplyCapacity <= 0 || supplyLevelSnmpStatus != SnmpStatus.ExistOid ||
                 supplyLevel <= -1) return;
             // A capacity of 100 means the level is already a percentage, for example 57 gives 57
             // with an SNMP origin.
@@ -213,7 +213,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 // -1 is the fallback so a failed or missing read leaves PartDrumBlack untouched; 0
                 // is stored.
                 int drumLife = api.GetOidNumber(oid, -1, out SnmpStatus status);
-                if (status == SnmpStatus.Ok && drumLife > -1)
+                if (status == SnmpStatus.ExistOid && drumLife > -1)
                 {
                     printerInfo.PartDrumBlack.value = drumLife;
                     printerInfo.PartDrumBlack.origin = Origin.SetSnmpOrigin(new[] { oid });

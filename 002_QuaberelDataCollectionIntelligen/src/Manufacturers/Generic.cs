@@ -1,17 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Quaberel.DataCollectionIntelligence.Util;
-using Quaberel.DataCollectionIntelligence.Work;
 using Quaberel.DataCollectionIntelligence.Models;
 using Quaberel.DataCollectionIntelligence.Functions;
 using Quaberel.DataCollectionIntelligence.Models.PrinterItems;
 using Quaberel.DataCollectionIntelligence.Snmp;
 using Quaberel.DataCollectionIntelligence.PrintMib;
-using Quaberel.DataCollectionIntelligence.PJL;
 using Quaberel.DataCollectionIntelligence.PrintMib.Services;
-using Quaberel.DataCollectionIntelligence.Pml;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Json;
-using Quaberel.DataCollectionIntelligence.Manufacturers.Oldies;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Services;
 
 namespace Quaberel.DataCollectionIntelligence.Manufacturers

@@ -18,14 +18,6 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers;
 public partial class HP
 {
     /// <summary>
-    /// TTrace object to log all the Trace entries
-    /// </summary>
-    public AppTrace? TTrace;
-    /// <summary>
-    /// Boolean indicating if the TTrace is debug or not
-    /// </summary>
-    public bool withFullTrace;
-    /// <summary>
     /// Get Waste Size In %
     /// </summary>
     /// <param name="api">valid IApi object</param>
@@ -239,13 +231,13 @@ public partial class HP
         }
 
         string res1 = api.GetOid(oidSupBlack);
-        res1 = Functions.TryToConvertHexToString(res1);
+        res1 = Functions.Functions.TryToConvertHexToString(res1);
         string res2 = api.GetOid(oidSupCyan);
-        res2 = Functions.TryToConvertHexToString(res2);
+        res2 = Functions.Functions.TryToConvertHexToString(res2);
         string res3 = api.GetOid(oidSupMagenta);
-        res3 = Functions.TryToConvertHexToString(res3);
+        res3 = Functions.Functions.TryToConvertHexToString(res3);
         string res4 = api.GetOid(oidSupYellow);
-        res4 = Functions.TryToConvertHexToString(res4);
+        res4 = Functions.Functions.TryToConvertHexToString(res4);
 
         // Fallback: when the first description is empty, all four slots are read again from the
         // prtMarkerSuppliesDescription rows. The other slots only fall back once the black slot
@@ -253,7 +245,7 @@ public partial class HP
         if (res1 == "")
         {
             res1 = api.GetOid(oidSub);
-            res1 = Functions.TryToConvertHexToString(res1);
+            res1 = Functions.Functions.TryToConvertHexToString(res1);
             newOid = true;
         }
         if (res2 == "")
@@ -261,7 +253,7 @@ public partial class HP
             if (newOid == true)
             {
                 res2 = api.GetOid(oidSub1);
-                res2 = Functions.TryToConvertHexToString(res2);
+                res2 = Functions.Functions.TryToConvertHexToString(res2);
             }
         }
         if (res3 == "")
@@ -269,7 +261,7 @@ public partial class HP
             if (newOid == true)
             {
                 res3 = api.GetOid(oidSub2);
-                res3 = Functions.TryToConvertHexToString(res3);
+                res3 = Functions.Functions.TryToConvertHexToString(res3);
             }
         }
         if (res4 == "")
@@ -277,7 +269,7 @@ public partial class HP
             if (newOid == true)
             {
                 res4 = api.GetOid(oidSub3);
-                res4 = Functions.TryToConvertHexToString(res4);
+                res4 = Functions.Functions.TryToConvertHexToString(res4);
             }
         }
 
@@ -739,7 +731,7 @@ public partial class HP
         // conversion.
         result = api.GetOidHexString(oid);
 
-        byte[] hexBytes = Functions.HexStringToByteArray(result);
+        byte[] hexBytes = Functions.Functions.HexStringToByteArray(result);
 
         try
         {
@@ -754,7 +746,7 @@ public partial class HP
                     // Strip the first two bytes
                     byte[] strippedBytes = new byte[hexBytes.Length - 2];
                     Array.Copy(hexBytes, 2, strippedBytes, 0, strippedBytes.Length);
-                    result = Functions.ByteArrayToString(strippedBytes);
+                    result = Functions.Functions.ByteArrayToString(strippedBytes);
                 }
             }
         }
@@ -765,7 +757,7 @@ public partial class HP
             result = string.Empty;
         }
 
-        result = Functions.TryToConvertHexToString(result);
+        result = Functions.Functions.TryToConvertHexToString(result);
 
         // NUL characters and U+FFFD replacement characters left over from the conversion are
         // removed so they do not reach the stored text.

@@ -14,10 +14,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 
 	public partial class HP
 	{
-		public string Name => "HP";
 
-		public AppTrace TTrace = new AppTrace();
-		public bool withFullTrace = false;
 
 		#region Device
 

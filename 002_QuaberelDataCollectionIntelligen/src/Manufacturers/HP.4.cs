@@ -3,7 +3,6 @@ using Quaberel.DataCollectionIntelligence.Manufacturers.Json;
 using Quaberel.DataCollectionIntelligence.Models;
 using Quaberel.DataCollectionIntelligence.Snmp;
 using System;
-using System.ComponentModel.DataAnnotations;
 using System.Net.Http;
 using System.Xml;
 using System.Xml.Serialization;
@@ -12,8 +11,6 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 {
     public partial class HP
     {
-        public AppTrace TTrace;
-        public bool withFullTrace;
   
         /// <summary>
         /// Leaves XmlSupplies untouched when the supply root reports no supplies, so an earlier

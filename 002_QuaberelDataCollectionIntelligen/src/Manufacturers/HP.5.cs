@@ -1,13 +1,9 @@
 using Quaberel.DataCollectionIntelligence.Functions;
-using Quaberel.DataCollectionIntelligence.Helpers;
 using Quaberel.DataCollectionIntelligence.Interfaces;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Json;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Services;
 using Quaberel.DataCollectionIntelligence.Models;
 using Quaberel.DataCollectionIntelligence.Snmp;
-using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Extensions.Http;
-using Microsoft.Extensions.Primitives;
 using Newtonsoft.Json;
 using System;
 using System.Net.Security;

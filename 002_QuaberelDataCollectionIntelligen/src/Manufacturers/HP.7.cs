@@ -12,8 +12,6 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 {
     public partial class HP
     {
-        public AppTrace TTrace = new AppTrace();
-        public bool withFullTrace = true;
 
         /// <summary>
         /// Walks one SNMP subtree with GetNext, starting at defaultOid, and adds each row's counter

@@ -10,11 +10,9 @@ using System.Xml;
 using Quaberel.DataCollectionIntelligence.Functions;
 using Quaberel.DataCollectionIntelligence.Models;
 using System.Globalization;
-using Quaberel.DataCollectionIntelligence.SnmpV3;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Services;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Json;
 using System.Net.Http;
-using Quaberel.DataCollectionIntelligence.Functions.Services;
 using Newtonsoft.Json;
 
 namespace Quaberel.DataCollectionIntelligence.Manufacturers
@@ -34,16 +32,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
         /// </summary>
         public int ipIndex = -1;
 
-        /// <summary>
-        /// Used only when withFullTrace is true, so it must be set before tracing is turned on.
-        /// </summary>
-        public AppTrace TTrace;
 
-        /// <summary>
-        /// When true, raw device pages are written to disk and INFO/ERROR trace lines are logged.
-        /// When false, parse errors in the usage-page reader are dropped without any record.
-        /// </summary>
-        public bool withFullTrace = false;
 
         private SnmpStatus snmpStatus = SnmpStatus.None;
 

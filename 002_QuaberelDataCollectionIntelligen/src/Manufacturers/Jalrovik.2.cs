@@ -4,7 +4,6 @@ using System.Collections.Concurrent;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using System.Security.Cryptography;
-using Quaberel.DataCollectionIntelligence.Scanner;
 using Quaberel.DataCollectionIntelligence.Functions;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Services;
 using Quaberel.DataCollectionIntelligence.Models;

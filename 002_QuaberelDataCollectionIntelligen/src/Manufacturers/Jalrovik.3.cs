@@ -15,8 +15,6 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 {
     public partial class Jalrovik
     {
-        public AppTrace TTrace;
-        public bool withFullTrace;
 
         /// <summary>
         /// Fills the black, cyan, magenta and yellow levels over SNMP and then maps the full

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaberel.DataCollectionIntelligence.Snmp;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Json;
-using Microsoft.Extensions.Primitives;
 
 namespace Quaberel.DataCollectionIntelligence.Manufacturers
 {

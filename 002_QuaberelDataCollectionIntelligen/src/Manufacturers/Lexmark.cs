@@ -8,8 +8,6 @@ using System.Linq;
 using System.Net;
 using System.Reflection;
 using CSnmp;
-using System.Text.Json;
-using Quaberel.DataCollectionIntelligence.Models.Supply;
 using Quaberel.DataCollectionIntelligence.Functions;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Services;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Json;
@@ -264,7 +262,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                     {
                         string colorModelMono = "1.3.6.1.4.1.2699.1.2.1.2.1.1.3.1";
                         string colorModelMonoDescription = api.GetOidHexString(colorModelMono);
-                        colorModelMonoDescription = Functions.TryToConvertHexToString(colorModelMonoDescription);
+                        colorModelMonoDescription = Functions.Functions.TryToConvertHexToString(colorModelMonoDescription);
                         if (!String.IsNullOrEmpty(colorModelMonoDescription))
                         {
                             if (colorModelMonoDescription.ToUpper().Contains("LexmarkPrinterMono".ToUpper()))
@@ -2109,10 +2107,10 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 
             if (!cartridgeInfoRead)
             {
-                string descriptionOne = Functions.TryToConvertHexToString(api.GetOid(snmpDescriptionPartsOne));
-                string descriptionTwo = Functions.TryToConvertHexToString(api.GetOid(snmpDescriptionPartsTwo));
-                string descriptionThree = Functions.TryToConvertHexToString(api.GetOid(snmpDescriptionPartsThree));
-                string descriptionFour = Functions.TryToConvertHexToString(api.GetOid(snmpDescriptionPartsFour));
+                string descriptionOne = Functions.Functions.TryToConvertHexToString(api.GetOid(snmpDescriptionPartsOne));
+                string descriptionTwo = Functions.Functions.TryToConvertHexToString(api.GetOid(snmpDescriptionPartsTwo));
+                string descriptionThree = Functions.Functions.TryToConvertHexToString(api.GetOid(snmpDescriptionPartsThree));
+                string descriptionFour = Functions.Functions.TryToConvertHexToString(api.GetOid(snmpDescriptionPartsFour));
 
                 // If the parts table has no first description, the code switches to supply
                 // descriptions. Later slots are then filled from supplies only when they are
@@ -2625,7 +2623,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             {
                 string tableEntry = tableOid + "." + index.ToString();
                 string val = api.GetOid(tableEntry);
-                val = Functions.TryToConvertHexToString(val);
+                val = Functions.Functions.TryToConvertHexToString(val);
 
                 if (SupplyPart.BlackCheck(val) && (!IsPartDescription(val)))
                 {
@@ -2671,9 +2669,9 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
         public void GetSupplyDetailValues(IApi api, int supplyIndex, string descriptionOid, string serialOid, string partOid, string capacityOid, string currentLevelOid,
             out string serial, out string description, out string partNumber, out int capacity, out int pagesPrinted, out int pagesRemaining, out int tonerLevelPercentage)
         {
-            serial = Functions.TryToConvertHexToString(api.GetOid(serialOid + "." + supplyIndex.ToString()));
-            description = Functions.TryToConvertHexToString(api.GetOid(descriptionOid + "." + supplyIndex.ToString()));
-            partNumber = Functions.TryToConvertHexToString(api.GetOid(partOid + "." + supplyIndex.ToString()));
+            serial = Functions.Functions.TryToConvertHexToString(api.GetOid(serialOid + "." + supplyIndex.ToString()));
+            description = Functions.Functions.TryToConvertHexToString(api.GetOid(descriptionOid + "." + supplyIndex.ToString()));
+            partNumber = Functions.Functions.TryToConvertHexToString(api.GetOid(partOid + "." + supplyIndex.ToString()));
             capacity = api.GetOidNumber(capacityOid + "." + supplyIndex.ToString());
 
             int lifeRemaining = api.GetOidNumber(currentLevelOid + "." + supplyIndex.ToString());

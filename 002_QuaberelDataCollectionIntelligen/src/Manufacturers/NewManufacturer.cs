@@ -4,7 +4,6 @@ using Quaberel.DataCollectionIntelligence.Manufacturers.Services;
 using Quaberel.DataCollectionIntelligence.Models;
 using Quaberel.DataCollectionIntelligence.Models.PrinterItems;
 using Quaberel.DataCollectionIntelligence.Snmp;
-using static Quaberel.DataCollectionIntelligence.Functions.Utilities;
 
 namespace Quaberel.DataCollectionIntelligence.Manufacturers
 {

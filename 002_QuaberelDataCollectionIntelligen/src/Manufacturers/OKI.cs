@@ -1948,7 +1948,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             if (!String.IsNullOrEmpty(TonerCyanId) && api.ExistExactOid(TonerCyanId))
             {
                 hexString = api.GetOidHexString(TonerCyanId);
-                charString = global::Functions.TryToConvertHexToString(hexString);
+                charString = Functions.Functions.TryToConvertHexToString(hexString);
                 if (withFullTrace) { TTrace.Log(TTraceLevel.INFO, string.Format("[{0}] - [{1}] - [{2}] - [{3}]", ipIndex, this.logManufacturer, "Cartridge Cyan", charString)); }
 
                 intString = String.Empty;
@@ -1961,7 +1961,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             if (!String.IsNullOrEmpty(TonerMagentaId) && api.ExistExactOid(TonerMagentaId))
             {
                 hexString = api.GetOidHexString(TonerMagentaId);
-                charString = global::Functions.TryToConvertHexToString(hexString);
+                charString = Functions.Functions.TryToConvertHexToString(hexString);
                 if (withFullTrace) { TTrace.Log(TTraceLevel.INFO, string.Format("[{0}] - [{1}] - [{2}] - [{3}]", ipIndex, this.logManufacturer, "Cartridge Magenta", charString)); }
 
                 intString = String.Empty;
@@ -1972,7 +1972,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             if (!String.IsNullOrEmpty(TonerYellowId) && api.ExistExactOid(TonerYellowId))
             {
                 hexString = api.GetOidHexString(TonerYellowId);
-                charString = global::Functions.TryToConvertHexToString(hexString);
+                charString = Functions.Functions.TryToConvertHexToString(hexString);
                 if (withFullTrace) { TTrace.Log(TTraceLevel.INFO, string.Format("[{0}] - [{1}] - [{2}] - [{3}]", ipIndex, this.logManufacturer, "Cartridge Yellow", charString)); }
 
                 intString = String.Empty;
@@ -1983,7 +1983,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             if (!String.IsNullOrEmpty(TonerBlackId) && api.ExistExactOid(TonerBlackId))
             {
                 hexString = api.GetOidHexString(TonerBlackId);
-                charString = global::Functions.TryToConvertHexToString(hexString);
+                charString = Functions.Functions.TryToConvertHexToString(hexString);
                 if (withFullTrace) { TTrace.Log(TTraceLevel.INFO, string.Format("[{0}] - [{1}] - [{2}] - [{3}]", ipIndex, this.logManufacturer, "Cartridge Black", charString)); }
 
                 intString = String.Empty;
@@ -1995,7 +1995,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             if (!String.IsNullOrEmpty(DrumCyanId) && api.ExistExactOid(DrumCyanId))
             {
                 hexString = api.GetOidHexString(DrumCyanId);
-                charString = global::Functions.TryToConvertHexToString(hexString);
+                charString = Functions.Functions.TryToConvertHexToString(hexString);
                 if (withFullTrace) { TTrace.Log(TTraceLevel.INFO, string.Format("[{0}] - [{1}] - [{2}] - [{3}]", ipIndex, this.logManufacturer, "Drum Cyan", charString)); }
 
                 intString = String.Empty;
@@ -2006,7 +2006,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             if (!String.IsNullOrEmpty(DrumMagentaId) && api.ExistExactOid(DrumMagentaId))
             {
                 hexString = api.GetOidHexString(DrumMagentaId);
-                charString = global::Functions.TryToConvertHexToString(hexString);
+                charString = Functions.Functions.TryToConvertHexToString(hexString);
                 if (withFullTrace) { TTrace.Log(TTraceLevel.INFO, string.Format("[{0}] - [{1}] - [{2}] - [{3}]", ipIndex, this.logManufacturer, "Drum Magenta", charString)); }
 
                 intString = String.Empty;
@@ -2017,7 +2017,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             if (!String.IsNullOrEmpty(DrumYellowId) && api.ExistExactOid(DrumYellowId))
             {
                 hexString = api.GetOidHexString(DrumYellowId);
-                charString = global::Functions.TryToConvertHexToString(hexString);
+                charString = Functions.Functions.TryToConvertHexToString(hexString);
                 if (withFullTrace) { TTrace.Log(TTraceLevel.INFO, string.Format("[{0}] - [{1}] - [{2}] - [{3}]", ipIndex, this.logManufacturer, "Drum Yellow", charString)); }
 
                 intString = String.Empty;
@@ -2028,7 +2028,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             if (!String.IsNullOrEmpty(DrumBlackId) && api.ExistExactOid(DrumBlackId))
             {
                 hexString = api.GetOidHexString(DrumBlackId);
-                charString = global::Functions.TryToConvertHexToString(hexString);
+                charString = Functions.Functions.TryToConvertHexToString(hexString);
                 if (withFullTrace) { TTrace.Log(TTraceLevel.INFO, string.Format("[{0}] - [{1}] - [{2}] - [{3}]", ipIndex, this.logManufacturer, "Drum Black", charString)); }
 
                 intString = String.Empty;
@@ -2406,7 +2406,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             String charString;
             int result = 0;
             hexString = api.GetOidHexString(oid);
-            charString = global::Functions.TryToConvertHexToString(hexString);
+            charString = Functions.Functions.TryToConvertHexToString(hexString);
             try
             {
                 if (!String.IsNullOrEmpty(charString))

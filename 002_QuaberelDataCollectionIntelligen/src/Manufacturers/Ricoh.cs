@@ -1,7 +1,6 @@
 namespace Quaberel.DataCollectionIntelligence.Manufacturers
 {
     using Functions;
-    using HttpClientHelper;
     using Quaberel.DataCollectionIntelligence.Manufacturers.Json;
     using Quaberel.DataCollectionIntelligence.Manufacturers.Services;
     using Quaberel.DataCollectionIntelligence.PrintMib.Services;
@@ -16,7 +15,6 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
     using System.Reflection;
     using System.Text.RegularExpressions;
     using CSnmp;
-    using Functions.VendorManager.Models;
 
     public class Ricoh
     {

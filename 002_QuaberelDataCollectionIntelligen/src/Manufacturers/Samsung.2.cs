@@ -13,9 +13,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 {
     public partial class Samsung
     {
-        public AppTrace TTrace;
 
-        public bool withFullTrace = false;
 
         /// <summary>
         /// Fills the Black level, and the Cyan, Magenta and Yellow levels for colour printers,

@@ -4,16 +4,13 @@ using System.Net.Sockets;
 using Quaberel.DataCollectionIntelligence.Functions;
 using Quaberel.DataCollectionIntelligence.Models;
 using Quaberel.DataCollectionIntelligence.Snmp;
-using CSnmp = CoreSNMP;
 
 namespace Quaberel.DataCollectionIntelligence.Manufacturers
 {
     public partial class Samsung
     {
 
-		public AppTrace TTrace;
 
-		public bool withFullTrace;
 
 
 		/// <summary>

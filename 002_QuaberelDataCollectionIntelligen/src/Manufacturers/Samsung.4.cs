@@ -11,12 +11,8 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
     /// has to be set before any call with withFullTrace true, because every trace call goes through
     /// it. ipIndex and logManufacturer are only used to tag trace lines.
     /// </summary>
-    public class Samsung
+    public partial class Samsung
     {
-        public AppTrace TTrace;
-        public bool withFullTrace;
-        public int ipIndex;
-        private string logManufacturer;
 
         /// <summary>
         /// Reads the device totals and then walks the per-job meter table, adding each row to the

@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using System;
 using Newtonsoft.Json.Linq;
 using Quaberel.DataCollectionIntelligence.Functions;
-using Quaberel.DataCollectionIntelligence.Libraries;
 
 namespace Quaberel.DataCollectionIntelligence.Manufacturers
 {

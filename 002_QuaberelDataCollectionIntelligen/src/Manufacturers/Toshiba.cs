@@ -3,7 +3,6 @@ using Quaberel.DataCollectionIntelligence.Functions;
 using Quaberel.DataCollectionIntelligence.Models;
 using Quaberel.DataCollectionIntelligence.Snmp;
 using Quaberel.DataCollectionIntelligence.PrintMib.Services;
-using CSnmp = Quaberel.DataCollectionIntelligence.Snmp.Managed;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Json;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Services;
 

@@ -24,7 +24,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services
             // A failed read and a negative value both return false and leave the item untouched,
             // so the caller can try another OID.
             var oidValue = api.GetOidNumber(oid, -1, out SnmpStatus status);
-            if (status != SnmpStatus.Ok)
+            if (status != SnmpStatus.ExistOid)
             {
                 return false;
             }
@@ -57,7 +57,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services
             }
             
             var oidValue = api.GetOidNumber(oid, -1, out SnmpStatus status);
-            if (status != SnmpStatus.Ok)
+            if (status != SnmpStatus.ExistOid)
             {
                 return false;
             }

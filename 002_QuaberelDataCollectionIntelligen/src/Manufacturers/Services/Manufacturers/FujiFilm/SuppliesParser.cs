@@ -161,8 +161,8 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
                 var hexString = api.GetOidHexString(supplyDescriptionOid);
                 // The hex string is turned back into bytes so they can be decoded with the device
                 // charset.
-                var byteArray = Functions.HexStringToByteArray(hexString, true);
-                return Functions.ByteArrayToStringWithSpecificEncoding(byteArray, charset);
+                var byteArray = Functions.Functions.HexStringToByteArray(hexString, true);
+                return Functions.Functions.ByteArrayToStringWithSpecificEncoding(byteArray, charset);
             }
             else
             {

@@ -27,7 +27,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
             // -1 is the default returned when the value is missing, so it marks an unread counter.
             var engineCount = api.GetOidNumber(engineCountOid, -1, out SnmpStatus status);
 
-            if (status != SnmpStatus.Ok || engineCount <= -1) return;
+            if (status != SnmpStatus.ExistOid || engineCount <= -1) return;
 
             printerInfo.EngineCount.value = engineCount;
             printerInfo.EngineCount.origin = Origin.SetSnmpOrigin(engineCountOid);
@@ -64,7 +64,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
             var engineCountOid = "1.3.6.1.4.1.40093.1.1.3.12";
             var engineCount = api.GetOidNumber(engineCountOid, -1, out SnmpStatus status);
 
-            if (status != SnmpStatus.Ok || engineCount <= -1) return;
+            if (status != SnmpStatus.ExistOid || engineCount <= -1) return;
 
             printerInfo.TotalMono.value = engineCount;
             printerInfo.TotalMono.origin = Origin.SetSnmpOrigin(engineCountOid);
@@ -75,7 +75,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
             var monoTotalPrintOid = "1.3.6.1.4.1.40093.1.1.3.12";
             var monoTotalPrint = api.GetOidNumber(monoTotalPrintOid, -1, out SnmpStatus status);
 
-            if (status != SnmpStatus.Ok || monoTotalPrint <= -1) return;
+            if (status != SnmpStatus.ExistOid || monoTotalPrint <= -1) return;
 
             printerInfo.TotalPrintMono.value = monoTotalPrint;
             printerInfo.TotalPrintMono.origin = Origin.SetSnmpOrigin(monoTotalPrintOid);

@@ -36,7 +36,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
             var supplies = new SupplyItem();
 
             var tonerColor = api.GetOid(tonerColorOid, null, out var statusToner);
-            if (statusToner == SnmpStatus.Ok)
+            if (statusToner == SnmpStatus.ExistOid)
             {
                 // Only "K" and "4B" are mapped, and both mean black. Any other code leaves the
                 // color unset.
@@ -47,14 +47,14 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
             }
 
             var cartridgeIdentification = api.GetOid(tonerPartNumberOid, null, out var statusCartridge);
-            if (statusCartridge == SnmpStatus.Ok && !string.IsNullOrEmpty(cartridgeIdentification))
+            if (statusCartridge == SnmpStatus.ExistOid && !string.IsNullOrEmpty(cartridgeIdentification))
             {
                 supplies.PartNumber = cartridgeIdentification;
             }
 
             var tonerCapacity = api.GetOidNumber(tonerPagesCapacityOid, 0, out var statusCapacity);
             // A capacity of zero or less is treated as not reported.
-            if (statusCapacity == SnmpStatus.Ok && tonerCapacity > 0)
+            if (statusCapacity == SnmpStatus.ExistOid && tonerCapacity > 0)
             {
                 supplies.Capacity = tonerCapacity;
             }

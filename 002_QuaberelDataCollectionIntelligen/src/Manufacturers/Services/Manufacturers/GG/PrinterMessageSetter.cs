@@ -26,7 +26,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
             var deviceStatusOid = "1.3.6.1.4.1.40093.1.1.3.9"; // read-only
             var frontPanelCode = api.GetOidNumber(deviceStatusOid, 0, out SnmpStatus status);
             // On a failed read, both FrontPanel and Alert keep their previous values.
-            if (status != SnmpStatus.Ok) return;
+            if (status != SnmpStatus.ExistOid) return;
 
             printerInfo.FrontPanel.origin = Origin.SetSnmpOrigin(deviceStatusOid);
             

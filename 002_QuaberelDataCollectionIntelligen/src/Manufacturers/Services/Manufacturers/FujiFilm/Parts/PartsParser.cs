@@ -205,8 +205,8 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
             // non-ASCII labels such as the Japanese ones above can be matched.
             if (charset != null)
             {
-                byte[] hexaContent = Functions.HexStringToByteArray(api.GetOidHexString(partDescriptionOid), true);
-                return Functions.ByteArrayToStringWithSpecificEncoding(hexaContent, charset);
+                byte[] hexaContent = Functions.Functions.HexStringToByteArray(api.GetOidHexString(partDescriptionOid), true);
+                return Functions.Functions.ByteArrayToStringWithSpecificEncoding(hexaContent, charset);
             }
 
             // Without a charset the agent's string value is used, with an empty string as default.
