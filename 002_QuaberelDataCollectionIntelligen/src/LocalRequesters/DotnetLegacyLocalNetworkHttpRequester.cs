@@ -1,7 +1,6 @@
 using Quaberel.DataCollectionIntelligence.Exceptions;
 using Quaberel.DataCollectionIntelligence.Interfaces;
 using Quaberel.DataCollectionIntelligence.Models;
-using Quaberel.DataCollectionIntelligence.Requesters;
 using Quaberel.DataCollectionIntelligence.Services;
 using System;
 using System.Diagnostics;

@@ -146,11 +146,11 @@ public class LocalNetworkSnmpRequester : ISnmpRequester
     {
         paramSecure.SecurityName.Set(snmpInformation.username);
         paramSecure.Authentication = snmpInformation.authentication;
-        if (snmpInformation.authentication != AuthenticationDigest.None)
+        if (snmpInformation.authentication != AuthenticationDigests.None)
             paramSecure.AuthenticationSecret.Set(snmpInformation.password1);
 
         paramSecure.Privacy = snmpInformation.protocol;
-        if (snmpInformation.protocol != PrivacyProvider.None)
+        if (snmpInformation.protocol != PrivacyProtocols.None)
             paramSecure.PrivacySecret.Set(snmpInformation.password2);
 
         // Null or empty context name leaves the default context in place.

@@ -1558,7 +1558,7 @@ namespace Quaberel.DataCollectionIntelligence.Services
                     {
                         // GetBulk does not exist in SNMPv1. A v1 reply, or any error status, ends
                         // the walk, and what was already cached stays.
-                        if (result.Version == SnmpVersion.V1 || result.Pdu.ErrorStatus != 0)
+                        if (result.Version == SnmpVersion.Ver1 || result.Pdu.ErrorStatus != 0)
                         {
                             break;
                         }

@@ -56,7 +56,7 @@ namespace Quaberel.DataCollectionIntelligence.Snmp
                 if (withTrace) TTrace.Log(TTraceLevel.INFO, string.Format("[{0}] - [{1}] - [{2}] - [{3}]", ipIndex, "GetOidHexString", "1.3.6.1.4.1.11.2.3.9.1.1.7.0", "Before"));
 
                 // Appel SNMP oid manufacturer décodage HEX ASCII
-                s = Manufacturers.Functions.ByteArrayToString(Manufacturers.Functions.HexStringToByteArray(GetOidHexString("1.3.6.1.4.1.11.2.3.9.1.1.7.0"), true)).Replace("\n", " ");
+                s = Functions.Functions.ByteArrayToString(Functions.Functions.HexStringToByteArray(GetOidHexString("1.3.6.1.4.1.11.2.3.9.1.1.7.0"), true)).Replace("\n", " ");
 
                 if (withTrace) TTrace.Log(TTraceLevel.INFO, string.Format("[{0}] - [{1}] - [{2}] - [{3}] - Result [{4}]", ipIndex, "GetOidHexString", "1.3.6.1.4.1.11.2.3.9.1.1.7.0", "After", s));
 
@@ -259,6 +259,7 @@ namespace Quaberel.DataCollectionIntelligence.Snmp
                 inf.NetworkSupport.value = "Yes";
                 inf.NetworkSupport.origin = Origin.SetStaticOrigin();
 
+#if MANUFACTURERS // brand dispatch: built once src/Manufacturers is in the project (next issue); remove this #if/#endif pair then
                 // Only an exact "Generic", ignoring case, goes to the Generic reader. Longer
                 // "Generic ..." model names were rewritten above, or they fall through to the
                 // later branches.
@@ -1231,6 +1232,7 @@ namespace Quaberel.DataCollectionIntelligence.Snmp
                 if (withTrace) TTrace.Log(TTraceLevel.INFO, string.Format("[{0}] - [{1}]", ipIndex, "End Scan"));
                 snmpCollector.EndCollect();
                 return inf;
+#endif
             }
             catch (Exception ex)
             {

@@ -1,6 +1,4 @@
-using Quaberel.DataCollectionIntelligence.Files;
 using Quaberel.DataCollectionIntelligence.Models;
-using Quaberel.DataCollectionIntelligence.Networking;
 
 namespace Quaberel.DataCollectionIntelligence.Snmp;
 

@@ -11,7 +11,7 @@ namespace Quaberel.DataCollectionIntelligence.Snmp;
 /// This applies SNMP credentials and forwards value, number, byte and child lookups to the injected
 /// collector. Setting trace options or the IP index also updates the collector.
 /// </summary>
-public class API : IApi
+public partial class API : IApi
 {
     private AppTrace _trace;
     public AppTrace TTrace
@@ -45,7 +45,16 @@ public class API : IApi
             snmpCollector.ipIndex = _ipIndex;
         }
     }
-    public string printerip { get; set; }
+    private string _printerip;
+    public string printerip
+    {
+        get => _printerip;
+        set
+        {
+            _printerip = value;
+            snmpCollector.printerip = _printerip;
+        }
+    }
     /// <summary>
     /// 161 is the standard SNMP agent port.
     /// </summary>
@@ -127,6 +136,10 @@ public class API : IApi
             paramSecure = new SecureAgentParameters();
             ApplySnmpV3Security();
         }
+
+        // The readers go through the collector, so it gets the same parameters.
+        snmpCollector.param = param;
+        snmpCollector.SnmpInformation = SnmpInformation;
     }
 
     public int GetSnmpTimeout()

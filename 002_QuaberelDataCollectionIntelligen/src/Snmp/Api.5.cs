@@ -6,10 +6,7 @@ using Quaberel.DataCollectionIntelligence.Functions;
 using Quaberel.DataCollectionIntelligence.Manufacturers;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Services;
 using Quaberel.DataCollectionIntelligence.Models;
-using Quaberel.DataCollectionIntelligence.Models.Core;
 using Quaberel.DataCollectionIntelligence.Snmp;
-using Quaberel.DataCollectionIntelligence.Variables;
-using static Quaberel.DataCollectionIntelligence.Variables.C_VAR;
 
 namespace Quaberel.DataCollectionIntelligence.Snmp
 {
@@ -162,7 +159,7 @@ namespace Quaberel.DataCollectionIntelligence.Snmp
                             // upper-cased again after the hex-to-text conversion, in case the
                             // conversion returns mixed case.
                             var labelInfo = vb.Value.ToString().ToUpper();
-                            labelInfo = Manufacturers.Functions.TryToConvertHexToString(labelInfo).ToUpper();
+                            labelInfo = Functions.Functions.TryToConvertHexToString(labelInfo).ToUpper();
 
                             // For these Samsung models, an IMAGING label becomes a DEVELOPER label
                             // once a drum of the same colour has already been stored. So the first

@@ -391,36 +391,36 @@ public partial class API : IApi
         {
             // Values starting with the byte pairs 01 15 or FD E8 have those two bytes dropped
             // before the text is decoded. Anything else is decoded whole.
-            var checkArray = Manufacturers.Functions.HexStringToByteArray(StringVersion1, true);
+            var checkArray = Functions.Functions.HexStringToByteArray(StringVersion1, true);
             if (checkArray != null){
                 if (checkArray.Length >= 2) {
                     if ((checkArray[0] == 0x01 && checkArray[1] == 0x15) || (checkArray[0] == 0xFD && checkArray[1] == 0xE8))
                     {
                         byte[] destinationArray = new byte[checkArray.Length - 2];
                         Array.Copy(checkArray, 2, destinationArray, 0, destinationArray.Length);
-                        StringVersion11 = Manufacturers.Functions.ByteArrayToString(destinationArray);
+                        StringVersion11 = Functions.Functions.ByteArrayToString(destinationArray);
                     }
                 }
                 if (String.IsNullOrEmpty(StringVersion11)) {
-                    StringVersion11 = Manufacturers.Functions.ByteArrayToString(checkArray);
+                    StringVersion11 = Functions.Functions.ByteArrayToString(checkArray);
                 }
             }
 
             StringVersion2 = GetOidHexString(firmware2);
             if (StringVersion2 != "")
             {
-                var checkArray2 = Manufacturers.Functions.HexStringToByteArray(StringVersion2, true);
+                var checkArray2 = Functions.Functions.HexStringToByteArray(StringVersion2, true);
                 if (checkArray2 != null){
                     if (checkArray2.Length >= 2) {
                         if ((checkArray2[0] == 0x01 && checkArray2[1] == 0x15) || (checkArray2[0] == 0xFD && checkArray2[1] == 0xE8))
                         {
                             byte[] destinationArray = new byte[checkArray2.Length - 2];
                             Array.Copy(checkArray2, 2, destinationArray, 0, destinationArray.Length);
-                            StringVersion22 = Manufacturers.Functions.ByteArrayToString(destinationArray);
+                            StringVersion22 = Functions.Functions.ByteArrayToString(destinationArray);
                         }
                     }
                     if (String.IsNullOrEmpty(StringVersion22)) {
-                        StringVersion22 = Manufacturers.Functions.ByteArrayToString(checkArray2);
+                        StringVersion22 = Functions.Functions.ByteArrayToString(checkArray2);
                     }
                 }
                 FirmwareString = StringVersion11 + " " + StringVersion22;
@@ -434,18 +434,18 @@ public partial class API : IApi
             StringVersion1 = GetOidHexString(firmware2);
             if (StringVersion1 != "")
             {
-                var checkArray = Manufacturers.Functions.HexStringToByteArray(StringVersion1, true);
+                var checkArray = Functions.Functions.HexStringToByteArray(StringVersion1, true);
                 if (checkArray != null){
                     if (checkArray.Length >= 2) {
                         if ((checkArray[0] == 0x01 && checkArray[1] == 0x15) || (checkArray[0] == 0xFD && checkArray[1] == 0xE8))
                         {
                             byte[] destinationArray = new byte[checkArray.Length - 2];
                             Array.Copy(checkArray, 2, destinationArray, 0, destinationArray.Length);
-                            StringVersion11 = Manufacturers.Functions.ByteArrayToString(destinationArray);
+                            StringVersion11 = Functions.Functions.ByteArrayToString(destinationArray);
                         }
                     }
                     if (String.IsNullOrEmpty(StringVersion11)) {
-                        StringVersion11 = Manufacturers.Functions.ByteArrayToString(checkArray);
+                        StringVersion11 = Functions.Functions.ByteArrayToString(checkArray);
                     }
                 }
                 FirmwareString = StringVersion11;
@@ -454,36 +454,36 @@ public partial class API : IApi
                 StringVersion1 = GetOidHexString(firmware3);
                 if (StringVersion1 != "")
                 {
-                    var checkArray = Manufacturers.Functions.HexStringToByteArray(StringVersion1, true);
+                    var checkArray = Functions.Functions.HexStringToByteArray(StringVersion1, true);
                     if (checkArray != null){
                         if (checkArray.Length >= 2) {
                             if ((checkArray[0] == 0x01 && checkArray[1] == 0x15) || (checkArray[0] == 0xFD && checkArray[1] == 0xE8))
                             {
                                 byte[] destinationArray = new byte[checkArray.Length - 2];
                                 Array.Copy(checkArray, 2, destinationArray, 0, destinationArray.Length);
-                                StringVersion11 = Manufacturers.Functions.ByteArrayToString(destinationArray);
+                                StringVersion11 = Functions.Functions.ByteArrayToString(destinationArray);
                             }
                         }
                         if (String.IsNullOrEmpty(StringVersion11)) {
-                            StringVersion11 = Manufacturers.Functions.ByteArrayToString(checkArray);
+                            StringVersion11 = Functions.Functions.ByteArrayToString(checkArray);
                         }
                     }
 
                     StringVersion2 = GetOidHexString(firmware4);
                     if (StringVersion2 != "")
                     {
-                        var checkArray2 = Manufacturers.Functions.HexStringToByteArray(StringVersion2, true);
+                        var checkArray2 = Functions.Functions.HexStringToByteArray(StringVersion2, true);
                         if (checkArray2 != null){
                             if (checkArray2.Length >= 2) {
                                 if ((checkArray2[0] == 0x01 && checkArray2[1] == 0x15) || (checkArray2[0] == 0xFD && checkArray2[1] == 0xE8))
                                 {
                                     byte[] destinationArray = new byte[checkArray2.Length - 2];
                                     Array.Copy(checkArray2, 2, destinationArray, 0, destinationArray.Length);
-                                    StringVersion22 = Manufacturers.Functions.ByteArrayToString(destinationArray);
+                                    StringVersion22 = Functions.Functions.ByteArrayToString(destinationArray);
                                 }
                             }
                             if (String.IsNullOrEmpty(StringVersion22)) {
-                                StringVersion22 = Manufacturers.Functions.ByteArrayToString(checkArray2);
+                                StringVersion22 = Functions.Functions.ByteArrayToString(checkArray2);
                             }
                         }
                         FirmwareString = StringVersion11 + " " + StringVersion22;
@@ -669,7 +669,7 @@ public partial class API : IApi
             {
                 // Other vendors send ASCII digits as hex. "YYYYMMDD" is reshaped to "MM/DD/YYYY"
                 // unless the month is "00".
-                printerinfo.InstallDate.value = Manufacturers.Functions.ByteArrayToString(Manufacturers.Functions.HexStringToByteArray(printerinfo.InstallDate.value, true));
+                printerinfo.InstallDate.value = Functions.Functions.ByteArrayToString(Functions.Functions.HexStringToByteArray(printerinfo.InstallDate.value, true));
                 if (!printerinfo.InstallDate.value.Contains("/") && printerinfo.InstallDate.value.Length >= 8 && printerinfo.InstallDate.value.Substring(4, 2).PadLeft(2, '0') != "00")
                 {
                     printerinfo.InstallDate.value = printerinfo.InstallDate.value.Substring(4, 2).PadLeft(2, '0') + "/" + printerinfo.InstallDate.value.Substring(6, 2).PadLeft(2, '0') + "/" + printerinfo.InstallDate.value.Substring(0, 4);

@@ -1,16 +1,14 @@
 using System;
 using System.Linq;
-using SnmpSharpNet;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Services;
 using Quaberel.DataCollectionIntelligence.Manufacturers;
 using Quaberel.DataCollectionIntelligence.Models;
 using Quaberel.DataCollectionIntelligence.Functions;
-using Quaberel.DataCollectionIntelligence.Data;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Quaberel.DataCollectionIntelligence.Snmp
 {
-    using M = Manufacturers.Functions;
+    using M = Quaberel.DataCollectionIntelligence.Functions.Functions;
     public partial class API : IApi
     {
         /// <summary>

@@ -14,11 +14,9 @@ using Newtonsoft.Json;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using System.Text.Json;
 //----------------------------------------------------------------------------------
 
 // Config
-using Quaberel.DataCollectionIntelligence.Config;
 //----------------------------------------------------------------------------------
 
 // Functions
@@ -31,7 +29,6 @@ using Quaberel.DataCollectionIntelligence.Models;
 //----------------------------------------------------------------------------------
 
 // Rules
-using Quaberel.DataCollectionIntelligence.Rules;
 
 
 
@@ -41,7 +38,6 @@ using System.Net.Sockets;
 using System.Net.WebSockets;
 using System.Threading;
 using System.Web;
-using System.Text.Json.Serialization;
 
 namespace Quaberel.DataCollectionIntelligence.Snmp
 {
@@ -70,7 +66,7 @@ namespace Quaberel.DataCollectionIntelligence.Snmp
 
             if (!string.IsNullOrEmpty(pattern))
             {
-                byte[] returnbytearraytest2 = Manufacturers.Functions.HexStringToByteArray(pattern, true);
+                byte[] returnbytearraytest2 = Functions.Functions.HexStringToByteArray(pattern, true);
                 if (returnbytearraytest2 != null)
                 {
                     if (returnbytearraytest2.Length >= 2)
@@ -82,14 +78,14 @@ namespace Quaberel.DataCollectionIntelligence.Snmp
                         {
                             byte[] filtre = new byte[returnbytearraytest2.Length - 2];
                             Array.Copy(returnbytearraytest2, 2, filtre, 0, filtre.Length);
-                            test2 = Manufacturers.Functions.ByteArrayToString(filtre);
+                            test2 = Functions.Functions.ByteArrayToString(filtre);
                         }
                     }
                     // Falls back to the whole byte array when no lead pair was found or dropping
                     // it left nothing.
                     if (string.IsNullOrEmpty(test2))
                     {
-                        test2 = Manufacturers.Functions.ByteArrayToString(returnbytearraytest2);
+                        test2 = Functions.Functions.ByteArrayToString(returnbytearraytest2);
                     }
                     pattern = test2;
                 }
@@ -167,7 +163,7 @@ namespace Quaberel.DataCollectionIntelligence.Snmp
 
             // The same lead-pair handling as the model cleanup, but with no fallback: a two-byte
             // value with a lead pair leaves an empty string.
-            byte[] returnbytearraytest2 = Manufacturers.Functions.HexStringToByteArray(pattern, true);
+            byte[] returnbytearraytest2 = Functions.Functions.HexStringToByteArray(pattern, true);
             if (returnbytearraytest2 != null)
             {
 
@@ -178,16 +174,16 @@ namespace Quaberel.DataCollectionIntelligence.Snmp
                     {
                         byte[] filtre = new byte[returnbytearraytest2.Length - 2];
                         Array.Copy(returnbytearraytest2, 2, filtre, 0, filtre.Length);
-                        pattern = Manufacturers.Functions.ByteArrayToString(filtre);
+                        pattern = Functions.Functions.ByteArrayToString(filtre);
                     }
                     else
                     {
-                        pattern = Manufacturers.Functions.ByteArrayToString(returnbytearraytest2);
+                        pattern = Functions.Functions.ByteArrayToString(returnbytearraytest2);
                     }
                 }
                 else
                 {
-                    pattern = Manufacturers.Functions.ByteArrayToString(returnbytearraytest2);
+                    pattern = Functions.Functions.ByteArrayToString(returnbytearraytest2);
                 }
             }
 
@@ -243,7 +239,7 @@ namespace Quaberel.DataCollectionIntelligence.Snmp
                  test = GetOidHexString(hostname2);
             }
 
-            byte[] returnbytearraytest2 = Manufacturers.Functions.HexStringToByteArray(pattern, true);
+            byte[] returnbytearraytest2 = Functions.Functions.HexStringToByteArray(pattern, true);
             if (returnbytearraytest2 != null)
             {
 
@@ -254,22 +250,22 @@ namespace Quaberel.DataCollectionIntelligence.Snmp
                     {
                         byte[] filtre = new byte[returnbytearraytest2.Length - 2];
                         Array.Copy(returnbytearraytest2, 2, filtre, 0, filtre.Length);
-                        pattern = Manufacturers.Functions.ByteArrayToString(filtre);
+                        pattern = Functions.Functions.ByteArrayToString(filtre);
                     }
                     else
                     {
-                        pattern = Manufacturers.Functions.ByteArrayToString(returnbytearraytest2);
+                        pattern = Functions.Functions.ByteArrayToString(returnbytearraytest2);
                     }
                 }
                 else
                 {
-                    pattern = Manufacturers.Functions.ByteArrayToString(returnbytearraytest2);
+                    pattern = Functions.Functions.ByteArrayToString(returnbytearraytest2);
                 }
             }
 
             if (manufacturer == "Jalrovik")
             {
-                byte[] returnbytearraytest3 = Manufacturers.Functions.HexStringToByteArray(test, true);
+                byte[] returnbytearraytest3 = Functions.Functions.HexStringToByteArray(test, true);
                 if (returnbytearraytest3 != null)
                 {
 
@@ -280,16 +276,16 @@ namespace Quaberel.DataCollectionIntelligence.Snmp
                         {
                             byte[] filtre = new byte[returnbytearraytest3.Length - 2];
                             Array.Copy(returnbytearraytest3, 2, filtre, 0, filtre.Length);
-                            test = Manufacturers.Functions.ByteArrayToString(filtre);
+                            test = Functions.Functions.ByteArrayToString(filtre);
                         }
                         else
                         {
-                            test = Manufacturers.Functions.ByteArrayToString(returnbytearraytest3);
+                            test = Functions.Functions.ByteArrayToString(returnbytearraytest3);
                         }
                     }
                     else
                     {
-                        test = Manufacturers.Functions.ByteArrayToString(returnbytearraytest3);
+                        test = Functions.Functions.ByteArrayToString(returnbytearraytest3);
                     }
                 }
                 
