@@ -111,7 +111,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 				TTrace.Log(TTraceLevel.INFO, $"[{ipIndex}] - [{logManufacturer}] - [{"PrinterName"}]");
 			}
 			String prtGeneralPrinterName = "1.3.6.1.2.1.1.5.0";
-			printerinfo.PrinterName = api.GetPrinterName(prtGeneralPrinterName);
+			printerinfo.PrinterName = api.GetPrinterName(prtGeneralPrinterName, "");
 			if (withFullTrace)
 			{
 				TTrace.Log(TTraceLevel.INFO, $"[{ipIndex}] - [{logManufacturer}] - [{"PrinterName"}] - [{printerinfo.PrinterName.value}]");
@@ -144,7 +144,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 				TTrace.Log(TTraceLevel.INFO, $"[{ipIndex}] - [{logManufacturer}] - [{"Firmware"}]");
 			}
 			String prtGeneralFirmwareRevOid = "";
-			printerinfo.FirmwareVersion = api.GetFirmwareVersion(prtGeneralFirmwareRevOid);
+			printerinfo.FirmwareVersion = api.GetFirmwareVersion(prtGeneralFirmwareRevOid, "", "", "");
 			if (withFullTrace)
 			{
 				TTrace.Log(TTraceLevel.INFO, $"[{ipIndex}] - [{logManufacturer}] - [{"Firmware"}] - [{printerinfo.FirmwareVersion.value}]");
@@ -155,7 +155,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 				TTrace.Log(TTraceLevel.INFO, $"[{ipIndex}] - [{logManufacturer}] - [{"Location"}]");
 			}
 			String printerLocation = "1.3.6.1.2.1.1.6.0";
-			printerinfo.PrinterLocation = api.GetPrinterLocation(printerLocation);
+			printerinfo.PrinterLocation = api.GetPrinterLocation(printerLocation, "");
 			if (withFullTrace)
 			{
 				TTrace.Log(TTraceLevel.INFO, $"[{ipIndex}] - [{logManufacturer}] - [{"Location"}] - [{printerinfo.PrinterLocation.value}]");

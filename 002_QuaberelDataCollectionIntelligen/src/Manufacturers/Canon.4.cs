@@ -253,7 +253,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers {
                 if (meterText.Contains(")")) {
                     meterText = meterText.Substring(0, meterText.IndexOf(')'));
                 }
-                string[] parts = meterText.Split(',', StringSplitOptions.None);
+                string[] parts = meterText.Split(new[] { ',' }, StringSplitOptions.None);
                 // With exactly two arguments the second is the count. Any other number of parts
                 // leaves the text unsplit, and the conversion below then fails.
                 if (parts.Length == 2) {

@@ -211,7 +211,7 @@ public class Epson
 			TTrace.Log(TTraceLevel.INFO,
 				$"[{ipIndex}] - [{logManufacturer}] - [{"MacAddress"}]");
 		}
-		printerinfo.MacAddress = api.GetMacAddress(getAlwaysMacAddress: true, printerinfo.Ip);
+		printerinfo.MacAddress = api.GetMacAddress(shouldTryTomatchIpToInterfaceMac: true, printerinfo.Ip);
 
 		if (withFullTrace)
 		{
@@ -225,7 +225,7 @@ public class Epson
 				$"[{ipIndex}] - [{logManufacturer}] - [{"PrinterName"}]");
 		}
 		string oid = "1.3.6.1.2.1.1.5.0";
-		printerinfo.PrinterName = api.GetPrinterName(oid);
+		printerinfo.PrinterName = api.GetPrinterName(oid, "");
 		// The vendor name OIDs are tried only when the standard system name is empty. AL-M300 and
 		// AcuLaser C3900 each have their own source.
 		if (string.IsNullOrEmpty(printerinfo.PrinterName.value))
@@ -233,13 +233,13 @@ public class Epson
 			if (printerinfo.PrinterModel.value.ToUpper().StartsWith("AL-M300"))
 			{
 				oid = "1.3.6.1.4.1.1248.1.1.3.1.14.3.0";
-				printerinfo.PrinterName = api.GetPrinterName(oid);
+				printerinfo.PrinterName = api.GetPrinterName(oid, "");
 			}
 
 			if (printerinfo.PrinterModel.value.ToUpper().StartsWith("AcuLaser C3900".ToUpper()))
 			{
 				oid = "1.3.6.1.4.1.18334.1.1.2.1.5.7.1.1.1.12.1";
-				printerinfo.PrinterName = api.GetPrinterName(oid);
+				printerinfo.PrinterName = api.GetPrinterName(oid, "");
 			}
 		}
 
@@ -357,7 +357,7 @@ public class Epson
 			// value column at the same index.
 			for (int i = 1; i < 10; i++)
 			{
-				info_String = api.GetFirmwareVersion(text + i);
+				info_String = api.GetFirmwareVersion(text + i, "", "", "");
 				if (info_String.value.ToUpper() == "Firmware".ToUpper() ||
 					info_String.value.ToUpper() == "Printer FW".ToUpper() ||
 					info_String.value.ToUpper() == "Main FW".ToUpper())
@@ -387,7 +387,7 @@ public class Epson
 		}
 
 		// The empty second OID means no secondary firmware value is requested.
-		printerinfo.FirmwareVersion = api.GetFirmwareVersion(oid4, empty);
+		printerinfo.FirmwareVersion = api.GetFirmwareVersion(oid4, empty, "", "");
 		// The value is upper-cased first so that the "ESS" and "FIRM VER" markers match regardless
 		// of the case the device uses.
 		printerinfo.FirmwareVersion.value = printerinfo.FirmwareVersion.value.ToUpper();

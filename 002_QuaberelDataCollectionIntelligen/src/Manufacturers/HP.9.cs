@@ -507,10 +507,10 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             // lists, or reordering the lists, can change how a model is classified.
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesClrMfy))
             {
-                // The kind is passed as a code: "Mfp" for multifunction, "Prn" for printer, "Plt"
-                // for plotter, "Scn" for scanner. The ink and toner flags are passed as "Yes"/"No"
+                // The device type is passed as a code: "Mfp" for multifunction, "Prn" for printer,
+                // "Plt" for plotter, "Scn" for scanner. A3 and colour are passed as "Yes"/"No"
                 // strings.
-                api.DefinePrinter(printerinfo, kind: "Mfp", clrINKSet: "No", clrTONERSet: "Yes");
+                api.DefinePrinter(printerinfo, DeviceType: "Mfp", A4OrA3: "No", MonoOrColor: "Yes");
                 return;
             }
             // For ColorSupport is YES + IsMfp is FALSE (Prn)
@@ -527,16 +527,15 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                                                       "Officejet Pro X451" };
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesClrPrinters))
             {
-                api.DefinePrinter(printerinfo, kind: "Prn", clrINKSet: "No", clrTONERSet: "Yes");
+                api.DefinePrinter(printerinfo, DeviceType: "Prn", A4OrA3: "No", MonoOrColor: "Yes");
                 return;
             }
              // For NonColor or "LaserJet" + IsMfp is FALSE 
             var modelNamesNonClrLaserJet = new string[] { "LaserJet M806"};
-            // This list holds a single entry, which is classified as a printer with ink set and
-            // toner not set.
+            // This list holds a single entry, which is classified as an A3 mono printer.
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesNonClrLaserJet))
             {
-                api.DefinePrinter(printerinfo, kind: "Prn", clrINKSet: "Yes", clrTONERSet: "No");
+                api.DefinePrinter(printerinfo, DeviceType: "Prn", A4OrA3: "Yes", MonoOrColor: "No");
                 return;
             }
             // For "Color [LaserJet|OfficeJet] (Pro) (CP|K)" + IsMfp is FALSE 
@@ -546,7 +545,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                                                                "Officejet Pro K8600" };
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesClrInkTonerPrinters))
             {
-                api.DefinePrinter(printerinfo, kind: "Prn", clrINKSet: "Yes", clrTONERSet: "Yes");
+                api.DefinePrinter(printerinfo, DeviceType: "Prn", A4OrA3: "Yes", MonoOrColor: "Yes");
                 return;
             }
             // For "Color ..." + IsMfp is TRUE 
@@ -567,7 +566,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                                                            "PageWide Managed MFP P777"};
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesClrInkTonerMfps))
             {
-                api.DefinePrinter(printerinfo, kind: "Mfp", clrINKSet: "Yes", clrTONERSet: "Yes");
+                api.DefinePrinter(printerinfo, DeviceType: "Mfp", A4OrA3: "Yes", MonoOrColor: "Yes");
                 return;
             }
             // For NonColor Printers 
@@ -589,7 +588,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                                                           "LaserJet Pro M405" };
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesNonClrPrinters))
             {
-                api.DefinePrinter(printerinfo, kind: "Prn", clrINKSet: "No", clrTONERSet: "No");
+                api.DefinePrinter(printerinfo, DeviceType: "Prn", A4OrA3: "No", MonoOrColor: "No");
                 return;
             }
             // For NonColor Photocopiers / Scanners
@@ -602,7 +601,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                                                       "LaserJet MFP M725" };
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesNonClrMfps))
             {
-                api.DefinePrinter(printerinfo, kind: "Mfp", clrINKSet: "Yes", clrTONERSet: "No");
+                api.DefinePrinter(printerinfo, DeviceType: "Mfp", A4OrA3: "Yes", MonoOrColor: "No");
                 return;
             }
             // For NonColor Photocopiers / Scanners using Ink
@@ -628,7 +627,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                                                          "LaserJet Pro M429"};
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesNonClrInkMfps))
             {
-                api.DefinePrinter(printerinfo, kind: "Mfp", clrINKSet: "No", clrTONERSet: "No");
+                api.DefinePrinter(printerinfo, DeviceType: "Mfp", A4OrA3: "No", MonoOrColor: "No");
                 return;
             }
             // Plotter entries are checked after all the LaserJet and PageWide lists, so a
@@ -646,9 +645,9 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                                                     "PageWide XL 8000" };
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesPlotters))
             {
-                // The ink argument here is an empty string rather than "Yes" or "No", so plotters
-                // are given no explicit ink setting.
-                api.DefinePrinter(printerinfo, kind: "Plt", "", clrTONERSet: "Yes");
+                // The A4OrA3 argument here is an empty string rather than "Yes" or "No", so plotters
+                // are given no explicit format.
+                api.DefinePrinter(printerinfo, DeviceType: "Plt", "", MonoOrColor: "Yes");
                 return;
             }
             var modelNamesScanners = new string[] { "ScanJet Flow" };
@@ -656,7 +655,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             // apart from the colour flag that may have been set from the model name above.
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesScanners))
             {
-                api.DefinePrinter(printerinfo, kind: "Scn", clrINKSet: "No", clrTONERSet: "Yes");
+                api.DefinePrinter(printerinfo, DeviceType: "Scn", A4OrA3: "No", MonoOrColor: "Yes");
                 return;
             }
         }

@@ -564,10 +564,10 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                         // Hand-built JSON: only calculation_method is written with delimiter
                         // false, so it closes the inner object cleanly.
                         printerSettings += "{";
-                        printerSettings += Quaberel.DataCollectionIntelligence.Functions.JsonHelper.JsonFormat(key: "schema_type", value: "konica minolta", delimiter: true);
-                        printerSettings += Quaberel.DataCollectionIntelligence.Functions.JsonHelper.JsonFormat(key: "schema_version", value: "1.0", delimiter: true);
+                        printerSettings += Quaberel.DataCollectionIntelligence.Functions.JsonHelper.JsonFormat(entry: "schema_type", value: "konica minolta", addComa: true);
+                        printerSettings += Quaberel.DataCollectionIntelligence.Functions.JsonHelper.JsonFormat(entry: "schema_version", value: "1.0", addComa: true);
                         printerSettings += "\"device_settings\":{";
-                        printerSettings += Quaberel.DataCollectionIntelligence.Functions.JsonHelper.JsonFormat(key: "calculation_method", value: Quaberel.DataCollectionIntelligence.Functions.CalculationMethodType.GetKMCalculationMethod(oidNumber), delimiter: false);
+                        printerSettings += Quaberel.DataCollectionIntelligence.Functions.JsonHelper.JsonFormat(entry: "calculation_method", value: Quaberel.DataCollectionIntelligence.Functions.CalculationMethodType.GetKMCalculationMethod(oidNumber), addComa: false);
                         printerSettings += "}";
                         printerSettings += "}";
 

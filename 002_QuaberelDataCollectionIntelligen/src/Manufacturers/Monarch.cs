@@ -569,7 +569,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 {
                     this.TTrace.Log(TTraceLevel.INFO, string.Format("[{0}] - [{1}] - [{2}] - [{3}]", ipIndex, this.logManufacturer, "Parts", "Before"));
                 }
-                var pp = api.GetPartsInformation(
+                api.GetPartsInformation(
                     printerinfo,
                     "1.3.6.1.2.1.43.11.1.1.6.1", // descripción
                     "1.3.6.1.2.1.43.11.1.1.8.1", // max

@@ -74,7 +74,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             printerinfo.PrinterModelNumber = api.GetPrinterModelNumber(modelnumber_oidname);
 
             string firmware_oidname = "";
-            printerinfo.FirmwareVersion = api.GetFirmwareVersion(firmware_oidname);
+            printerinfo.FirmwareVersion = api.GetFirmwareVersion(firmware_oidname, "", "", "");
 
             string location_oidname = "";
             string location_backupoid = "";

@@ -1583,7 +1583,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             // The full supply table is also matched by keyword and added to jsonSupplyRoot
             // alongside the per-colour entries written by GetSupplyLevelOce.
             var listSupply = parser.GetSuppliesByKeywordMatching(printerinfo, supplyDescrOid, supplyMaxOid, supplyCurOid, null, null, null, null,
-                unitOid: null, classOid: null, typeOid: null, consoleDisplayOid: null);
+                null, null, null, null);
             SuppliesMapper mapper = new SuppliesMapper();
             mapper.MapToJsonSupply(listSupply, jsonSupplyRoot);
 

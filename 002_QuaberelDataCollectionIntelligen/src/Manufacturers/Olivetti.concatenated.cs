@@ -1496,12 +1496,12 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             var parser = new Quaberel.DataCollectionIntelligence.Manufacturers.Services.SuppliesParser(TTrace, api);
 
             var supplies = parser.GetSuppliesByKeywordMatching(printerinfo,
-                descOid: "1.3.6.1.2.1.43.11.1.1.6" ,
-                maxOid: "1.3.6.1.2.1.43.11.1.1.8" ,
-                curOid: "1.3.6.1.2.1.43.11.1.1.9",
-                themax: null, thecur: null,
-                maxOid1: null, maxOid2: null,
-                curOid1: null, curOid2: null
+                "1.3.6.1.2.1.43.11.1.1.6" ,
+                "1.3.6.1.2.1.43.11.1.1.8" ,
+                "1.3.6.1.2.1.43.11.1.1.9",
+                null, null,
+                null, null,
+                null, null
             );
 
             var mapped = new Quaberel.DataCollectionIntelligence.Manufacturers.Services.SuppliesMapper();

@@ -757,14 +757,14 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             // found above. Its result is added to jsonSupplyRoot.
             var parser = new Services.SuppliesParser(TTrace,api);
             var supplies = parser.GetSuppliesByKeywordMatching(printerinfo,
-                                                     supplyDescriptionRoot: "1.3.6.1.2.1.43.11.1.1.6",
-                                                     supplyAccumulatedQtyRoot: "1.3.6.1.2.1.43.11.1.1.8",
-                                                                supplyQtyRoot: "1.3.6.1.2.1.43.11.1.1.9",
-                                                             lifeCounterRoot: null,
-                                                      lifeCounterInitialRoot: null,
-                                                                    ssbRoot: null,
-                                                                     snbRoot: null,
-                                                                    timeRoot: null
+                                                     "1.3.6.1.2.1.43.11.1.1.6",
+                                                     "1.3.6.1.2.1.43.11.1.1.8",
+                                                                "1.3.6.1.2.1.43.11.1.1.9",
+                                                             null,
+                                                      null,
+                                                                    null,
+                                                                     null,
+                                                                    null
                                                                     );
             // Mapping to JSON
             var mapper = new Services.SuppliesMapper();

@@ -806,14 +806,14 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             if (ModelMatcher.ModelStartsWith(printerinfo, modelMonoLaser))
                 api.DefinePrinter(printerinfo, "Mfp", "No");
 
-            // Fax and scanner are both set to "No" for every model in these lists.
+            // DefinePrinter has no fax or scanner trait, so for these lists it changes nothing.
             string[] modelHasFax = ["M7100DW", "BM5100ADW", "BM5100FDW", "BP5100DW"];
             if (ModelMatcher.ModelStartsWith(printerinfo, modelHasFax))
-                api.DefinePrinter(printerinfo, fax: "No");
+                api.DefinePrinter(printerinfo);
             
             string[] modelHasScanner = ["M7100DW", "BM5100ADW", "BM5100FDW", "BP5100DW"];
             if (ModelMatcher.ModelStartsWith(printerinfo, modelHasScanner))
-                api.DefinePrinter(printerinfo, scanner: "No");
+                api.DefinePrinter(printerinfo);
         }
         
         /// <summary>

@@ -2519,9 +2519,9 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers {
 			var suppliesParser = new SuppliesParser(TTrace, api);
 			var parsedSupplies = suppliesParser.GetSuppliesByKeywordMatching(
 			printerinfo,
-			oidDescription: "1.3.6.1.2.1.43.11.1.1.6",
-			oidMaxLevel: "1.3.6.1.2.1.43.11.1.1.8",
-			oidCurLevel: "1.3.6.1.2.1.43.11.1.1.9");
+			"1.3.6.1.2.1.43.11.1.1.6",
+			"1.3.6.1.2.1.43.11.1.1.8",
+			"1.3.6.1.2.1.43.11.1.1.9");
 
 			var mapper = new SuppliesMapper();
 			mapper.MapToJsonSupply(parsedSupplies, this.jsonSupplyRoot);

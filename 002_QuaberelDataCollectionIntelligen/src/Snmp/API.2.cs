@@ -259,7 +259,6 @@ namespace Quaberel.DataCollectionIntelligence.Snmp
                 inf.NetworkSupport.value = "Yes";
                 inf.NetworkSupport.origin = Origin.SetStaticOrigin();
 
-#if MANUFACTURERS // brand dispatch: built once src/Manufacturers is in the project (next issue); remove this #if/#endif pair then
                 // Only an exact "Generic", ignoring case, goes to the Generic reader. Longer
                 // "Generic ..." model names were rewritten above, or they fall through to the
                 // later branches.
@@ -1232,7 +1231,6 @@ namespace Quaberel.DataCollectionIntelligence.Snmp
                 if (withTrace) TTrace.Log(TTraceLevel.INFO, string.Format("[{0}] - [{1}]", ipIndex, "End Scan"));
                 snmpCollector.EndCollect();
                 return inf;
-#endif
             }
             catch (Exception ex)
             {

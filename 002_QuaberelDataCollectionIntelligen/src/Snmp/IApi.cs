@@ -26,12 +26,11 @@ public interface IApi
     double ConvertHexaToDoubleForHp(string inputString);
 
     /// <summary>
-    /// The two DefinePrinter overloads differ only by LaserOrOther. A call giving just printerinfo,
-    /// or only the first four arguments, matches both and will not compile. Pass LaserOrOther to
-    /// reach the five-parameter form.
+    /// The two DefinePrinter overloads differ only by LaserOrOther. A call giving all four first
+    /// arguments takes this form; a call giving fewer takes the five-parameter form.
     /// </summary>
-    void DefinePrinter(AuditInfo printerinfo, string? DeviceType = null, string? A4OrA3 = null,
-        string? MonoOrColor = null);
+    void DefinePrinter(AuditInfo printerinfo, string? DeviceType, string? A4OrA3,
+        string? MonoOrColor);
 
     void DefinePrinter(AuditInfo printerinfo, string? DeviceType = null, string? A4OrA3 = null,
         string? MonoOrColor = null, string? LaserOrOther = null);

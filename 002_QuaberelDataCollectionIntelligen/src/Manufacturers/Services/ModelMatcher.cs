@@ -18,7 +18,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services
         /// Case-insensitive prefix match; null or empty entries are skipped so they never match
         /// every model. The model value itself must not be null.
         /// </summary>
-        public static bool ModelStartsWith(AuditInfo printerInfo, string[] gammes)
+        public static bool ModelStartsWith(AuditInfo printerInfo, params string[] gammes)
         {
             var model = printerInfo.PrinterModel.value.ToUpper();
             foreach (var currentGamme in gammes)
@@ -39,7 +39,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services
         /// <summary>
         /// Substring match, looser than ModelStartsWith: "100" also matches "X1000".
         /// </summary>
-        public static bool ModelContains(AuditInfo printerInfo, string[] gammes)
+        public static bool ModelContains(AuditInfo printerInfo, params string[] gammes)
         {
             var model = printerInfo.PrinterModel.value.ToUpper();
             foreach (var currentGamme in gammes)
@@ -60,7 +60,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services
             return printerInfo.PrinterModel.value.ToUpper() == model.ToUpper();
         }
 
-        public static bool ModelEquals(AuditInfo printerInfo, string[] gammes)
+        public static bool ModelEquals(AuditInfo printerInfo, params string[] gammes)
         {
             var model = printerInfo.PrinterModel.value.ToUpper();
             foreach (var currentGamme in gammes)

@@ -26,27 +26,27 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
         {
             //Set Typology
             if (ModelMatcher.ModelStartsWith(printerinfo, _mfpModels))
-                api.DefinePrinter(printerinfo, typology: "Mfp");
+                api.DefinePrinter(printerinfo, DeviceType: "Mfp");
         }
 
         public void SetFormat(IApi api, AuditInfo printerinfo)
         {
             //Set Format
             if (ModelMatcher.ModelStartsWith(printerinfo, _a4Models))
-                api.DefinePrinter(printerinfo, format: "No");
+                api.DefinePrinter(printerinfo, A4OrA3: "No");
 
             if (ModelMatcher.ModelStartsWith(printerinfo, _a3Models))
-                api.DefinePrinter(printerinfo, format: "Yes");
+                api.DefinePrinter(printerinfo, A4OrA3: "Yes");
         }
 
         public void SetColorSupport(IApi api, AuditInfo printerinfo)
         {
             //Set Color Support
             if (ModelMatcher.ModelStartsWith(printerinfo, _monoModels))
-                api.DefinePrinter(printerinfo, color: "No");
+                api.DefinePrinter(printerinfo, MonoOrColor: "No");
 
             if (ModelMatcher.ModelStartsWith(printerinfo, _colorModels))
-                api.DefinePrinter(printerinfo, color: "Yes");
+                api.DefinePrinter(printerinfo, MonoOrColor: "Yes");
         }
 
         public void SetDuplexSupport(IApi api, AuditInfo printerinfo)

@@ -168,7 +168,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
                         origins.Add($"({accumulator.origin})");
                     }
 
-                    counter.Key.origin = Origin.SetCalcOrigin(string.Join('+', origins.ToArray()));
+                    counter.Key.origin = Origin.SetCalcOrigin(string.Join("+", origins.ToArray()));
                 }
             }
         }
