@@ -56,7 +56,7 @@ namespace Quaberel.DataCollectionIntelligence.Snmp
                 if (withTrace) TTrace.Log(TTraceLevel.INFO, string.Format("[{0}] - [{1}] - [{2}] - [{3}]", ipIndex, "GetOidHexString", "1.3.6.1.4.1.11.2.3.9.1.1.7.0", "Before"));
 
                 // Appel SNMP oid manufacturer décodage HEX ASCII
-                s = Manufacturers.Functions.ByteArrayToString(Manufacturers.Functions.HexStringToByteArray(GetOidHexString("1.3.6.1.4.1.11.2.3.9.1.1.7.0"), true)).Replace("\n", " ");
+                s = Functions.Functions.ByteArrayToString(Functions.Functions.HexStringToByteArray(GetOidHexString("1.3.6.1.4.1.11.2.3.9.1.1.7.0"), true)).Replace("\n", " ");
 
                 if (withTrace) TTrace.Log(TTraceLevel.INFO, string.Format("[{0}] - [{1}] - [{2}] - [{3}] - Result [{4}]", ipIndex, "GetOidHexString", "1.3.6.1.4.1.11.2.3.9.1.1.7.0", "After", s));
 
