@@ -148,7 +148,7 @@ namespace QUABEREL.Update
             }
 
             // get agent version
-            FileVersionInfo myFileVersionInfo = FileVersionInfo.GetVersionInfo(sPathAbsolute + "\\kpaxagent.exe");
+            FileVersionInfo myFileVersionInfo = FileVersionInfo.GetVersionInfo(sPathAbsolute + "\\QUABERELAgent.exe");
             objServiceUpdater.CurrentVersion = new Version(myFileVersionInfo.FileVersion);
 
             int majorVersion = myFileVersionInfo.FileMajorPart;

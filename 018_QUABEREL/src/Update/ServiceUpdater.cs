@@ -1,10 +1,10 @@
-using QUABEREL.Communication.Services;
 using Quaberel.DataCollectionIntelligence.Functions;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.IO.Compression;
 using System.Net;
 using System.Net.Cache;
 using System.Reflection;
@@ -565,7 +565,7 @@ namespace QUABEREL.Update
                             appTrace.Write(TypeTrace.INFORMATION, $"Extract file {filePath}");
 
                             //Get full path
-                            if (string.IsNullOrWhiteSpace(filePath) && entry.FullName.EndsWith('/'))
+                            if (string.IsNullOrWhiteSpace(filePath) && entry.FullName.EndsWith("/"))
                             {
                                 // this is directory, already exists (we create from parent)
                                 continue;
@@ -1082,6 +1082,13 @@ namespace QUABEREL.Update
                 try
                 {
                     sInstallerPath = DownloadInstaller();
+
+                    // the automatic update starts the run file itself (the Agent asks first and starts it)
+                    if (m_bAutomaticUpdate && !string.IsNullOrEmpty(sInstallerPath))
+                    {
+                        appTrace.Write(TypeTrace.INFORMATION, $"Start run file {sInstallerPath}");
+                        Process.Start(Path.Combine(sPathAbsolute, sInstallerPath));
+                    }
                 }
                 catch (Exception ex)
                 {
