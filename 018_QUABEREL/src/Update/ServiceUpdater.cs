@@ -551,7 +551,7 @@ namespace QUABEREL.Update
                 {
                     appTrace.Write(TypeTrace.INFORMATION, $"Start uncompress zip file {cz.zipFileName}");
                     string archiveFileName = sPathUpdate + "\\" + cz.zipFileName;
-                    string destinationFolder = sPathUpdate;
+                    string destinationFolder = Path.GetFullPath(sPathUpdate);
 
                     if (!destinationFolder.EndsWith(Path.DirectorySeparatorChar.ToString(), StringComparison.Ordinal))
                         destinationFolder += Path.DirectorySeparatorChar;
