@@ -1,5 +1,4 @@
 using Quaberel.DataCollectionIntelligence.Functions;
-using Quaberel.DataCollectionIntelligence.Params;
 using Quaberel.DataCollectionIntelligence.Snmp;
 using QUABEREL.Config;
 using System;
