@@ -142,10 +142,10 @@ namespace CSnmp
         }
 
         /// <summary>
-        /// Decodes a received message, checking its MAC and decrypting it with the parameters'
-        /// secrets when its flags say so.
+        /// Decodes a received reply to the given message, checking its MAC and decrypting it with
+        /// the parameters' secrets when its flags say so; null for a reply to another message.
         /// </summary>
-        internal static SnmpV3Packet Decode(byte[] data, int length, SecureAgentParameters parameters)
+        internal static SnmpV3Packet Decode(byte[] data, int length, SecureAgentParameters parameters, int expectedMessageId)
         {
             SnmpV3Packet packet = new SnmpV3Packet();
             BerReader reader = new BerReader(data, 0, length);
@@ -155,6 +155,9 @@ namespace CSnmp
 
             reader.ReadHeader(AsnType.SEQUENCE);
             packet.MessageId = reader.ReadInteger();
+            // Replies to other messages are not looked into.
+            if (packet.MessageId != expectedMessageId)
+                return null;
             packet.MaxMessageSize = reader.ReadInteger();
             byte[] flags = reader.ReadOctets(AsnType.OCTETSTRING);
             if (flags.Length != 1)

@@ -128,8 +128,8 @@ namespace CSnmp
             {
                 if (SnmpPacket.PeekVersion(data, length) != SnmpVersion.Ver3)
                     return null;
-                SnmpV3Packet reply = SnmpV3Packet.Decode(data, length, parameters);
-                if (reply.MessageId != messageId)
+                SnmpV3Packet reply = SnmpV3Packet.Decode(data, length, parameters, messageId);
+                if (reply == null)
                     return null;
                 // A request that was authenticated accepts unauthenticated Reports only.
                 if (authenticated && !reply.Authenticated && reply.Pdu.Type != PduType.Report)
@@ -193,6 +193,11 @@ namespace CSnmp
                         if (reply != null)
                             return reply;
                     }
+                    catch (SnmpException e) when (e.Result == AsyncRequestResult.AuthenticationError)
+                    {
+                        // A reply to this very message that fails authentication: wrong secret.
+                        throw;
+                    }
                     catch (SnmpException e)
                     {
                         lastError = e;
@@ -203,10 +208,8 @@ namespace CSnmp
                     }
                 }
             }
-            if (lastError != null && lastError.Result == AsyncRequestResult.AuthenticationError)
-                throw lastError;
-            throw new SnmpException("No reply from " + peer + " after " + (Math.Max(0, Retries) + 1) + " tries",
-                AsyncRequestResult.Timeout);
+            throw new SnmpException("No reply from " + peer + " after " + (Math.Max(0, Retries) + 1) + " tries"
+                + (lastError != null ? " (" + lastError.Message + ")" : ""), AsyncRequestResult.Timeout);
         }
 
         public void Close()
