@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using CSnmp;
 using Microsoft.Extensions.DependencyInjection;
 using Quaberel.DataCollectionIntelligence;
@@ -6,12 +5,14 @@ using Quaberel.DataCollectionIntelligence.Models;
 using Quaberel.DataCollectionIntelligence.PrintMib.Enums;
 using Quaberel.DataCollectionIntelligence.PrintMib.Services;
 using Quaberel.DataCollectionIntelligence.Snmp;
+using Quaberel.Tests.Support;
 using Xunit;
 
 namespace Quaberel.Tests;
 
 /// <summary>
-/// One snmpsim printer (stubs/printers/api) on 127.0.0.21 for the whole class.
+/// One snmpsim printer (stubs/printers/api, community and v3 context "public") on 127.0.0.21 for
+/// the whole class, with an authPriv v3 user.
 /// </summary>
 public class ApiPrinterFixture : IDisposable
 {
@@ -20,11 +21,12 @@ public class ApiPrinterFixture : IDisposable
     public const string V3AuthKey = "authpass123";
     public const string V3PrivKey = "privpass123";
 
-    private readonly TempSnmpSim sim;
+    private readonly SnmpSim sim;
 
     public ApiPrinterFixture()
     {
-        sim = TempSnmpSim.Start(Address, "api", V3User, V3AuthKey, V3PrivKey);
+        sim = new SnmpSim(Path.Combine(SnmpSim.PrintersDir, "api"), new[] { Address },
+            new SnmpSim.V3User { Name = V3User, AuthProto = "SHA", AuthKey = V3AuthKey, PrivProto = "AES", PrivKey = V3PrivKey });
     }
 
     public void Dispose() => sim.Dispose();
@@ -193,41 +195,5 @@ public class ManipulateMetersTests
         api.ManipulateMeters("No", "Yes", total, mono, color, "EngineCount", "TotalMono", "TotalColor");
         Assert.Equal(10, mono.value);
         Assert.Equal(20, color.value);
-    }
-}
-
-/// <summary>Temporary: replaced by tests/Support/SnmpSim.cs once the csnmp branch has it.</summary>
-internal sealed class TempSnmpSim : IDisposable
-{
-    private Process process;
-    private string work;
-
-    public static TempSnmpSim Start(string address, string printer, string user, string authKey, string privKey)
-    {
-        var sim = new TempSnmpSim();
-        sim.work = Path.Combine(Path.GetTempPath(), "h002sim-" + Guid.NewGuid().ToString("N"));
-        string data = Path.Combine(sim.work, "data");
-        string cache = Path.Combine(sim.work, "cache");
-        Directory.CreateDirectory(data);
-        Directory.CreateDirectory(cache);
-        Process.Start("chmod", "-R 777 " + sim.work).WaitForExit();
-        string root = AppDomain.CurrentDomain.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(root, "stubs"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
-        foreach (string f in Directory.GetFiles(Path.Combine(root, "stubs", "printers", printer), "*.snmprec"))
-            File.Copy(f, Path.Combine(data, Path.GetFileName(f)));
-        var psi = new ProcessStartInfo("snmpsimd",
-            $"--data-dir={data} --cache-dir={cache} --agent-udpv4-endpoint={address}:161 --v3-user={user} --v3-auth-key={authKey} --v3-auth-proto=SHA --v3-priv-key={privKey} --v3-priv-proto=AES --process-user=nobody --process-group=nogroup --logging-method=null")
-        { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true };
-        sim.process = Process.Start(psi);
-        sim.process.BeginErrorReadLine();
-        sim.process.BeginOutputReadLine();
-        Thread.Sleep(3000);
-        return sim;
-    }
-
-    public void Dispose()
-    {
-        try { if (!process.HasExited) { process.Kill(); process.WaitForExit(5000); } } catch { }
-        try { Directory.Delete(work, true); } catch { }
     }
 }
