@@ -57,10 +57,11 @@ namespace CSnmp
             return result;
         }
 
-        /// <summary>True when other lies strictly below this Oid in the tree.</summary>
+        /// <summary>True when other is this Oid or lies below it in the tree (a Get reply for
+        /// the same OID counts, as ExistExactOid expects).</summary>
         public bool IsRootOf(Oid other)
         {
-            if ((object)other == null || other.arcs.Length <= arcs.Length)
+            if ((object)other == null || other.arcs.Length < arcs.Length)
                 return false;
             for (int i = 0; i < arcs.Length; i++)
                 if (arcs[i] != other.arcs[i])

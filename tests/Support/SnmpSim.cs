@@ -150,7 +150,7 @@ public sealed class SnmpSim : IDisposable
     {
         try
         {
-            return string.Join(Environment.NewLine, File.ReadAllLines(LogFile).Reverse().Take(5).Reverse());
+            return string.Join(Environment.NewLine, Enumerable.Reverse(File.ReadAllLines(LogFile)).Take(5).Reverse());
         }
         catch (IOException)
         {
