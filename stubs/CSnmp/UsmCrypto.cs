@@ -22,6 +22,7 @@ namespace CSnmp
                 case AuthenticationDigests.MD5: return MD5.Create();
                 case AuthenticationDigests.SHA1: return SHA1.Create();
                 case AuthenticationDigests.SHA256: return SHA256.Create();
+                case AuthenticationDigests.SHA384: return SHA384.Create();
                 case AuthenticationDigests.SHA512: return SHA512.Create();
                 default: throw new SnmpException("No authentication digest", AsyncRequestResult.AuthenticationError);
             }
@@ -34,6 +35,7 @@ namespace CSnmp
                 case AuthenticationDigests.MD5: return new HMACMD5(key);
                 case AuthenticationDigests.SHA1: return new HMACSHA1(key);
                 case AuthenticationDigests.SHA256: return new HMACSHA256(key);
+                case AuthenticationDigests.SHA384: return new HMACSHA384(key);
                 case AuthenticationDigests.SHA512: return new HMACSHA512(key);
                 default: throw new SnmpException("No authentication digest", AsyncRequestResult.AuthenticationError);
             }
@@ -47,6 +49,7 @@ namespace CSnmp
                 case AuthenticationDigests.MD5:
                 case AuthenticationDigests.SHA1: return 12;
                 case AuthenticationDigests.SHA256: return 24;
+                case AuthenticationDigests.SHA384: return 32;
                 case AuthenticationDigests.SHA512: return 48;
                 default: return 0;
             }

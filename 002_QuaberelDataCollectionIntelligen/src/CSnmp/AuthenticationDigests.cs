@@ -6,6 +6,7 @@ namespace CSnmp
         MD5 = 1,
         SHA1 = 2,
         SHA256 = 3,
-        SHA512 = 4
+        SHA512 = 4,
+        SHA384 = 5
     }
 }

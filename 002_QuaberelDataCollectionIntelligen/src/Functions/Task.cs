@@ -16,6 +16,8 @@ namespace Quaberel.DataCollectionIntelligence.Functions
         Full = 17,
         Mibwalk = 18,
         Trace = 12,
-        Update= 7
+        Update= 7,
+        // TypeDate of the EULA's date in the Dates table.
+        Eula = 8
     }
 }

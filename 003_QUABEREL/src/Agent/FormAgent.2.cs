@@ -3,19 +3,11 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using QUABEREL.Config;
-using QUABEREL.Lang.Connection;
-using QUABEREL.Lang.Scheduler;
-using QUABEREL.Lang.Update;
-using QUABEREL.Service.Managment;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinGrid;
 using Quaberel.DataCollectionIntelligence.Functions;
-using Quaberel.DataCollectionIntelligence.WmiProbe;
 using QUABEREL.Agent.Messages;
-using Quaberel.DataCollectionIntelligence.Communication;
-using ElmeFen;
-using AgentUpdateFunctions;
 using QUABEREL.Agent;
 
 using System.ServiceProcess;
@@ -24,9 +16,6 @@ using System.Threading;
 using Microsoft.Win32;
 using Quaberel.DataCollectionIntelligence;
 using QUABEREL.Properties;
-using Quaberel.DataCollectionIntelligence.SnmpProbe;
-using EntityQUABEREL;
-using QUABEREL.Utilities;
 
 
 namespace QUABEREL.Agent

@@ -10,7 +10,6 @@ using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.Misc;
-using Infragistics.Shared;
 using System.Timers;
 using QUABEREL.Config;
 using System.Security.Principal;
@@ -20,11 +19,8 @@ using Quaberel.DataCollectionIntelligence.Functions;
 using Quaberel.DataCollectionIntelligence.Models;
 using Quaberel.DataCollectionIntelligence.Manufacturers;
 using QUABEREL.Communication;
-using QUABEREL.Model;
 using QUABEREL.Update;
-using Quaberel.DataCollectionIntelligence.Service;
 using System.Net;
-using Quaberel.DataCollectionIntelligence.Agent;
 using System.Xml;
 
 namespace QUABEREL.Agent
@@ -72,20 +68,8 @@ namespace QUABEREL.Agent
         private System.Windows.Forms.SaveFileDialog SaveDialogQUABERELTools;
 
 
-        /// <summary>
-        /// Variable de trace
-        /// </summary>
-        private AppTrace appTrace;
 
-        /// <summary>
-        /// Fichier du logo
-        /// </summary>
-        private string fileForLogo;
                 
-        /// <summary>
-        /// Variable Api
-        /// </summary>
-        private IApi api;
         #endregion
 
         #region Public members
@@ -128,16 +112,16 @@ namespace QUABEREL.Agent
             saveFileDialog1.Filter = Properties.Resources.TextFilter;
             saveFileDialog1.FileName = mibWalkIP + ".txt";
             saveFileDialog1.InitialDirectory = defaultInitialDirectoryForFileDialogs;
-            DialogResult result = saveFileDialog1.ShowDialog(this);
+            DialogResult dialogResult = saveFileDialog1.ShowDialog(this);
 
-            if (result != DialogResult.OK)
+            if (dialogResult != DialogResult.OK)
                 return;
 
             SnmpParameters param = new SnmpParameters();
 
             if (this.ComboSnmpVersion.SelectedIndex == 2)
             {
-                param.snmpVersion = CSnmp.SnmpVersion.V3;
+                param.snmpVersion = CSnmp.SnmpVersion.Ver3;
                 param.community = String.Empty;
                 param.username = TextUserName.Text;
                 switch (ComboboxAuthentication.SelectedIndex)
@@ -152,14 +136,14 @@ namespace QUABEREL.Agent
                         param.authentication = CSnmp.AuthenticationDigests.SHA256;
                         break;
                     case 1:
-                        param.authentication = CSnmp.AuthenticationDigests.SHA;
+                        param.authentication = CSnmp.AuthenticationDigests.SHA1;
                         break;
                     default:
-                        param.authentication = CSnmp.AuthenticationDigests.NONE;
+                        param.authentication = CSnmp.AuthenticationDigests.None;
                         break;
                 }
                 param.password1 = String.Empty;
-                if (param.authentication != CSnmp.AuthenticationDigests.NONE)
+                if (param.authentication != CSnmp.AuthenticationDigests.None)
                 {
                     param.password1 = TextAuthenticationPassword.Text;
                 }
@@ -178,14 +162,14 @@ namespace QUABEREL.Agent
                         param.protocol = CSnmp.PrivacyProtocols.DES;
                         break;
                     case 1:
-                        param.protocol = CSnmp.PrivacyProtocols.CT56_DES_3;
+                        param.protocol = CSnmp.PrivacyProtocols.TripleDES;
                         break;
                     default:
-                        param.protocol = CSnmp.PrivacyProtocols.NONE;
+                        param.protocol = CSnmp.PrivacyProtocols.None;
                         break;
                 }
                 param.password2 = String.Empty;
-                if (param.protocol != CSnmp.PrivacyProtocols.NONE)
+                if (param.protocol != CSnmp.PrivacyProtocols.None)
                 {
                     param.password2 = TextPrivacyPassword.Text;
                 }
@@ -195,17 +179,17 @@ namespace QUABEREL.Agent
             {
                 if (ComboSnmpVersion.SelectedIndex == 0)
                 {
-                    param.snmpVersion = CSnmp.SnmpVersion.V1;
+                    param.snmpVersion = CSnmp.SnmpVersion.Ver1;
                 }
                 else
                 {
-                    param.snmpVersion = CSnmp.SnmpVersion.V2;
+                    param.snmpVersion = CSnmp.SnmpVersion.Ver2;
                 }
                 param.community = TextMibCommunity.Text;
                 param.username = String.Empty;
-                param.authentication = CSnmp.AuthenticationDigests.NONE;
+                param.authentication = CSnmp.AuthenticationDigests.None;
                 param.password1 = String.Empty;
-                param.protocol = CSnmp.PrivacyProtocols.NONE;
+                param.protocol = CSnmp.PrivacyProtocols.None;
                 param.password2 = String.Empty;
                 param.contextname = String.Empty;
             }
@@ -252,10 +236,10 @@ namespace QUABEREL.Agent
                 tw = new StreamWriter(saveFileDialog1.FileName, false);
                 this.Cursor = Cursors.WaitCursor;
                 api.printerip = mibWalkIP;
-                api.task = Quaberel.DataCollectionIntelligence.Functions.Task.Test;
+                api.task = Quaberel.DataCollectionIntelligence.Functions.Task.Mibwalk;
                 api.G_bAccountPartsAnalyse = true;
                 api.ApplyParameters(param);
-                Quaberel.DataCollectionIntelligence.Snmp.CSnmp.IpAddress ip = new CSnmp.IpAddress(mibWalkIP);
+                CSnmp.IpAddress ip = new CSnmp.IpAddress(mibWalkIP);
 
                 target = new CSnmp.UdpTarget((IPAddress)ip, 161, api.GetSnmpTimeout(), api.GetSnmpRetries());
 
@@ -263,17 +247,17 @@ namespace QUABEREL.Agent
                 CSnmp.Oid oidTmp = (CSnmp.Oid)root.Clone();
                 CSnmp.Pdu pdu = null;
 
-                if (param.snmpVersion == CSnmp.SnmpVersion.V1)
+                if (param.snmpVersion == CSnmp.SnmpVersion.Ver1)
                 {
                     pdu = new CSnmp.Pdu(CSnmp.PduType.GetNext);
                 }
-                if (param.snmpVersion == CSnmp.SnmpVersion.V2)
+                if (param.snmpVersion == CSnmp.SnmpVersion.Ver2)
                 {
                     pdu = new CSnmp.Pdu(CSnmp.PduType.GetBulk);
                     pdu.NonRepeaters = 0;
                     pdu.MaxRepetitions = 5;
                 }
-                if (param.snmpVersion == CSnmp.SnmpVersion.V3)
+                if (param.snmpVersion == CSnmp.SnmpVersion.Ver3)
                 {
                     pdu = new CSnmp.Pdu(CSnmp.PduType.Get);
                     pdu.VbList.Clear();
@@ -479,11 +463,11 @@ namespace QUABEREL.Agent
                 
                 IApi myApi = api;
                 myApi.printerip = mibWalkIP;
-                myApi.task = Quaberel.DataCollectionIntelligence.Functions.Task.Test;
+                myApi.task = Quaberel.DataCollectionIntelligence.Functions.Task.Mibwalk;
                 myApi.G_bAccountPartsAnalyse = true;
                 api.ApplyParameters(param);
 
-                manufacturer = Quaberel.DataCollectionIntelligence.Manufacturers.Functions.ByteArrayToString(Quaberel.DataCollectionIntelligence.Manufacturers.Functions.HexStringToByteArray(myApi.GetOidHexString("1.3.6.1.4.1.11.2.3.9.1.1.7.0"), true)).Replace("\n", " ");
+                manufacturer = Quaberel.DataCollectionIntelligence.Functions.Functions.ByteArrayToString(Quaberel.DataCollectionIntelligence.Functions.Functions.HexStringToByteArray(myApi.GetOidHexString("1.3.6.1.4.1.11.2.3.9.1.1.7.0"), true)).Replace("\n", " ");
                 if (manufacturer.ToUpper().Contains("MFG:HP;") || manufacturer.ToUpper().Contains("MFG:HEWLETT-PACKARD;"))
                 {
                     manufacturer = "HP";

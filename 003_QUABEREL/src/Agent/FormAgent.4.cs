@@ -199,7 +199,7 @@ namespace QUABEREL.Agent
                     "",
                     DefaultableBoolean.Default
                 );
-            if (text2 == Quaberel.DataCollectionIntelligence.Functions.Task.TaskDiscoveryTimeInterval.ToString())
+            if (text2 == Quaberel.DataCollectionIntelligence.Functions.Task.Discovery.ToString())
             {
                 text = ((UltraComboEditor)sender).SelectedItem.DataValue
                     .ToString();
@@ -264,7 +264,7 @@ namespace QUABEREL.Agent
                     LabelScheduleDiscovery.Visible = true;
                 }
             }
-            if (text2 == Quaberel.DataCollectionIntelligence.Functions.Task.TaskMeters.ToString())
+            if (text2 == Quaberel.DataCollectionIntelligence.Functions.Task.Meters.ToString())
             {
                 text = ((UltraComboEditor)sender).SelectedItem.DataValue
                     .ToString();
@@ -315,7 +315,7 @@ namespace QUABEREL.Agent
                     LabelScheduleMeters.Visible = true;
                 }
             }
-            if (text2 == Quaberel.DataCollectionIntelligence.Functions.Task.TaskSupply.ToString())
+            if (text2 == Quaberel.DataCollectionIntelligence.Functions.Task.Supply.ToString())
             {
                 text = ((UltraComboEditor)sender).SelectedItem.DataValue
                     .ToString();
@@ -379,7 +379,7 @@ namespace QUABEREL.Agent
                     LabelScheduleSupply.Visible = true;
                 }
             }
-            if (text2 == Quaberel.DataCollectionIntelligence.Functions.Task.TaskParts.ToString())
+            if (text2 == Quaberel.DataCollectionIntelligence.Functions.Task.Parts.ToString())
             {
                 text = ((UltraComboEditor)sender).SelectedItem.DataValue
                     .ToString();
@@ -432,7 +432,7 @@ namespace QUABEREL.Agent
                     LabelScheduleParts.Visible = true;
                 }
             }
-            if (text2 == Quaberel.DataCollectionIntelligence.Functions.Task.TaskAlert.ToString())
+            if (text2 == Quaberel.DataCollectionIntelligence.Functions.Task.Alert.ToString())
             {
                 text = ((UltraComboEditor)sender).SelectedItem.DataValue
                     .ToString();
@@ -494,7 +494,7 @@ namespace QUABEREL.Agent
                     LabelScheduleAlert.Visible = true;
                 }
             }
-            if (text2 == Quaberel.DataCollectionIntelligence.Functions.Task.TaskUpdate.ToString())
+            if (text2 == Quaberel.DataCollectionIntelligence.Functions.Task.Update.ToString())
             {
                 text = ((UltraComboEditor)sender).SelectedItem.DataValue
                     .ToString();

@@ -14,6 +14,7 @@ using QUABEREL.Communication;
 namespace QUABEREL.Agent
 {
     using ElmeFen = QUABEREL.Communication.ElmeFen;
+    using ServiceInstaller = QUABEREL.Update.ServiceInstaller;
     public partial class FormAgent : Form
     {
         private Infragistics.Win.UltraWinEditors.UltraCheckEditor CheckScheduleAlert;
@@ -89,20 +90,6 @@ namespace QUABEREL.Agent
         private Infragistics.Win.UltraWinToolTip.UltraToolTipManager ultraToolTipManager1;
 
         private Infragistics.Win.UltraWinEditors.UltraComboEditor comboNetworkCard;
-
-        private string sAgentId;
-
-        private string sPukCode;
-
-        private readonly string sBelveRixName;
-
-        private readonly string sBelveRixExe;
-
-        private Quaberel.DataCollectionIntelligence.Functions.AppTrace appTrace;
-
-        private string fileForLogo;
-
-        private ActiveServer activeServer;
 
         /// <summary>
         /// Path of the file the service writes its test result to. It is static, so every instance
@@ -355,7 +342,7 @@ namespace QUABEREL.Agent
             if (ButtonServiceInstall.Text == Properties.Resources.ButtonInstall)
             {
                 Cursor = Cursors.WaitCursor;
-                ServiceInstaller.Install(sBelveRixExe, sBelveRixName, "BelveRix.install.log");
+                ServiceInstaller.Install(sBelveRixExe, "BelveRix.install.log");
                 // Refresh the status once right after the call so the buttons reflect the change
                 // at once. Then wait for the target state and refresh again with the settled
                 // status.
@@ -367,7 +354,7 @@ namespace QUABEREL.Agent
             else
             {
                 Cursor = Cursors.WaitCursor;
-                ServiceInstaller.Uninstall(sBelveRixName);
+                ServiceInstaller.Uninstall(sBelveRixExe, "BelveRix.install.log");
                 FunctionService.CheckServiceStatus(sBelveRixName, TextServiceStatus, ButtonServiceInstall, ButtonServiceStart, ButtonServiceRefresh);
                 Cursor = Cursors.Default;
             }

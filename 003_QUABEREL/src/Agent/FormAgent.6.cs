@@ -30,6 +30,7 @@ using QUABEREL.ElmeFen;
 namespace QUABEREL.Agent
 {
     using ElmeFen = QUABEREL.Communication.ElmeFen;
+    using ServiceInstaller = QUABEREL.Update.ServiceInstaller;
     public partial class FormAgent : System.Windows.Forms.Form
     {
         //saving settings...
@@ -660,7 +661,7 @@ namespace QUABEREL.Agent
                     this.Cursor = Cursors.WaitCursor;
                     // After installing, the code waits until the service reports Stopped, so the
                     // status switch below takes the Stopped branch and offers to start it.
-                    ServiceInstaller.Install(sBelveRixExe, sBelveRixName, "BelveRix.install.log");
+                    ServiceInstaller.Install(sBelveRixExe, "BelveRix.install.log");
                     FunctionService.CheckServiceStatus(sBelveRixName, TextServiceStatus, ButtonServiceInstall, ButtonServiceStart, ButtonServiceRefresh);
                     FunctionService.WaitForServiceStatus(sBelveRixName, ServiceControllerStatus.Stopped);
                     FunctionService.CheckServiceStatus(sBelveRixName, TextServiceStatus, ButtonServiceInstall, ButtonServiceStart, ButtonServiceRefresh);

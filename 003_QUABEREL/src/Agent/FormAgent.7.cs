@@ -3,18 +3,15 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using System.Windows.Forms;
-using Infragistics.Shared;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.Misc;
-using Infragistics.Win.Layout;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinMaskedEdit;
 using Infragistics.Win.UltraWinDataSource;
 using Infragistics.Win.UltraWinGrid;
 using QUABEREL.Communication;
 using QUABEREL.Config;
-using QUABEREL.Update;
 using QUABEREL.Agent.Messages;
 using Quaberel.DataCollectionIntelligence.Functions;
 using Microsoft.Win32;
@@ -23,7 +20,6 @@ using System.ServiceProcess;
 using System.Net;
 using System.IO;
 using CSnmp;
-using Quaberel.DataCollectionIntelligence.Localization;
 
 namespace QUABEREL.Agent
 {
@@ -841,7 +837,7 @@ namespace QUABEREL.Agent
                 if (sEncryptionAlgorithm == PrivacyProtocols.AES192.ToString()) objSecurity.protocol = PrivacyProtocols.AES192.ToString();
                 if (sEncryptionAlgorithm == PrivacyProtocols.AES256.ToString()) objSecurity.protocol = PrivacyProtocols.AES256.ToString();
                 if (sEncryptionAlgorithm == PrivacyProtocols.DES.ToString()) objSecurity.protocol = PrivacyProtocols.DES.ToString();
-                if (sEncryptionAlgorithm == PrivacyProtocols.TDES.ToString()) objSecurity.protocol = PrivacyProtocols.TDES.ToString();
+                if (sEncryptionAlgorithm == PrivacyProtocols.TripleDES.ToString()) objSecurity.protocol = PrivacyProtocols.TripleDES.ToString();
             }
             else
             {

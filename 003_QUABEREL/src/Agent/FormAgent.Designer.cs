@@ -12,7 +12,6 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTabControl;
-using Infragistics.Win.UltraWinTabs;
 using QUABEREL.Agent;
 using QUABEREL.Agent.Classes;
 using QUABEREL.Agent.Functions;
@@ -122,13 +121,13 @@ namespace QUABEREL.Agent
             FileHelper.CreateFolder(pathLogFiles);
             FileHelper.CreateFolder(pathArchivesFiles);
             FileHelper.CreateFolder(pathConfig);
-            FileHelper.CreateFolder(pathArchivesFiles + "\\" + Task.SENDCOUNTERS.ToString());
-            FileHelper.CreateFolder(pathArchivesFiles + "\\" + Task.SENDSUPPLIES.ToString());
-            FileHelper.CreateFolder(pathArchivesFiles + "\\" + Task.SENDPARTS.ToString());
-            FileHelper.CreateFolder(pathArchivesFiles + "\\" + Task.SENDALERTS.ToString());
-            FileHelper.CreateFolder(pathArchivesFiles + "\\" + Task.SENDGENERICINFORMATION.ToString());
-            FileHelper.CreateFolder(pathArchivesFiles + "\\" + Task.SENDLOGFILES.ToString());
-            FileHelper.CreateFolder(pathArchivesFiles + "\\" + Task.SENDCOUNTERSDELTA.ToString());
+            FileHelper.CreateFolder(pathArchivesFiles + "\\" + Task.Meters.ToString());
+            FileHelper.CreateFolder(pathArchivesFiles + "\\" + Task.Supply.ToString());
+            FileHelper.CreateFolder(pathArchivesFiles + "\\" + Task.Parts.ToString());
+            FileHelper.CreateFolder(pathArchivesFiles + "\\" + Task.Alert.ToString());
+            FileHelper.CreateFolder(pathArchivesFiles + "\\" + Task.Full.ToString());
+            FileHelper.CreateFolder(pathArchivesFiles + "\\" + Task.Trace.ToString());
+            FileHelper.CreateFolder(pathArchivesFiles + "\\" + Task.Meters.ToString());
 
             isLaunched = false;
 
@@ -295,7 +294,7 @@ namespace QUABEREL.Agent
                     //If a date is selected on the server
                     if (remoteDate != new DateTime(1900, 1, 1, 0, 0, 0))
                     {
-                        var sLocalDate = quaberelLastDate.GetLastDate((int)Task.SENDEULA);
+                        var sLocalDate = quaberelLastDate.GetLastDate((int)Task.Eula);
                         if (!string.IsNullOrEmpty(sLocalDate))
                         {
                             try
@@ -349,7 +348,7 @@ namespace QUABEREL.Agent
                             //If a date is selected on the server
                             if (remoteDate != new DateTime(1900, 1, 1, 0, 0, 0))
                             {
-                                quaberelLastDate.SetLastDate((int)Task.SENDEULA, remoteDate.ToString());
+                                quaberelLastDate.SetLastDate((int)Task.Eula, remoteDate.ToString());
                                 //Sometimes window access error occurred while writing
                                 try
                                 {
@@ -610,12 +609,12 @@ namespace QUABEREL.Agent
 
             FormMainComponents();
 
-            ComboScheduleIntervalMeters.Tag = Task.SENDCOUNTERS.ToString();
-            ComboScheduleIntervalSupply.Tag = Task.SENDSUPPLIES.ToString();
-            ComboScheduleIntervalParts.Tag = Task.SENDPARTS.ToString();
-            ComboScheduleIntervalAlert.Tag = Task.SENDALERTS.ToString();
-            ComboScheduleIntervalDiscovery.Tag = Task.SENDDISCOVERY.ToString();
-            ComboScheduleIntervalUpdate.Tag = Task.SENDCONFIGURATION.ToString();
+            ComboScheduleIntervalMeters.Tag = Task.Meters.ToString();
+            ComboScheduleIntervalSupply.Tag = Task.Supply.ToString();
+            ComboScheduleIntervalParts.Tag = Task.Parts.ToString();
+            ComboScheduleIntervalAlert.Tag = Task.Alert.ToString();
+            ComboScheduleIntervalDiscovery.Tag = Task.Discovery.ToString();
+            ComboScheduleIntervalUpdate.Tag = Task.Update.ToString();
 
 
             //Initialize the interface color scheme
@@ -652,7 +651,7 @@ namespace QUABEREL.Agent
                     string sNow = dtNow.ToString("yyyy-MM-dd HH:mm:ss");
 
                     var quaberelDate = new QUABERELConfLastDate(appTrace);
-                    quaberelDate.SetLastDate((int)Task.SENDCONFIGURATION, sNow);
+                    quaberelDate.SetLastDate((int)Task.Update, sNow);
 
                     try {
                         var quaberelComm = new ElmeFen(appTrace);

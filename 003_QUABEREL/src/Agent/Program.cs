@@ -46,22 +46,22 @@ internal static class Program
 
                     if (pageName == "Communication".ToUpper())
                     {
-                        pageToView = (int)FormMain.PageView.Communication;
+                        pageToView = (int)FormAgent.PageView.Communication;
                     }
 
                     if (pageName == "Parameters".ToUpper())
                     {
-                        pageToView = (int)FormMain.PageView.Configuration;
+                        pageToView = (int)FormAgent.PageView.Configuration;
                     }
 
                     if (pageName == "Schedulers".ToUpper())
                     {
-                        pageToView = (int)FormMain.PageView.Scheduling;
+                        pageToView = (int)FormAgent.PageView.Scheduling;
                     }
 
                     if (pageName == "Service".ToUpper())
                     {
-                        pageToView = (int)FormMain.PageView.Service;
+                        pageToView = (int)FormAgent.PageView.Service;
                     }
                 }
 
@@ -91,8 +91,7 @@ internal static class Program
             System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentUICulture;
             try
             {
-                // Falls back to the UI culture when the input language cannot supply one; only its
-                // LCID is passed on.
+                // Falls back to the UI culture when the input language cannot supply one.
                 culture = Application.CurrentInputLanguage.Culture;
             }
             catch (Exception ex)
@@ -121,7 +120,7 @@ internal static class Program
 
             BuildTelemetryInfo(appTrace);
 
-            FormMain formMain = new FormMain(appTrace, quaberelUrl, quaberelPuk, culture.LCID,
+            FormAgent formMain = new FormAgent(pageToView, quaberelUrl, quaberelPuk, appTrace,
                 ServiceProvider.GetRequiredService<IApi>());
             formMain.ShowDialog();
         }
@@ -139,7 +138,7 @@ internal static class Program
             .ConfigureServices((context, services) =>
             {
                 DataCollectionIntelligenceConfig.RegisterServices(services);
-                services.AddTransient<FormMain>();
+                services.AddTransient<FormAgent>();
             });
     }
 

@@ -9,7 +9,7 @@ namespace QUABEREL.Agent.Messages
 	using Infragistics.Win.UltraWinEditors;
 	using Infragistics.Win.UltraWinForm;
 
-	public class MessageYesNo : Form
+	public partial class MessageYesNo : Form
 	{
 		public MessageYesNo(string sTitre, string sMessage, bool bCancel, string fileForLogo)
 		{
@@ -40,7 +40,7 @@ namespace QUABEREL.Agent.Messages
 		{
 			int num = LabelMessage.Height + 190;
 			float num2 = (float) num / 96f;
-			int height = (int) Math.Round(base.DeviceDpi * num2);
+			int height = (int) Math.Round(DeviceDpi * num2);
 			Height = height;
 		}
 
