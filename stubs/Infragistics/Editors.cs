@@ -137,6 +137,13 @@ namespace Infragistics.Win.UltraWinEditors
             set => base.DropDownStyle = value == Infragistics.Win.DropDownStyle.DropDown ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
         }
 
+        /// <summary>An index outside the items selects nothing.</summary>
+        public new int SelectedIndex
+        {
+            get => base.SelectedIndex;
+            set => base.SelectedIndex = value >= 0 && value < base.Items.Count ? value : -1;
+        }
+
         public new ValueListItem SelectedItem
         {
             get => base.SelectedItem as ValueListItem;
