@@ -240,7 +240,7 @@ namespace QUABEREL.Agent
             {
                 check = Put(sched, new UltraCheckEditor(), 15, y, 300);
                 check.CheckedChanged += CheckChanged_CheckboxSchedule;
-                panel = Put(sched, new UltraPanel(), 30, y + 24, 660, 32);
+                panel = Put(sched, new UltraPanel { Visible = false }, 30, y + 24, 660, 32);
                 intervalLabel = Put(panel, new UltraLabel(), 0, 7);
                 interval = Put(panel, new UltraComboEditor(), 80, 4, 120);
                 interval.ValueChanged += ValueChange_ComboSchedule;
@@ -256,6 +256,7 @@ namespace QUABEREL.Agent
             // Discovery always runs: its box stays checked.
             CheckScheduleDiscovery.Checked = true;
             CheckScheduleDiscovery.Enabled = false;
+            panelDiscovery.Visible = true;
             Schedule(out CheckScheduleMeters, out ultraPanelScheduleMeters, out ultraLabel6, out ComboScheduleIntervalMeters, out LabelScheduleMeters,
                 out TextScheduleValueMeters, out ComboScheduleWeeklyMeters, out ultraLabel5, out TextScheduleTimeMeters);
             Schedule(out CheckScheduleSupply, out ultraPanelScheduleSupply, out ultraLabel9, out ComboScheduleIntervalSupply, out LabelScheduleSupply,
@@ -342,8 +343,9 @@ namespace QUABEREL.Agent
             Text = Properties.Resources.AppTitle;
             ButtonRunMibwalk.Text = Properties.Resources.StrMibwalk;
             ButtonCancelMibwalk.Text = Properties.Resources.ButtonStop;
-            ButtonIPAdd.Text = "+";
-            ButtonIPClear.Text = "X";
+            ButtonDetectProxy.Text = Properties.Resources.TipProxyDetectTitle;
+            ButtonIPAdd.Text = Properties.Resources.TipSetButtonRangeAddMsg;
+            ButtonIPClear.Text = Properties.Resources.TipSetButtonRangeClearMsg;
             ButtonIPLoad.Text = "CSV...";
             ButtonIPSave.Text = "CSV";
             GroupBoxProxy.Visible = false;
