@@ -4,7 +4,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace IPAddressControlLib
+namespace IpAddressInput
 {
     public class IpAddressControl : UserControl
     {

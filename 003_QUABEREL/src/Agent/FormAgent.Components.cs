@@ -52,7 +52,7 @@ namespace QUABEREL.Agent
         private UltraPictureBox PictureboxAgent;
         private OpenFileDialog openFileDialog1;
         private TextBox txtConfigFile;
-        private IPAddressControlLib.IpAddressControl TextMibIpAddress2;
+        private IpAddressInput.IpAddressControl TextMibIpAddress2;
         private UltraGrid DatagridCollection;
         private UltraDataSource DatasourceCollection;
         private UltraOptionSet ultraOptionNetwork;
@@ -283,7 +283,7 @@ namespace QUABEREL.Agent
             // MIB walk
             LabelHelpMibwalk = Put(mib, new UltraLabel(), 15, 10, 600, 22);
             LabelMibIpAddress = Put(mib, new UltraLabel(), 15, 43);
-            TextMibIpAddress2 = Put(mib, new IPAddressControlLib.IpAddressControl(), 200, 40);
+            TextMibIpAddress2 = Put(mib, new IpAddressInput.IpAddressControl(), 200, 40);
             LabelMibVersion = Put(mib, new UltraLabel(), 15, 73);
             ComboSnmpVersion = Put(mib, new UltraComboEditor(), 200, 70, 150);
             ComboSnmpVersion.ValueChanged += ComboSnmpVersion_ValueChanged;
