@@ -11,6 +11,7 @@ namespace Quaberel.DataCollectionIntelligence.Functions
         Full = 17,
         Mibwalk = 18,
         Trace = 12,
-        Update= 7
+        Update= 7,
+        CheckProxy = 20
     }
 }

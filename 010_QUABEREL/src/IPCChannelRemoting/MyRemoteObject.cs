@@ -16,7 +16,7 @@ namespace IPCChannelRemoting
     /// trace, builds a fresh ElmeFen and server description, and stops the trace before
     /// returning, so calls share no state.
     /// </summary>
-    public class MyRemoteObject
+    public class MyRemoteObject : ISharedAssemblyInterface
     {
         #region Constructor
         public MyRemoteObject()

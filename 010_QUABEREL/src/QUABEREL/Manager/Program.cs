@@ -1048,12 +1048,14 @@ namespace QUABEREL.Manager
             if (sAgentId == "")
             {
                 appTrace.Write(TypeTrace.DEBUG, $@"Agent is not registered");
+                readingInProgress = false;
             }
             else
             {
                 if (bAgentIsRegistered == false)
                 {
                     appTrace.Write(TypeTrace.DEBUG, $@"Agent is not registered");
+                    readingInProgress = false;
                     return;
                 }
 
@@ -1546,7 +1548,7 @@ namespace QUABEREL.Manager
             // This is a single-instance check by process name. Since the current process is
             // counted, more than one match means another copy is running, and this one exits
             // quietly.
-            System.Diagnostics.Process[] processes = System.Diagnostics.Process.GetProcessesByName("ZenvoNor");
+            System.Diagnostics.Process[] processes = System.Diagnostics.Process.GetProcessesByName("QUABERELManager");
             if (processes.Length > 1) Environment.Exit(0); // QUABEREL Manager is already running
 
             if (!Directory.Exists(sPathLogFiles)) Directory.CreateDirectory(sPathLogFiles); // Create log directory
@@ -1563,13 +1565,13 @@ namespace QUABEREL.Manager
             catch (Exception ex) { appTrace.Write(TypeTrace.ERROR, $@"Impossible to create database: " + ex.Message); }
 
             if (!Directory.Exists(sPathArchivesFiles)) { appTrace.Write(TypeTrace.DEBUG, $@"Create folder {sPathArchivesFiles}"); Directory.CreateDirectory(sPathArchivesFiles); }
-            if (!Directory.Exists(sPathArchivesFiles + @"\" + Task.StockUpload.ToString())) { appTrace.Write(TypeTrace.DEBUG, $@"Create folder {sPathArchivesFiles + @"\" + Task.StockUpload.ToString()}"); Directory.CreateDirectory(sPathArchivesFiles + @"\" + Task.StockUpload.ToString()); }
-            if (!Directory.Exists(sPathArchivesFiles + @"\" + Task.ScanDeviceUpload.ToString())) { appTrace.Write(TypeTrace.DEBUG, $@"Create folder {sPathArchivesFiles + @"\" + Task.ScanDeviceUpload.ToString()}"); Directory.CreateDirectory(sPathArchivesFiles + @"\" + Task.ScanDeviceUpload.ToString()); }
-            if (!Directory.Exists(sPathArchivesFiles + @"\" + Task.ScanDeviceDownload.ToString())) { appTrace.Write(TypeTrace.DEBUG, $@"Create folder {sPathArchivesFiles + @"\" + Task.ScanDeviceDownload.ToString()}"); Directory.CreateDirectory(sPathArchivesFiles + @"\" + Task.ScanDeviceDownload.ToString()); }
-            if (!Directory.Exists(sPathArchivesFiles + @"\" + Task.UsageMeter.ToString())) { appTrace.Write(TypeTrace.DEBUG, $@"Create folder {sPathArchivesFiles + @"\" + Task.UsageMeter.ToString()}"); Directory.CreateDirectory(sPathArchivesFiles + @"\" + Task.UsageMeter.ToString()); }
+            if (!Directory.Exists(sPathArchivesFiles + @"\" + Task.Supply.ToString())) { appTrace.Write(TypeTrace.DEBUG, $@"Create folder {sPathArchivesFiles + @"\" + Task.Supply.ToString()}"); Directory.CreateDirectory(sPathArchivesFiles + @"\" + Task.Supply.ToString()); }
+            if (!Directory.Exists(sPathArchivesFiles + @"\" + Task.Full.ToString())) { appTrace.Write(TypeTrace.DEBUG, $@"Create folder {sPathArchivesFiles + @"\" + Task.Full.ToString()}"); Directory.CreateDirectory(sPathArchivesFiles + @"\" + Task.Full.ToString()); }
+            if (!Directory.Exists(sPathArchivesFiles + @"\" + Task.Mibwalk.ToString())) { appTrace.Write(TypeTrace.DEBUG, $@"Create folder {sPathArchivesFiles + @"\" + Task.Mibwalk.ToString()}"); Directory.CreateDirectory(sPathArchivesFiles + @"\" + Task.Mibwalk.ToString()); }
+            if (!Directory.Exists(sPathArchivesFiles + @"\" + Task.Meters.ToString())) { appTrace.Write(TypeTrace.DEBUG, $@"Create folder {sPathArchivesFiles + @"\" + Task.Meters.ToString()}"); Directory.CreateDirectory(sPathArchivesFiles + @"\" + Task.Meters.ToString()); }
             if (!Directory.Exists(sPathArchivesFiles + @"\" + Task.CheckProxy.ToString())) { appTrace.Write(TypeTrace.DEBUG, $@"Create folder {sPathArchivesFiles + @"\" + Task.CheckProxy.ToString()}"); Directory.CreateDirectory(sPathArchivesFiles + @"\" + Task.CheckProxy.ToString()); }
-            if (!Directory.Exists(sPathArchivesFiles + @"\" + Task.ScanDeviceAlert.ToString())) { appTrace.Write(TypeTrace.DEBUG, $@"Create folder {sPathArchivesFiles + @"\" + Task.ScanDeviceAlert.ToString()}"); Directory.CreateDirectory(sPathArchivesFiles + @"\" + Task.ScanDeviceAlert.ToString()); }
-            if (!Directory.Exists(sPathArchivesFiles + @"\" + Task.UpdateAgent.ToString())) { appTrace.Write(TypeTrace.DEBUG, $@"Create folder {sPathArchivesFiles + @"\" + Task.UpdateAgent.ToString()}"); Directory.CreateDirectory(sPathArchivesFiles + @"\" + Task.UpdateAgent.ToString()); }
+            if (!Directory.Exists(sPathArchivesFiles + @"\" + Task.Alert.ToString())) { appTrace.Write(TypeTrace.DEBUG, $@"Create folder {sPathArchivesFiles + @"\" + Task.Alert.ToString()}"); Directory.CreateDirectory(sPathArchivesFiles + @"\" + Task.Alert.ToString()); }
+            if (!Directory.Exists(sPathArchivesFiles + @"\" + Task.Update.ToString())) { appTrace.Write(TypeTrace.DEBUG, $@"Create folder {sPathArchivesFiles + @"\" + Task.Update.ToString()}"); Directory.CreateDirectory(sPathArchivesFiles + @"\" + Task.Update.ToString()); }
 
             // Launch Manager
             try
