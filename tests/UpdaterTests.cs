@@ -143,7 +143,8 @@ public class UpdaterTests : IDisposable
         if (files.Length > 0)
         {
             var source = Path.Combine(work, "zip");
-            Directory.CreateDirectory(source);
+            // An empty folder gives the zip a directory entry, as update zips have.
+            Directory.CreateDirectory(Path.Combine(source, "fr"));
             foreach (var (name, text) in files)
             {
                 File.WriteAllText(Path.Combine(source, name), text);

@@ -565,7 +565,7 @@ namespace QUABEREL.Update
                             appTrace.Write(TypeTrace.INFORMATION, $"Extract file {filePath}");
 
                             //Get full path
-                            if (string.IsNullOrWhiteSpace(filePath) && entry.FullName.EndsWith("/"))
+                            if (string.IsNullOrWhiteSpace(entry.Name) && entry.FullName.EndsWith("/"))
                             {
                                 // this is directory, already exists (we create from parent)
                                 continue;
