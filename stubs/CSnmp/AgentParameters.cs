@@ -7,11 +7,6 @@ namespace CSnmp
     /// </summary>
     public class AgentParameters : IAgentParameters
     {
-        public AgentParameters()
-            : this(new OctetString("public"))
-        {
-        }
-
         public AgentParameters(OctetString community)
         {
             Community = community;

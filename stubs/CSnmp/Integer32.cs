@@ -7,12 +7,7 @@ namespace CSnmp
     /// </summary>
     public class Integer32 : AsnType
     {
-        public Integer32()
-            : this(0)
-        {
-        }
-
-        public Integer32(int value)
+        internal Integer32(int value)
         {
             Type = INTEGER;
             Value = value;

@@ -7,7 +7,7 @@ namespace CSnmp
     /// </summary>
     public class Null : AsnType
     {
-        public Null()
+        internal Null()
         {
             Type = NULL;
         }
@@ -38,7 +38,7 @@ namespace CSnmp
             buffer.Add(0);
         }
 
-        public NoSuchObject()
+        internal NoSuchObject()
         {
             Type = NOSUCHOBJECT;
         }
@@ -63,7 +63,7 @@ namespace CSnmp
             buffer.Add(0);
         }
 
-        public NoSuchInstance()
+        internal NoSuchInstance()
         {
             Type = NOSUCHINSTANCE;
         }
@@ -88,7 +88,7 @@ namespace CSnmp
             buffer.Add(0);
         }
 
-        public EndOfMibView()
+        internal EndOfMibView()
         {
             Type = ENDOFMIBVIEW;
         }

@@ -24,7 +24,7 @@ namespace CSnmp
             Set(value);
         }
 
-        public OctetString(byte[] value)
+        internal OctetString(byte[] value)
             : this()
         {
             Set(value);
@@ -39,13 +39,13 @@ namespace CSnmp
             data = string.IsNullOrEmpty(value) ? new byte[0] : Encoding.UTF8.GetBytes(value);
         }
 
-        public void Set(byte[] value)
+        internal void Set(byte[] value)
         {
             data = value == null ? new byte[0] : (byte[])value.Clone();
         }
 
         /// <summary>A copy of the bytes held.</summary>
-        public byte[] ToArray()
+        internal byte[] ToArray()
         {
             return (byte[])data.Clone();
         }

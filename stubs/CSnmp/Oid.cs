@@ -18,7 +18,7 @@ namespace CSnmp
             arcs = new uint[0];
         }
 
-        public Oid(uint[] value)
+        internal Oid(uint[] value)
             : this()
         {
             arcs = value == null ? new uint[0] : (uint[])value.Clone();
@@ -28,16 +28,6 @@ namespace CSnmp
             : this()
         {
             arcs = Parse(value);
-        }
-
-        /// <summary>Number of arcs.</summary>
-        public int Length => arcs.Length;
-
-        public uint this[int index] => arcs[index];
-
-        public uint[] ToArray()
-        {
-            return (uint[])arcs.Clone();
         }
 
         private static uint[] Parse(string value)

@@ -7,7 +7,7 @@ namespace CSnmp
     /// non-repeaters and max-repetitions take their place on the wire), variable bindings.
     /// A RequestId of 0 is replaced by a random one when the PDU is sent.
     /// </summary>
-    public class Pdu : ICloneable
+    public class Pdu
     {
         private static readonly Random idSource = new Random();
 
@@ -54,21 +54,6 @@ namespace CSnmp
         {
             lock (idSource)
                 return idSource.Next(1, int.MaxValue);
-        }
-
-        public object Clone()
-        {
-            Pdu copy = new Pdu(Type)
-            {
-                RequestId = RequestId,
-                ErrorStatus = ErrorStatus,
-                ErrorIndex = ErrorIndex,
-                NonRepeaters = NonRepeaters,
-                MaxRepetitions = MaxRepetitions
-            };
-            foreach (Vb vb in VbList)
-                copy.VbList.Add((Vb)vb.Clone());
-            return copy;
         }
 
         internal void Encode(List<byte> buffer)

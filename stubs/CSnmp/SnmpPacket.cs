@@ -7,7 +7,7 @@ namespace CSnmp
     /// </summary>
     public abstract class SnmpPacket
     {
-        protected SnmpPacket(SnmpVersion version)
+        internal SnmpPacket(SnmpVersion version)
         {
             Version = version;
             Pdu = new Pdu();
@@ -34,7 +34,7 @@ namespace CSnmp
     /// </summary>
     public abstract class SnmpCommunityPacket : SnmpPacket
     {
-        protected SnmpCommunityPacket(SnmpVersion version)
+        internal SnmpCommunityPacket(SnmpVersion version)
             : base(version)
         {
             Community = new OctetString("public");
@@ -66,7 +66,7 @@ namespace CSnmp
     /// <summary>SNMP version 1 message.</summary>
     public class SnmpV1Packet : SnmpCommunityPacket
     {
-        public SnmpV1Packet()
+        internal SnmpV1Packet()
             : base(SnmpVersion.Ver1)
         {
         }
@@ -75,7 +75,7 @@ namespace CSnmp
     /// <summary>SNMP version 2c message.</summary>
     public class SnmpV2Packet : SnmpCommunityPacket
     {
-        public SnmpV2Packet()
+        internal SnmpV2Packet()
             : base(SnmpVersion.Ver2)
         {
         }

@@ -7,7 +7,7 @@ namespace CSnmp
     /// </summary>
     public class UsmSecurityParameters
     {
-        public UsmSecurityParameters()
+        internal UsmSecurityParameters()
         {
             EngineId = new OctetString();
             SecurityName = new OctetString();
@@ -25,11 +25,11 @@ namespace CSnmp
         public int EngineTime { get; set; }
 
         /// <summary>msgUserName.</summary>
-        public OctetString SecurityName { get; set; }
+        internal OctetString SecurityName { get; set; }
 
-        public OctetString AuthenticationParameters { get; set; }
+        internal OctetString AuthenticationParameters { get; set; }
 
-        public OctetString PrivacyParameters { get; set; }
+        internal OctetString PrivacyParameters { get; set; }
     }
 
     /// <summary>
@@ -42,7 +42,7 @@ namespace CSnmp
         private const byte FlagReportable = 0x04;
         private const int UsmSecurityModel = 3;
 
-        public SnmpV3Packet()
+        internal SnmpV3Packet()
             : base(SnmpVersion.Ver3)
         {
             USM = new UsmSecurityParameters();

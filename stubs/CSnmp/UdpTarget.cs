@@ -24,15 +24,15 @@ namespace CSnmp
             Retries = retries;
         }
 
-        public IPAddress Address { get; set; }
+        public IPAddress Address { get; }
 
-        public int Port { get; set; }
+        public int Port { get; }
 
         /// <summary>Milliseconds to wait for a reply to each send.</summary>
-        public int Timeout { get; set; }
+        public int Timeout { get; }
 
         /// <summary>Sends after the first one.</summary>
-        public int Retries { get; set; }
+        public int Retries { get; }
 
         /// <summary>
         /// Sends the PDU with the parameters' version and security and returns the reply:

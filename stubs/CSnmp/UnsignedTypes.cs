@@ -7,7 +7,7 @@ namespace CSnmp
     /// </summary>
     public abstract class UnsignedValue32 : AsnType
     {
-        protected UnsignedValue32(byte type, uint value)
+        internal UnsignedValue32(byte type, uint value)
         {
             Type = type;
             Value = value;
@@ -29,9 +29,7 @@ namespace CSnmp
     /// <summary>Counter32 (RFC 2578).</summary>
     public class Counter32 : UnsignedValue32
     {
-        public Counter32() : this(0) { }
-
-        public Counter32(uint value) : base(COUNTER32, value) { }
+        internal Counter32(uint value) : base(COUNTER32, value) { }
 
         public override object Clone()
         {
@@ -42,9 +40,7 @@ namespace CSnmp
     /// <summary>Gauge32 / Unsigned32 (RFC 2578).</summary>
     public class Gauge32 : UnsignedValue32
     {
-        public Gauge32() : this(0) { }
-
-        public Gauge32(uint value) : base(GAUGE32, value) { }
+        internal Gauge32(uint value) : base(GAUGE32, value) { }
 
         public override object Clone()
         {
@@ -55,9 +51,7 @@ namespace CSnmp
     /// <summary>TimeTicks, hundredths of a second (RFC 2578). Printed as the raw count.</summary>
     public class TimeTicks : UnsignedValue32
     {
-        public TimeTicks() : this(0) { }
-
-        public TimeTicks(uint value) : base(TIMETICKS, value) { }
+        internal TimeTicks(uint value) : base(TIMETICKS, value) { }
 
         public override object Clone()
         {
@@ -68,9 +62,7 @@ namespace CSnmp
     /// <summary>Counter64 (RFC 2578), which agents may return during walks.</summary>
     public class Counter64 : AsnType
     {
-        public Counter64() : this(0) { }
-
-        public Counter64(ulong value)
+        internal Counter64(ulong value)
         {
             Type = COUNTER64;
             Value = value;

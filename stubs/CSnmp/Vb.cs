@@ -5,24 +5,19 @@ namespace CSnmp
     /// <summary>
     /// Variable binding: an object identifier and its value (Null in requests).
     /// </summary>
-    public class Vb : ICloneable
+    public class Vb
     {
-        public Vb()
-            : this(new Oid(), new Null())
-        {
-        }
-
-        public Vb(Oid oid)
+        internal Vb(Oid oid)
             : this(oid, new Null())
         {
         }
 
-        public Vb(string oid)
+        internal Vb(string oid)
             : this(new Oid(oid), new Null())
         {
         }
 
-        public Vb(Oid oid, AsnType value)
+        internal Vb(Oid oid, AsnType value)
         {
             Oid = oid;
             Value = value;
@@ -31,11 +26,6 @@ namespace CSnmp
         public Oid Oid { get; set; }
 
         public AsnType Value { get; set; }
-
-        public object Clone()
-        {
-            return new Vb((Oid)Oid?.Clone(), (AsnType)Value?.Clone());
-        }
 
         public override string ToString()
         {

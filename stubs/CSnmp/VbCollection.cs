@@ -15,7 +15,7 @@ namespace CSnmp
 
         public Vb this[int index] => items[index];
 
-        public void Add(Vb vb)
+        internal void Add(Vb vb)
         {
             items.Add(vb);
         }
@@ -29,11 +29,6 @@ namespace CSnmp
         public void Add(string oid)
         {
             items.Add(new Vb(oid));
-        }
-
-        public void Add(Oid oid, AsnType value)
-        {
-            items.Add(new Vb((Oid)oid.Clone(), value));
         }
 
         public void Clear()
