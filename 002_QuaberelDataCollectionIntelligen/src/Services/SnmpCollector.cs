@@ -1604,6 +1604,7 @@ namespace Quaberel.DataCollectionIntelligence.Services
                             }
                         }
                     }
+                    else break; // no reply (timeout): the walk ends with what is cached
                 }
 
                 localtarget.Close();
