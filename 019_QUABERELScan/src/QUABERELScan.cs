@@ -102,7 +102,7 @@ namespace QUABEREL.Printer
             ResendArchived();
 
             List<QUABERELScanIP> devices;
-            if (sParameter1 != "")
+            if (!string.IsNullOrEmpty(sParameter1))
                 devices = new List<QUABERELScanIP> { GetDevice(sParameter1) };
             else
             {
@@ -326,9 +326,9 @@ namespace QUABEREL.Printer
         /// </summary>
         private QUABERELScanIP GetDevice(string sDevice)
         {
-            string ip = sDevice.Trim();
+            string ip = (sDevice ?? "").Trim();
             IPAddress address;
-            if (!IPAddress.TryParse(ip, out address))
+            if (ip != "" && !IPAddress.TryParse(ip, out address))
                 ip = SeltaVo.ResolveHostnameToIp(ip);
             if (ip == "")
                 return DefaultDevice("");
@@ -526,8 +526,8 @@ namespace QUABEREL.Printer
             tw.WriteLine("AgentID [" + agent.AgentId + "]");
             tw.WriteLine("PUK [" + agent.AgentPukCode + "]");
             tw.WriteLine("Type [" + TaskName() + "]");
-            if (sRequester != "") tw.WriteLine("Requester [" + sRequester + "]");
-            if (sOperationId != "") tw.WriteLine("OperationId [" + sOperationId + "]");
+            if (!string.IsNullOrEmpty(sRequester)) tw.WriteLine("Requester [" + sRequester + "]");
+            if (!string.IsNullOrEmpty(sOperationId)) tw.WriteLine("OperationId [" + sOperationId + "]");
             tw.WriteLine("Date [" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "]");
             try { tw.WriteLine("TimeZone [" + SeltaVo.GetTimeZone().ToString(new CultureInfo(1033)) + "]"); } catch { }
             tw.WriteLine("StartData");
