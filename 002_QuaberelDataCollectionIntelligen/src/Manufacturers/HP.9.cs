@@ -10,11 +10,9 @@ using System.Xml;
 using Quaberel.DataCollectionIntelligence.Functions;
 using Quaberel.DataCollectionIntelligence.Models;
 using System.Globalization;
-using Quaberel.DataCollectionIntelligence.SnmpV3;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Services;
 using Quaberel.DataCollectionIntelligence.Manufacturers.Json;
 using System.Net.Http;
-using Quaberel.DataCollectionIntelligence.Functions.Services;
 using Newtonsoft.Json;
 
 namespace Quaberel.DataCollectionIntelligence.Manufacturers
@@ -34,16 +32,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
         /// </summary>
         public int ipIndex = -1;
 
-        /// <summary>
-        /// Used only when withFullTrace is true, so it must be set before tracing is turned on.
-        /// </summary>
-        public AppTrace TTrace;
 
-        /// <summary>
-        /// When true, raw device pages are written to disk and INFO/ERROR trace lines are logged.
-        /// When false, parse errors in the usage-page reader are dropped without any record.
-        /// </summary>
-        public bool withFullTrace = false;
 
         private SnmpStatus snmpStatus = SnmpStatus.None;
 
@@ -518,10 +507,10 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             // lists, or reordering the lists, can change how a model is classified.
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesClrMfy))
             {
-                // The kind is passed as a code: "Mfp" for multifunction, "Prn" for printer, "Plt"
-                // for plotter, "Scn" for scanner. The ink and toner flags are passed as "Yes"/"No"
+                // The device type is passed as a code: "Mfp" for multifunction, "Prn" for printer,
+                // "Plt" for plotter, "Scn" for scanner. A3 and colour are passed as "Yes"/"No"
                 // strings.
-                api.DefinePrinter(printerinfo, kind: "Mfp", clrINKSet: "No", clrTONERSet: "Yes");
+                api.DefinePrinter(printerinfo, DeviceType: "Mfp", A4OrA3: "No", MonoOrColor: "Yes");
                 return;
             }
             // For ColorSupport is YES + IsMfp is FALSE (Prn)
@@ -538,16 +527,15 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                                                       "Officejet Pro X451" };
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesClrPrinters))
             {
-                api.DefinePrinter(printerinfo, kind: "Prn", clrINKSet: "No", clrTONERSet: "Yes");
+                api.DefinePrinter(printerinfo, DeviceType: "Prn", A4OrA3: "No", MonoOrColor: "Yes");
                 return;
             }
              // For NonColor or "LaserJet" + IsMfp is FALSE 
             var modelNamesNonClrLaserJet = new string[] { "LaserJet M806"};
-            // This list holds a single entry, which is classified as a printer with ink set and
-            // toner not set.
+            // This list holds a single entry, which is classified as an A3 mono printer.
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesNonClrLaserJet))
             {
-                api.DefinePrinter(printerinfo, kind: "Prn", clrINKSet: "Yes", clrTONERSet: "No");
+                api.DefinePrinter(printerinfo, DeviceType: "Prn", A4OrA3: "Yes", MonoOrColor: "No");
                 return;
             }
             // For "Color [LaserJet|OfficeJet] (Pro) (CP|K)" + IsMfp is FALSE 
@@ -557,7 +545,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                                                                "Officejet Pro K8600" };
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesClrInkTonerPrinters))
             {
-                api.DefinePrinter(printerinfo, kind: "Prn", clrINKSet: "Yes", clrTONERSet: "Yes");
+                api.DefinePrinter(printerinfo, DeviceType: "Prn", A4OrA3: "Yes", MonoOrColor: "Yes");
                 return;
             }
             // For "Color ..." + IsMfp is TRUE 
@@ -578,7 +566,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                                                            "PageWide Managed MFP P777"};
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesClrInkTonerMfps))
             {
-                api.DefinePrinter(printerinfo, kind: "Mfp", clrINKSet: "Yes", clrTONERSet: "Yes");
+                api.DefinePrinter(printerinfo, DeviceType: "Mfp", A4OrA3: "Yes", MonoOrColor: "Yes");
                 return;
             }
             // For NonColor Printers 
@@ -600,7 +588,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                                                           "LaserJet Pro M405" };
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesNonClrPrinters))
             {
-                api.DefinePrinter(printerinfo, kind: "Prn", clrINKSet: "No", clrTONERSet: "No");
+                api.DefinePrinter(printerinfo, DeviceType: "Prn", A4OrA3: "No", MonoOrColor: "No");
                 return;
             }
             // For NonColor Photocopiers / Scanners
@@ -613,7 +601,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                                                       "LaserJet MFP M725" };
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesNonClrMfps))
             {
-                api.DefinePrinter(printerinfo, kind: "Mfp", clrINKSet: "Yes", clrTONERSet: "No");
+                api.DefinePrinter(printerinfo, DeviceType: "Mfp", A4OrA3: "Yes", MonoOrColor: "No");
                 return;
             }
             // For NonColor Photocopiers / Scanners using Ink
@@ -639,7 +627,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                                                          "LaserJet Pro M429"};
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesNonClrInkMfps))
             {
-                api.DefinePrinter(printerinfo, kind: "Mfp", clrINKSet: "No", clrTONERSet: "No");
+                api.DefinePrinter(printerinfo, DeviceType: "Mfp", A4OrA3: "No", MonoOrColor: "No");
                 return;
             }
             // Plotter entries are checked after all the LaserJet and PageWide lists, so a
@@ -657,9 +645,9 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                                                     "PageWide XL 8000" };
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesPlotters))
             {
-                // The ink argument here is an empty string rather than "Yes" or "No", so plotters
-                // are given no explicit ink setting.
-                api.DefinePrinter(printerinfo, kind: "Plt", "", clrTONERSet: "Yes");
+                // The A4OrA3 argument here is an empty string rather than "Yes" or "No", so plotters
+                // are given no explicit format.
+                api.DefinePrinter(printerinfo, DeviceType: "Plt", "", MonoOrColor: "Yes");
                 return;
             }
             var modelNamesScanners = new string[] { "ScanJet Flow" };
@@ -667,7 +655,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             // apart from the colour flag that may have been set from the model name above.
             if (ModelMatcher.ModelStartsWith(printerinfo, modelNamesScanners))
             {
-                api.DefinePrinter(printerinfo, kind: "Scn", clrINKSet: "No", clrTONERSet: "Yes");
+                api.DefinePrinter(printerinfo, DeviceType: "Scn", A4OrA3: "No", MonoOrColor: "Yes");
                 return;
             }
         }

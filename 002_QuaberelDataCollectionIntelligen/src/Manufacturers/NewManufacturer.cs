@@ -4,7 +4,6 @@ using Quaberel.DataCollectionIntelligence.Manufacturers.Services;
 using Quaberel.DataCollectionIntelligence.Models;
 using Quaberel.DataCollectionIntelligence.Models.PrinterItems;
 using Quaberel.DataCollectionIntelligence.Snmp;
-using static Quaberel.DataCollectionIntelligence.Functions.Utilities;
 
 namespace Quaberel.DataCollectionIntelligence.Manufacturers
 {
@@ -75,7 +74,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             printerinfo.PrinterModelNumber = api.GetPrinterModelNumber(modelnumber_oidname);
 
             string firmware_oidname = "";
-            printerinfo.FirmwareVersion = api.GetFirmwareVersion(firmware_oidname);
+            printerinfo.FirmwareVersion = api.GetFirmwareVersion(firmware_oidname, "", "", "");
 
             string location_oidname = "";
             string location_backupoid = "";
