@@ -1,22 +1,193 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using IPCChannelRemoting;
 using Newtonsoft.Json;
+using Quaberel.DataCollectionIntelligence.Functions;
 using Quaberel.Tests.Support;
+using QUABEREL.Config;
 using Remoteable;
 using Xunit;
 
 namespace Quaberel.Tests;
 
 /// <summary>
-/// The Manager (QUABERELManager.exe, 010): its remoting object against the server stand-in.
-/// The remoting object writes its trace to Traces\ beside the assemblies.
+/// The Manager (QUABERELManager.exe, 010) against the server stand-in: its remoting object (which
+/// writes its trace to Traces\ beside the assemblies), and the program itself, run as a process
+/// from a copy of the binaries in a folder of its own.
 /// </summary>
 [Collection("bin")]
-public class ManagerTests
+public class ManagerTests : IDisposable
 {
+    private const string AgentId = "aaaaaaaa-2222-3333-4444-555555555555";
+    private const string Puk = "PUK-0010";
+    private static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
+    private static readonly string[] Databases = { "QUABERELServer.dtb", "QUABERELSettings.dtb", "QUABERELSchedulers.dtb", "QUABERELIp.dtb", "QUABERELDate.dtb" };
+
+    private readonly string dir = Path.Combine(Path.GetTempPath(), "quaberel-manager-" + Guid.NewGuid().ToString("N"));
+    private Process manager;
+
+    public void Dispose()
+    {
+        if (manager != null)
+        {
+            try { if (!manager.HasExited) { manager.Kill(); manager.WaitForExit(10000); } } catch (InvalidOperationException) { }
+            manager.Dispose();
+        }
+        try { Directory.Delete(dir, true); } catch (IOException) { }
+    }
+
+    private static XElement Operation(string id, int type, string parameter1 = "") => new XElement("Operation",
+        new XElement("IdOperation", id), new XElement("TypeOperation", type), new XElement("Parameter1", parameter1),
+        new XElement("Parameter2", ""), new XElement("Parameter3", ""), new XElement("Parameter4", ""),
+        new XElement("Parameter5", ""), new XElement("NewStatut", 0));
+
+    private static XDocument RegisteredAgent(params XElement[] operations)
+    {
+        XDocument state = ServerStub.DefaultState();
+        state.Root.Element("Agents").Add(new XElement("Agent", new XAttribute("PukCode", Puk), new XAttribute("CustomerName", "Fleet Customer"),
+            new XAttribute("AgentId", AgentId), new XAttribute("Registered", "true"), new XElement("Operations", operations)));
+        return state;
+    }
+
+    /// <summary>
+    /// Copies the binaries (without the updater and repair programs, which operations 8 and 9
+    /// would start) and the settings of an agent registered on the server into the Manager's
+    /// folder, and starts the Manager there.
+    /// </summary>
+    private void StartManager(ServerStub server, Action<string> prepare = null)
+    {
+        var trace = new AppTrace();
+        trace.StartTrace(Path.Combine(dir, "Traces"), "ManagerTests", 0, false);
+        foreach (string file in Databases) File.Delete(Path.Combine(Bin, file));
+        new SQLLiteDatabase().ConvertConfigToDatabase();
+        var agent = new QUABERELConfAgent(trace);
+        agent.GetServer();
+        agent.AgentServer = server.Address;
+        agent.AgentIsRegistered = true;
+        agent.AgentId = AgentId;
+        agent.AgentPukCode = Puk;
+        agent.SetServer();
+        trace.StopTrace();
+
+        Directory.CreateDirectory(dir);
+        string[] skip = { "MiraVanExe.exe", "TalveRen.exe", "QuaberelServerStub.exe" };
+        foreach (string file in Directory.GetFiles(Bin).Where(f => !skip.Contains(Path.GetFileName(f))
+                 && (f.EndsWith(".dll") || f.EndsWith(".exe") || f.EndsWith(".config") || f.EndsWith(".dtb"))))
+            File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
+        foreach (string file in Databases) File.Delete(Path.Combine(Bin, file));
+        prepare?.Invoke(dir);
+
+        var start = new ProcessStartInfo("mono", $"\"{Path.Combine(dir, "QUABERELManager.exe")}\"")
+        {
+            UseShellExecute = false,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            WorkingDirectory = dir,
+        };
+        start.EnvironmentVariables["MONO_IOMAP"] = "all";
+        manager = Process.Start(start);
+        manager.OutputDataReceived += (s, e) => { };
+        manager.ErrorDataReceived += (s, e) => { };
+        manager.BeginOutputReadLine();
+        manager.BeginErrorReadLine();
+    }
+
+    private static bool WaitFor(Func<bool> condition, int seconds)
+    {
+        var watch = Stopwatch.StartNew();
+        while (watch.Elapsed.TotalSeconds < seconds)
+        {
+            try { if (condition()) return true; } catch (IOException) { }
+            Thread.Sleep(250);
+        }
+        return condition();
+    }
+
+    private string ManagerTrace()
+    {
+        string traces = Path.Combine(dir, "Traces");
+        if (!Directory.Exists(traces)) return string.Empty;
+        return string.Join("\n", Directory.GetFiles(traces, "ZenvoNor*").Select(f =>
+        {
+            using var reader = new StreamReader(new FileStream(f, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
+            return reader.ReadToEnd();
+        }));
+    }
+
+    private static string Status(ServerStub server, string id) =>
+        server.State.Root.Element("Agents").Elements("Agent").Single(a => (string)a.Attribute("AgentId") == AgentId)
+            .Element("Operations").Elements().Single(o => o.Element("IdOperation").Value == id).Element("NewStatut").Value;
+
+    [Fact]
+    public void ManagerRunsCommunicationAndTheServersOperations()
+    {
+        using var server = new ServerStub(RegisteredAgent(Operation("op-update", 8), Operation("op-repair", 9)));
+        StartManager(server);
+
+        foreach (Task task in new[] { Task.Supply, Task.Full, Task.Mibwalk, Task.Meters, Task.CheckProxy, Task.Alert, Task.Update })
+            Assert.True(WaitFor(() => Directory.Exists(Path.Combine(dir, "Archives", task.ToString())), 30), task.ToString());
+        // The start-up server check writes its result.
+        Assert.True(WaitFor(() => File.Exists(Path.Combine(dir, "belverix.proxy.test")), 30));
+
+        // The Communication step fires 10 s after the start, fetches the operations, and the
+        // Manager runs them: the updater and repair programs are missing, status 3 is sent all the same.
+        Assert.True(WaitFor(() => Status(server, "op-update") == "3" && Status(server, "op-repair") == "3", 60), ManagerTrace());
+        Assert.Contains(server.Requests, r => r.Split('\t')[2] == "GetOperations");
+        string log = ManagerTrace();
+        Assert.Contains("MiraVanExe.exe does not exist", log);
+        Assert.Contains("TalveRen.exe does not exist", log);
+        Assert.False(manager.HasExited);
+    }
+
+    [Fact]
+    public void ManagerWatchesItsFilesAndCleansOldTraces()
+    {
+        using var server = new ServerStub(RegisteredAgent());
+        string old = null, recent = null;
+        StartManager(server, folder =>
+        {
+            string traces = Path.Combine(folder, "Traces");
+            Directory.CreateDirectory(traces);
+            old = Path.Combine(traces, "Old.log");
+            recent = Path.Combine(traces, "Recent.log");
+            File.WriteAllText(old, "old");
+            File.WriteAllText(recent, "recent");
+            File.SetLastWriteTime(old, DateTime.Now.AddDays(-40));
+            File.SetLastWriteTime(recent, DateTime.Now.AddDays(-20));
+        });
+        // Edits made while the first read runs are not read again (its re-entrancy guard): wait for its end.
+        Assert.True(WaitFor(() => ManagerTrace().Contains("Discovery scheduler: Activated"), 30), ManagerTrace());
+        Thread.Sleep(1000);
+        string result = Path.Combine(dir, "belverix.proxy.test");
+        File.Delete(result);
+
+        // A new operation in QUABERELSchedulers.dtb is read and run (7: server check).
+        using (var connection = new CalviLor.Client.SqliteConnection("Version=3,busy_timeout=1000,uri=file:" + Path.Combine(dir, "QUABERELSchedulers.dtb")))
+        {
+            connection.Open();
+            var command = connection.CreateCommand();
+            command.CommandText = "insert into Operation (TypeOperation, Request, IdOperation, Parameter1, Parameter2, Parameter3, Parameter4, Parameter5) values (7, 'Client', 'op-check', '', '', '', '', '')";
+            command.ExecuteNonQuery();
+        }
+        Assert.True(WaitFor(() => ManagerTrace().Contains("Start operation check proxy request by Client"), 30), ManagerTrace());
+        Assert.True(WaitFor(() => File.Exists(result), 30));
+
+        // serviceHealthcheck.go runs the server check, which rewrites its result file. (With the
+        // placeholder encryption key the file it uploads cannot be read back, the check says KO
+        // and serviceHealthcheck.ok, written only on OK, does not appear.)
+        File.Delete(result);
+        File.WriteAllText(Path.Combine(dir, "serviceHealthcheck.go"), "");
+        Assert.True(WaitFor(() => ManagerTrace().Contains("Service healthcheck file has been created"), 30), ManagerTrace());
+        Assert.True(WaitFor(() => File.Exists(result), 30), ManagerTrace());
+
+        // The Log step (20 s after the start, then daily) deletes the traces older than a month.
+        Assert.True(WaitFor(() => !File.Exists(old), 40), ManagerTrace());
+        Assert.True(File.Exists(recent));
+    }
     private static ChannelAgent Register(ISharedAssemblyInterface remote, string address, string puk) =>
         JsonConvert.DeserializeObject<ChannelAgent>(remote.RegisterAgent("http", address, puk));
 
