@@ -58,7 +58,7 @@ public class ManagerTests : IDisposable
     /// would start) and the settings of an agent registered on the server into the Manager's
     /// folder, and starts the Manager there.
     /// </summary>
-    private void StartManager(ServerStub server, Action<string> prepare = null)
+    private void StartManager(ServerStub server, Action<AppTrace> settings = null, Action<string> prepare = null)
     {
         var trace = new AppTrace();
         trace.StartTrace(Path.Combine(dir, "Traces"), "ManagerTests", 0, false);
@@ -71,6 +71,7 @@ public class ManagerTests : IDisposable
         agent.AgentId = AgentId;
         agent.AgentPukCode = Puk;
         agent.SetServer();
+        settings?.Invoke(trace);
         trace.StopTrace();
 
         Directory.CreateDirectory(dir);
@@ -144,11 +145,45 @@ public class ManagerTests : IDisposable
     }
 
     [Fact]
+    public void ManagerRunsTheServersScanOperations()
+    {
+        using var printers = new SnmpSim(Path.Combine(SnmpSim.PrintersDir, "getoid"), new[] { "127.0.0.51", "127.0.0.52" });
+        using var server = new ServerStub(RegisteredAgent(Operation("op-scan", 1), Operation("op-device", 2, "127.0.0.52"),
+            Operation("op-walk", 3, "127.0.0.51"), Operation("op-log", 4)));
+        StartManager(server, settings: trace =>
+        {
+            var settings = new QUABERELConfSettings(trace);
+            settings.QUABERELCollection.Add(new IPCollection { ObjectType = (int)TypeIPCollection.Range, StartIp = "127.0.0.50", EndIp = "127.0.0.52", SnmpVersion = 2, SnmpCommunity = "generic", SnmpTimeout = 2000, SnmpRetries = 0 });
+            settings.SetCollections();
+        });
+
+        // 1 scans all devices (after a Discovery), 2 one device, 3 walks one device, 4 sends the log files;
+        // each reports its end (status 3) to the server.
+        foreach (string id in new[] { "op-scan", "op-device", "op-walk", "op-log" })
+            Assert.True(WaitFor(() => Status(server, id) == "3", 120), id + " " + Status(server, id) + "\n" + ManagerTrace());
+
+        using (var connection = new CalviLor.Client.SqliteConnection("Version=3,busy_timeout=1000,uri=file:" + Path.Combine(dir, "QUABERELIp.dtb")))
+        {
+            connection.Open();
+            var command = connection.CreateCommand();
+            command.CommandText = "select IpAddress from CollectIp order by IpAddress";
+            using var reader = command.ExecuteReader();
+            var ips = new System.Collections.Generic.List<string>();
+            while (reader.Read()) ips.Add(reader.GetString(0));
+            Assert.Equal(new[] { "127.0.0.51", "127.0.0.52" }, ips);
+        }
+        Assert.Single(Directory.GetFiles(Path.Combine(server.DataDir, "uploads"), AgentId + "-*-12.zip"));
+        // The placeholder key stops the encryption: the plain results of the scans stay beside the Manager.
+        Assert.NotEmpty(Directory.GetFiles(dir, AgentId + "-*-17.agent.uncrypted"));
+        Assert.NotEmpty(Directory.GetFiles(dir, AgentId + "-*-18.agent.uncrypted"));
+    }
+
+    [Fact]
     public void ManagerWatchesItsFilesAndCleansOldTraces()
     {
         using var server = new ServerStub(RegisteredAgent());
         string old = null, recent = null;
-        StartManager(server, folder =>
+        StartManager(server, prepare: folder =>
         {
             string traces = Path.Combine(folder, "Traces");
             Directory.CreateDirectory(traces);
