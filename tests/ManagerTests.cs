@@ -126,7 +126,7 @@ public class ManagerTests : IDisposable
     [Fact]
     public void ManagerRunsCommunicationAndTheServersOperations()
     {
-        using var server = new ServerStub(RegisteredAgent(Operation("op-update", 8), Operation("op-repair", 9)));
+        using var server = new ServerStub(RegisteredAgent(Operation("op-restart", 5), Operation("op-update", 8), Operation("op-repair", 9)));
         StartManager(server);
 
         foreach (Task task in new[] { Task.Supply, Task.Full, Task.Mibwalk, Task.Meters, Task.CheckProxy, Task.Alert, Task.Update })
@@ -135,10 +135,12 @@ public class ManagerTests : IDisposable
         Assert.True(WaitFor(() => File.Exists(Path.Combine(dir, "belverix.proxy.test")), 30));
 
         // The Communication step fires 10 s after the start, fetches the operations, and the
-        // Manager runs them: the updater and repair programs are missing, status 3 is sent all the same.
-        Assert.True(WaitFor(() => Status(server, "op-update") == "3" && Status(server, "op-repair") == "3", 60), ManagerTrace());
+        // Manager runs them: the Windows service control fails on Mono, the updater and repair
+        // programs are missing, and status 3 is sent all the same.
+        Assert.True(WaitFor(() => Status(server, "op-restart") == "3" && Status(server, "op-update") == "3" && Status(server, "op-repair") == "3", 60), ManagerTrace());
         Assert.Contains(server.Requests, r => r.Split('\t')[2] == "GetOperations");
         string log = ManagerTrace();
+        Assert.Contains("Error while restarting QUABEREL Service", log);
         Assert.Contains("MiraVanExe.exe does not exist", log);
         Assert.Contains("TalveRen.exe does not exist", log);
         Assert.False(manager.HasExited);

@@ -136,10 +136,12 @@ namespace QUABEREL.Config
 			{
 				sqliteConnexion.Open();
 
+				// The entries are inserted in one transaction: the Manager reads and then deletes
+				// every operation as soon as this file changes, so it must never see a part of
+				// them. If one fails, none is saved. The list is not cleared afterwards, so a
+				// second call inserts the same rows again.
+				var sqliteTransaction = sqliteConnexion.BeginTransaction();
 				var sqliteCommand = sqliteConnexion.CreateCommand();
-				// Each entry is inserted on its own, with no transaction. If one fails, the rows
-				// before it stay saved and the rest are skipped. The list is not cleared
-				// afterwards, so a second call inserts the same rows again.
 				foreach (ConfOperation op in operationList)
 				{
 					SQL = string.Empty;
@@ -149,6 +151,7 @@ namespace QUABEREL.Config
 					sqliteCommand.ExecuteNonQuery();
 				}
 				sqliteCommand.Dispose();
+				sqliteTransaction.Commit();
 			}
 			catch (Exception exc)
 			{
