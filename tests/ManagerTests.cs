@@ -147,7 +147,7 @@ public class ManagerTests : IDisposable
     }
 
     [Fact]
-    public void ManagerRunsTheServersScanOperations()
+    public void ManagerRunsScanOperationsAndTheScheduledMeterScan()
     {
         using var printers = new SnmpSim(Path.Combine(SnmpSim.PrintersDir, "getoid"), new[] { "127.0.0.51", "127.0.0.52" });
         using var server = new ServerStub(RegisteredAgent(Operation("op-scan", 1), Operation("op-device", 2, "127.0.0.52"),
@@ -157,6 +157,21 @@ public class ManagerTests : IDisposable
             var settings = new QUABERELConfSettings(trace);
             settings.QUABERELCollection.Add(new IPCollection { ObjectType = (int)TypeIPCollection.Range, StartIp = "127.0.0.50", EndIp = "127.0.0.52", SnmpVersion = 2, SnmpCommunity = "generic", SnmpTimeout = 2000, SnmpRetries = 0 });
             settings.SetCollections();
+        }, prepare: folder =>
+        {
+            // The meter scan every minute, the first one 25 s from now.
+            using var connection = new CalviLor.Client.SqliteConnection("Version=3,busy_timeout=1000,uri=file:" + Path.Combine(folder, "QUABERELSchedulers.dtb"));
+            connection.Open();
+            var command = connection.CreateCommand();
+            command.CommandText = "update Scheduler set Activated = 1, Interval = @interval, Value = 1, StartTime = @start where TypeScheduler = 2";
+            foreach (var (name, value) in new (string, object)[] { ("@interval", AppInterval.GetMinute()), ("@start", DateTime.Now.AddSeconds(25).Ticks) })
+            {
+                var parameter = command.CreateParameter();
+                parameter.ParameterName = name;
+                parameter.Value = value;
+                command.Parameters.Add(parameter);
+            }
+            Assert.Equal(1, command.ExecuteNonQuery());
         });
 
         // 1 scans all devices (after a Discovery), 2 one device, 3 walks one device, 4 sends the log files;
@@ -178,6 +193,9 @@ public class ManagerTests : IDisposable
         // The placeholder key stops the encryption: the plain results of the scans stay beside the Manager.
         Assert.NotEmpty(Directory.GetFiles(dir, AgentId + "-*-17.agent.uncrypted"));
         Assert.NotEmpty(Directory.GetFiles(dir, AgentId + "-*-18.agent.uncrypted"));
+        // The meter scan read from QUABERELSchedulers.dtb fires at its time.
+        Assert.True(WaitFor(() => Directory.GetFiles(dir, AgentId + "-*-3.agent.uncrypted").Any(), 60), ManagerTrace());
+        Assert.Contains("Start Meter Scan", ManagerTrace());
     }
 
     [Fact]
