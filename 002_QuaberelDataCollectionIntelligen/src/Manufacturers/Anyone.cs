@@ -558,7 +558,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 		/// <summary>
 		/// Finds which of prtMarkerSupplies rows 1 to 4 hold black, cyan, magenta and yellow, then
 		/// stores their percentage levels on printerinfo. Each slot index n maps to level OID
-		/// ...8.1.n and max OID ...9.1.n.
+		/// ...9.1.n and max OID ...8.1.n.
 		/// </summary>
 		public void GetSupply(IApi api, AuditInfo printerinfo)
 		{
@@ -613,91 +613,91 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 			// black
 			if (SupplyPart.BlackCheck(supply))
 			{
-				currentBlack = "1.3.6.1.2.1.43.11.1.1.8.1.1";
-				maxBlack = "1.3.6.1.2.1.43.11.1.1.9.1.1";
+				currentBlack = "1.3.6.1.2.1.43.11.1.1.9.1.1";
+				maxBlack = "1.3.6.1.2.1.43.11.1.1.8.1.1";
 			}
 			if (SupplyPart.CyanCheck(supply))
 			{
-				currentCyan = "1.3.6.1.2.1.43.11.1.1.8.1.1";
-				maxCyan = "1.3.6.1.2.1.43.11.1.1.9.1.1";
+				currentCyan = "1.3.6.1.2.1.43.11.1.1.9.1.1";
+				maxCyan = "1.3.6.1.2.1.43.11.1.1.8.1.1";
 			}
 			if (SupplyPart.MagentaCheck(supply))
 			{
-				currentMagenta = "1.3.6.1.2.1.43.11.1.1.8.1.1";
-				maxMagenta = "1.3.6.1.2.1.43.11.1.1.9.1.1";
+				currentMagenta = "1.3.6.1.2.1.43.11.1.1.9.1.1";
+				maxMagenta = "1.3.6.1.2.1.43.11.1.1.8.1.1";
 			}
 			if (SupplyPart.YellowCheck(supply))
 			{
-				currentYellow = "1.3.6.1.2.1.43.11.1.1.8.1.1";
-				maxYellow = "1.3.6.1.2.1.43.11.1.1.9.1.1";
+				currentYellow = "1.3.6.1.2.1.43.11.1.1.9.1.1";
+				maxYellow = "1.3.6.1.2.1.43.11.1.1.8.1.1";
 			}
 			// Slots are checked in order 1 to 4, each overwriting earlier matches. So when two
 			// slots match the same colour, the highest-numbered slot wins.
 			if (SupplyPart.BlackCheck(supply2))
 			{
-				currentBlack = "1.3.6.1.2.1.43.11.1.1.8.1.2";
-				maxBlack = "1.3.6.1.2.1.43.11.1.1.9.1.2";
+				currentBlack = "1.3.6.1.2.1.43.11.1.1.9.1.2";
+				maxBlack = "1.3.6.1.2.1.43.11.1.1.8.1.2";
 			}
 			if (SupplyPart.CyanCheck(supply2))
 			{
-				currentCyan = "1.3.6.1.2.1.43.11.1.1.8.1.2";
-				maxCyan = "1.3.6.1.2.1.43.11.1.1.9.1.2";
+				currentCyan = "1.3.6.1.2.1.43.11.1.1.9.1.2";
+				maxCyan = "1.3.6.1.2.1.43.11.1.1.8.1.2";
 			}
 			if (SupplyPart.MagentaCheck(supply2))
 			{
-				currentMagenta = "1.3.6.1.2.1.43.11.1.1.8.1.2";
-				maxMagenta = "1.3.6.1.2.1.43.11.1.1.9.1.2";
+				currentMagenta = "1.3.6.1.2.1.43.11.1.1.9.1.2";
+				maxMagenta = "1.3.6.1.2.1.43.11.1.1.8.1.2";
 			}
 			if (SupplyPart.YellowCheck(supply2))
 			{
-				currentYellow = "1.3.6.1.2.1.43.11.1.1.8.1.2";
-				maxYellow = "1.3.6.1.2.1.43.11.1.1.9.1.2";
+				currentYellow = "1.3.6.1.2.1.43.11.1.1.9.1.2";
+				maxYellow = "1.3.6.1.2.1.43.11.1.1.8.1.2";
 			}
 			if (SupplyPart.BlackCheck(supply3))
 			{
-				currentBlack = "1.3.6.1.2.1.43.11.1.1.8.1.3";
-				maxBlack = "1.3.6.1.2.1.43.11.1.1.9.1.3";
+				currentBlack = "1.3.6.1.2.1.43.11.1.1.9.1.3";
+				maxBlack = "1.3.6.1.2.1.43.11.1.1.8.1.3";
 			}
 			if (SupplyPart.CyanCheck(supply3))
 			{
-				currentCyan = "1.3.6.1.2.1.43.11.1.1.8.1.3";
-				maxCyan = "1.3.6.1.2.1.43.11.1.1.9.1.3";
+				currentCyan = "1.3.6.1.2.1.43.11.1.1.9.1.3";
+				maxCyan = "1.3.6.1.2.1.43.11.1.1.8.1.3";
 			}
 			if (SupplyPart.MagentaCheck(supply3))
 			{
-				currentMagenta = "1.3.6.1.2.1.43.11.1.1.8.1.3";
-				maxMagenta = "1.3.6.1.2.1.43.11.1.1.9.1.3";
+				currentMagenta = "1.3.6.1.2.1.43.11.1.1.9.1.3";
+				maxMagenta = "1.3.6.1.2.1.43.11.1.1.8.1.3";
 			}
 			if (SupplyPart.YellowCheck(supply3))
 			{
-				currentYellow = "1.3.6.1.2.1.43.11.1.1.8.1.3";
-				maxYellow = "1.3.6.1.2.1.43.11.1.1.9.1.3";
+				currentYellow = "1.3.6.1.2.1.43.11.1.1.9.1.3";
+				maxYellow = "1.3.6.1.2.1.43.11.1.1.8.1.3";
 			}
 			if (SupplyPart.BlackCheck(supply4))
 			{
-				currentBlack = "1.3.6.1.2.1.43.11.1.1.8.1.4";
-				maxBlack = "1.3.6.1.2.1.43.11.1.1.9.1.4";
+				currentBlack = "1.3.6.1.2.1.43.11.1.1.9.1.4";
+				maxBlack = "1.3.6.1.2.1.43.11.1.1.8.1.4";
 			}
 			if (SupplyPart.CyanCheck(supply4))
 			{
-				currentCyan = "1.3.6.1.2.1.43.11.1.1.8.1.4";
-				maxCyan = "1.3.6.1.2.1.43.11.1.1.9.1.4";
+				currentCyan = "1.3.6.1.2.1.43.11.1.1.9.1.4";
+				maxCyan = "1.3.6.1.2.1.43.11.1.1.8.1.4";
 			}
 			if (SupplyPart.MagentaCheck(supply4))
 			{
-				currentMagenta = "1.3.6.1.2.1.43.11.1.1.8.1.4";
-				maxMagenta = "1.3.6.1.2.1.43.11.1.1.9.1.4";
+				currentMagenta = "1.3.6.1.2.1.43.11.1.1.9.1.4";
+				maxMagenta = "1.3.6.1.2.1.43.11.1.1.8.1.4";
 			}
 			if (SupplyPart.YellowCheck(supply4))
 			{
-				currentYellow = "1.3.6.1.2.1.43.11.1.1.8.1.4";
-				maxYellow = "1.3.6.1.2.1.43.11.1.1.9.1.4";
+				currentYellow = "1.3.6.1.2.1.43.11.1.1.9.1.4";
+				maxYellow = "1.3.6.1.2.1.43.11.1.1.8.1.4";
 			}
 			// Patch - BLACK and no slot
 			if (currentBlack == "" && maxBlack == "" && supply.ToUpper().Contains("TONER"))
 			{
-				currentBlack = "1.3.6.1.2.1.43.11.1.1.8.1.1";
-				maxBlack = "1.3.6.1.2.1.43.11.1.1.9.1.1";
+				currentBlack = "1.3.6.1.2.1.43.11.1.1.9.1.1";
+				maxBlack = "1.3.6.1.2.1.43.11.1.1.8.1.1";
 			}
 			//
 			// End of PrintMIB.
@@ -736,8 +736,8 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             List<Models.PrinterItems.SupplyItem> suppliesList = suppliesParser.GetSuppliesByKeywordMatching(
                 printerinfo,
                 "1.3.6.1.2.1.43.11.1.1.6", // Supply description base OID
-                "1.3.6.1.2.1.43.11.1.1.8", // Current level base OID
-                "1.3.6.1.2.1.43.11.1.1.9"  // Max level base OID
+                "1.3.6.1.2.1.43.11.1.1.8", // Max level base OID
+                "1.3.6.1.2.1.43.11.1.1.9"  // Current level base OID
             );
 
             Services.SuppliesMapper suppliesMapper = new Services.SuppliesMapper();
