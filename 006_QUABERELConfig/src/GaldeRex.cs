@@ -1,4 +1,3 @@
-using Quaberel.DataCollectionIntelligence.Dal;
 using Quaberel.DataCollectionIntelligence.Functions;
 using CalviLor.Client;
 using System;
@@ -709,8 +708,8 @@ namespace QUABEREL.Config
                         paramSnmpTimeout.Value = IPcollection.SnmpTimeout.ToString();
                         paramSnmpRetries.Value = IPcollection.SnmpRetries.ToString();
                         paramSnmpVersion.Value = IPcollection.SnmpVersion.ToString();
-                        paramSnmpCommunity.Value = IPcollection.SnmpCommunity.Replace("'", "''");
-                        paramSnmpSecurity.Value = IPcollection.SnmpSecurity.Replace("'", "''");
+                        paramSnmpCommunity.Value = IPcollection.SnmpCommunity;
+                        paramSnmpSecurity.Value = IPcollection.SnmpSecurity;
                         sqlCommand.ExecuteNonQuery();
                         IdCollection += 1;
                     }
