@@ -1,0 +1,82 @@
+using Microsoft.Extensions.DependencyInjection;
+using Quaberel.DataCollectionIntelligence;
+using Quaberel.DataCollectionIntelligence.Models;
+using Quaberel.DataCollectionIntelligence.Snmp;
+using Quaberel.Tests.Support;
+using Xunit;
+using Task = Quaberel.DataCollectionIntelligence.Functions.Task;
+
+namespace Quaberel.Tests;
+
+/// <summary>
+/// The brand stand-in printers of stubs/printers/brands on 127.0.0.32, one community per brand.
+/// </summary>
+public class BrandPrinters : IDisposable
+{
+    public const string Address = "127.0.0.32";
+
+    private readonly SnmpSim sim = new SnmpSim(Path.Combine(SnmpSim.PrintersDir, "brands"), new[] { Address });
+
+    public void Dispose() => sim.Dispose();
+}
+
+public class BrandTests : IClassFixture<BrandPrinters>
+{
+    private static AuditInfo ReadFull(string community)
+    {
+        var services = new ServiceCollection();
+        DataCollectionIntelligenceConfig.RegisterServices(services);
+        IApi api = services.BuildServiceProvider().GetRequiredService<IApi>();
+        api.printerip = BrandPrinters.Address;
+        api.ApplyParameters(new SnmpParameters { snmpVersion = CSnmp.SnmpVersion.Ver2, community = community, timeout = 1000, retries = 0 });
+        api.task = Task.Full;
+        return api.GetOid();
+    }
+
+    private static int[] Levels(AuditInfo info) => new[] { info.Black.value, info.Cyan.value, info.Magenta.value, info.Yellow.value };
+
+    [Fact]
+    public void XeroxAddsTheColourPrintArrayAndDerivesTheTotals()
+    {
+        AuditInfo info = ReadFull("xerox");
+
+        Assert.Equal("Xerox", info.PrinterManufacturer.value);
+        Assert.Equal("VersaLink C405", info.PrinterModel.value);
+        Assert.Equal(20000, info.EngineCount.value);
+        Assert.Equal(4000 + 300, info.TotalPrintColor.value);
+        Assert.Equal(12000 + 4300, info.TotalPrint.value);
+        Assert.Equal(3000 + 1000, info.TotalCopy.value);
+        Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
+    }
+
+    [Fact]
+    public void DellDerivesMonoFromEngineAndColour()
+    {
+        AuditInfo info = ReadFull("dell");
+
+        Assert.Equal("Dell", info.PrinterManufacturer.value);
+        Assert.Equal("DELLSN01", info.PrinterSerialNumber.value);
+        Assert.Equal(15000, info.EngineCount.value);
+        Assert.Equal(6000, info.TotalColor.value);
+        Assert.Equal(15000 - 6000, info.TotalMono.value);
+        Assert.Equal("Calc/EngineCount-TotalColor", info.TotalMono.origin.ToString());
+        // 1999 of 8000 is 24.99 %, truncated.
+        Assert.Equal(new[] { 75, 75, 24, 10 }, Levels(info));
+    }
+
+    [Fact]
+    public void KonicaSumsPrintCopyAndDuotoneIntoColourAndDerivesMono()
+    {
+        AuditInfo info = ReadFull("konica");
+
+        Assert.Equal("Konica Minolta", info.PrinterManufacturer.value);
+        Assert.Equal("bizhub C300i", info.PrinterModel.value);
+        Assert.Equal(11000, info.EngineCount.value);
+        Assert.Equal(2500 + 3000, info.TotalPrintColor.value);
+        Assert.Equal(5500 + 500, info.TotalColor.value);
+        Assert.Equal(11000 - 6000, info.TotalMono.value);
+        Assert.Equal(4000 + 5500, info.TotalPrint.value);
+        Assert.Contains("\"capacity\":\"12000\",\"pages_remaining\":\"9000\"", info.XmlSupplies);
+        Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
+    }
+}
