@@ -68,7 +68,8 @@ public class ScanTests : IClassFixture<ScanPrinters>, IDisposable
         trace.StopTrace();
         try { Directory.Delete(traces, true); } catch (IOException) { }
         RemoveResults();
-        try { Directory.Delete(Path.Combine(Bin, "Archives"), true); } catch (IOException) { }
+        foreach (string folder in new[] { "Meters", "Trace" })
+            try { Directory.Delete(Path.Combine(Bin, "Archives", folder), true); } catch (IOException) { }
     }
 
     private static IApi NewApi() => SnmpApiFactory.Create();
@@ -303,5 +304,16 @@ public class ScanTests : IClassFixture<ScanPrinters>, IDisposable
         string zip = Assert.Single(Directory.GetFiles(Path.Combine(server.DataDir, "uploads"), AgentId + "-*-12.zip"));
         // A zip holds the names of its entries as they are.
         Assert.Contains("DorviNia-" + DateTime.Now.ToString("yyyy-MM-dd") + ".log", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(zip)));
+    }
+
+    [Fact]
+    public void LogFilesTheServerDidNotTakeWaitInArchives()
+    {
+        var logFile = new DorviNia(NewApi()) { sParameter1 = "", sOperationId = "", sRequester = "Client" };
+
+        Run(logFile.Start, () => logFile.bIsStarted);
+
+        Assert.Single(Directory.GetFiles(Path.Combine(Bin, "Archives", "Trace"), AgentId + "-*-12.zip"));
+        Assert.Empty(Directory.GetFiles(Bin, AgentId + "-*"));
     }
 }
