@@ -81,7 +81,7 @@ namespace QUABEREL.Parts
             QUABERELScan parts = new QUABERELScan(appTrace, api);
             parts.iRangeConnection = iRangeConnection;
             parts.iRangeTimeout = iRangeTimeout;
-            parts.task = Quaberel.DataCollectionIntelligence.Functions.Task.PartsActivate;
+            parts.task = Quaberel.DataCollectionIntelligence.Functions.Task.Parts;
             parts.sParameter1 = "";
             parts.sOperationId = "";
             parts.sRequester = "";

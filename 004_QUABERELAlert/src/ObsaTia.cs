@@ -92,7 +92,7 @@ namespace QUABEREL.Alert
 
             scanRange.iRangeConnection = iRangeConnection;
             scanRange.iRangeTimeout = iRangeTimeout;
-            scanRange.task = Quaberel.DataCollectionIntelligence.Functions.Task.AlertNetworkFromList;
+            scanRange.task = Quaberel.DataCollectionIntelligence.Functions.Task.Alert;
             scanRange.sParameter1 = "";
             scanRange.sOperationId = "";
             scanRange.sRequester = "";

@@ -121,7 +121,7 @@ namespace QUABEREL.Discovery
 			// This is the limited broadcast address, so the request stays on the local segment of
 			// the chosen adapter.
 			quaberelScan.sSNMPBroadcast = "255.255.255.255";
-			quaberelScan.task = Task.DISCOVERY;
+			quaberelScan.task = Task.Discovery;
 			quaberelScan.sParameter1 = "";
 			quaberelScan.sOperationId = "";
 			quaberelScan.sRequester = "";
@@ -158,7 +158,7 @@ namespace QUABEREL.Discovery
 			QUABERELScan quaberelScan = new QUABERELScan(appTrace, api);
 			quaberelScan.iRangeConnection = iRangeConnection;
 			quaberelScan.iRangeTimeout = iRangeTimeout;
-			quaberelScan.task = Task.DISCOVERY;
+			quaberelScan.task = Task.Discovery;
 			quaberelScan.sParameter1 = "";
 			quaberelScan.sOperationId = "";
 			quaberelScan.sRequester = "";

@@ -82,7 +82,7 @@ namespace QUABEREL.Meters
             QUABERELScan quaberelScan = new QUABERELScan(appTrace, api);
             quaberelScan.iRangeConnection = iRangeConnection;
             quaberelScan.iRangeTimeout = iRangeTimeout;
-            quaberelScan.task = Quaberel.DataCollectionIntelligence.Functions.Task.RangeScan;
+            quaberelScan.task = Quaberel.DataCollectionIntelligence.Functions.Task.Meters;
             quaberelScan.sParameter1 = "";
             quaberelScan.sOperationId = "";
             quaberelScan.sRequester = "";

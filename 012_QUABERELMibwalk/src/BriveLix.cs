@@ -136,7 +136,7 @@ namespace QUABEREL.Mibwalk
         {
             this.appTrace.Write(TypeTrace.Msg, "Start Mibwalk");
             QUABERELScan scanner = new QUABERELScan(appTrace, this.api);
-            scanner.task = Quaberel.DataCollectionIntelligence.Functions.Task.MiBwalk;
+            scanner.task = Quaberel.DataCollectionIntelligence.Functions.Task.Mibwalk;
             scanner.sParameter1 = this.sParameter1;
             scanner.sOperationId = this.sOperationId;
             scanner.sRequester = this.sRequester;

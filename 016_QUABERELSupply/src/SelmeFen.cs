@@ -97,7 +97,7 @@ namespace QUABEREL.Supply
             kpaxscan.iRangeConnection = iRangeConnection;
             kpaxscan.iRangeTimeout = iRangeTimeout;
 
-            kpaxscan.task = Task.SUPPLY;
+            kpaxscan.task = Task.Supply;
 
             kpaxscan.sParameter1 = "";
 

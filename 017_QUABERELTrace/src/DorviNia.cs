@@ -91,7 +91,7 @@ namespace QUABEREL.Trace
         {
             appTrace.Write(TypeTrace.Info, "Start LogFile");
             QUABERELScan quaberelLogFile = new QUABERELScan(appTrace, api);
-            quaberelLogFile.task = Quaberel.DataCollectionIntelligence.Functions.Task.LOGFILE;
+            quaberelLogFile.task = Quaberel.DataCollectionIntelligence.Functions.Task.Trace;
             // Only sParameter1 is passed to the scan; the other parameters are unused here.
             quaberelLogFile.sParameter1 = sParameter1;
             quaberelLogFile.sOperationId = sOperationId;

@@ -8,11 +8,6 @@ namespace Quaberel.DataCollectionIntelligence.Functions
         Supply = 4,
         Parts = 5,
         Alert = 6,
-
-        // The names the scan parts set these tasks under.
-        DISCOVERY = Discovery, RangeScan = Meters, SUPPLY = Supply, PartsActivate = Parts,
-        AlertNetworkFromList = Alert, RANGE_FULL = Full, MiBwalk = Mibwalk, LOGFILE = Trace,
-
         Full = 17,
         Mibwalk = 18,
         Trace = 12,

@@ -161,7 +161,7 @@ namespace QUABEREL.Full
             QUABERELScan scan = new QUABERELScan(appTrace, api);
             scan.iRangeConnection = iRangeConnection;
             scan.iRangeTimeout = iRangeTimeout;
-            scan.task = Task.RANGE_FULL;
+            scan.task = Task.Full;
             scan.sParameter1 = sParameter1;
             scan.sOperationId = sOperationId;
             scan.sRequester = sRequester;
@@ -258,7 +258,7 @@ namespace QUABEREL.Full
                 QUABERELScan scan = new QUABERELScan(appTrace, api);
                 scan.iRangeConnection = iRangeConnection;
                 scan.iRangeTimeout = iRangeTimeout;
-                scan.task = Task.RANGE_FULL;
+                scan.task = Task.Full;
                 scan.sParameter1 = deviceOperation.operationParameter1;
                 scan.sOperationId = deviceOperation.operationId;
                 scan.sRequester = deviceOperation.operationRequest;
