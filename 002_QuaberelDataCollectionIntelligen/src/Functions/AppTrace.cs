@@ -216,7 +216,7 @@ public class AppTrace
     }
 
     /// <summary>
-    /// Only the format string is written; arg is never applied to it.
+    /// The format string is written with arg applied to it, or as it is when there is no arg.
     /// </summary>
     public void Log(TTraceLevel level, string format, params object[] arg)
     {
@@ -260,7 +260,7 @@ public class AppTrace
                 DateTime.Now.ToString("yyyy-MM-dd"),
                 DateTime.Now.ToString("HH:mm:ss.ffffff"),
                 typeTrace,
-                format));
+                arg.Length > 0 ? string.Format(format, arg) : format));
 
             listener.Flush();
         }
