@@ -79,4 +79,78 @@ public class BrandTests : IClassFixture<BrandPrinters>
         Assert.Contains("\"capacity\":\"12000\",\"pages_remaining\":\"9000\"", info.XmlSupplies);
         Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
     }
+    [Fact]
+    public void OlivettiAddsFaxToMonoAndSumsColour()
+    {
+        AuditInfo info = ReadFull("olivetti");
+
+        Assert.Equal("Olivetti", info.PrinterManufacturer.value);
+        Assert.Equal("d-Color MF3302", info.PrinterModel.value);
+        Assert.Equal(3200 + 800 + 30, info.TotalMono.value);
+        Assert.Equal(1600 + 400, info.TotalColor.value);
+        Assert.Equal(3200 + 1600, info.TotalPrint.value);
+        Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
+    }
+
+    [Fact]
+    public void DevelopSumsBothFaxLinesIntoMono()
+    {
+        AuditInfo info = ReadFull("develop");
+
+        Assert.Equal("Develop", info.PrinterManufacturer.value);
+        Assert.Equal(30 + 5, info.TotalFax.value);
+        Assert.Equal(3200 + 800 + 35, info.TotalMono.value);
+        Assert.Equal(1600 + 400, info.TotalColor.value);
+        Assert.Equal(1000, info.TotalScan.value);
+    }
+
+    [Fact]
+    public void IbmSumsTheCopyCounters()
+    {
+        AuditInfo info = ReadFull("ibm");
+
+        Assert.Equal("IBM", info.PrinterManufacturer.value);
+        Assert.Equal(7000, info.TotalMono.value);
+        Assert.Equal(500 + 250, info.TotalCopy.value);
+        Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
+    }
+
+    [Fact]
+    public void EpsonDerivesMonoFromTheMarkerCountAndColourPrints()
+    {
+        AuditInfo info = ReadFull("epson");
+
+        Assert.Equal("Epson", info.PrinterManufacturer.value);
+        Assert.Equal("ET-4750 Series", info.PrinterModel.value);
+        Assert.Equal(10000, info.EngineCount.value);
+        Assert.Equal(2500, info.TotalColor.value);
+        Assert.Equal(10000 - 2500, info.TotalMono.value);
+        Assert.Equal(6000 + 2500, info.TotalPrint.value);
+    }
+
+    [Fact]
+    public void OkiReadsItsOwnEngineAndColourCounters()
+    {
+        AuditInfo info = ReadFull("oki");
+
+        Assert.Equal("OKI", info.PrinterManufacturer.value);
+        Assert.Equal(5000, info.EngineCount.value);
+        Assert.Equal(3500, info.TotalMono.value);
+        Assert.Equal(1500, info.TotalColor.value);
+        Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
+    }
+
+    [Fact]
+    public void ToshibaSumsTheJobTableByColourAndKind()
+    {
+        AuditInfo info = ReadFull("toshiba");
+
+        Assert.Equal("Toshiba", info.PrinterManufacturer.value);
+        Assert.Equal("e-STUDIO2505AC", info.PrinterModel.value);
+        Assert.Equal(100 + 200, info.TotalColor.value);
+        Assert.Equal(300, info.TotalMono.value);
+        Assert.Equal(1000 + 2000, info.TotalOtherColor.value);
+        Assert.Equal(6000, info.TotalOther.value);
+        Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
+    }
 }
