@@ -153,4 +153,46 @@ public class BrandTests : IClassFixture<BrandPrinters>
         Assert.Equal(6000, info.TotalOther.value);
         Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
     }
+    [Fact]
+    public void RicohFindsItsCountersByLabelAndMapsTheLevelCodes()
+    {
+        AuditInfo info = ReadFull("ricoh");
+
+        Assert.Equal("Ricoh", info.PrinterManufacturer.value);
+        Assert.Equal("MP C3004", info.PrinterModel.value);
+        Assert.Equal(20000, info.EngineCount.value);
+        Assert.Equal(7000 + 6000, info.TotalMono.value);
+        Assert.Equal(3000 + 4000, info.TotalColor.value);
+        Assert.Equal(7000 + 3000, info.TotalPrint.value);
+        // -100 (almost empty) reads as 5 and -3 (some left) as 100.
+        Assert.Equal(new[] { 60, 5, 100, 30 }, Levels(info));
+    }
+
+    [Fact]
+    public void BrotherMapsTheMeterTableByKindAndDerivesMono()
+    {
+        AuditInfo info = ReadFull("brother");
+
+        Assert.Equal("Brother", info.PrinterManufacturer.value);
+        Assert.Equal("HL-L8360CDW series", info.PrinterModel.value);
+        Assert.Equal(4000, info.TotalPrintMono.value);
+        Assert.Equal(2000, info.TotalPrintColor.value);
+        Assert.Equal(700, info.TotalCopyMono.value);
+        Assert.Equal(2000 + 200, info.TotalColor.value);
+        Assert.Equal(10000 - 2200, info.TotalMono.value);
+        Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
+    }
+
+    [Fact]
+    public void JalrovikPicksThePrintCountersOfItsSecondTable()
+    {
+        AuditInfo info = ReadFull("jalrovik");
+
+        Assert.Equal("Jalrovik", info.PrinterManufacturer.value);
+        Assert.Equal(8000, info.TotalMono.value);
+        Assert.Equal(2000, info.TotalColor.value);
+        Assert.Equal(3000, info.TotalPrintMono.value);
+        Assert.Equal(500, info.TotalPrintColor.value);
+        Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
+    }
 }
