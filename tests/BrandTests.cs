@@ -195,4 +195,33 @@ public class BrandTests : IClassFixture<BrandPrinters>
         Assert.Equal(500, info.TotalPrintColor.value);
         Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
     }
+    /// <summary>
+    /// Brands that read the Printer-MIB supply table and marker counter: each computes the four
+    /// levels from capacity and level, and (where it reads meters that way) mono as the marker
+    /// count less colour. totalMono -1: the brand derives no mono total.
+    /// </summary>
+    [Theory]
+    [InlineData("panasonic", "Panasonic", "DP-MB545", new[] { 75, 75, 25, 10 }, -1)]
+    [InlineData("oce", "Oce", "PlotWave 345", new[] { 75, 75, 25, 10 }, 10000)]
+    [InlineData("sharp", "Sharp", "MX-2640N", new[] { 75, 75, 25, 10 }, 10000)]
+    [InlineData("elite", "GCC", "Elite P2020", new[] { 75, 75, 25, 10 }, 10000)]
+    [InlineData("monarch", "Monarch", "9416 XL", new[] { 75, 75, 25, 10 }, 10000)]
+    [InlineData("canon", "Canon", "iR-ADV C3520", new[] { 75, 75, 25, 10 }, -1)]
+    [InlineData("riso", "Riso", "ComColor FT5430", new[] { 75, 75, 25, 10 }, -1)]
+    [InlineData("fiery", "Fiery", "E100", new[] { 75, 75, 25, 10 }, 10000)]
+    [InlineData("hp", "HP", "LaserJet M605", new[] { 75, -1, -1, -1 }, -1)]
+    public void PrinterMibBrandsComputeLevelsAndMono(string community, string manufacturer, string model, int[] levels, int totalMono)
+    {
+        AuditInfo info = ReadFull(community);
+
+        Assert.Equal(manufacturer, info.PrinterManufacturer.value);
+        Assert.Equal(model, info.PrinterModel.value);
+        Assert.Equal(levels, Levels(info));
+        Assert.Contains("\"capacity\":\"12000\",\"pages_remaining\":\"9000\"", info.XmlSupplies);
+        if (totalMono >= 0)
+        {
+            Assert.Equal(totalMono, info.TotalMono.value);
+            Assert.Equal("Calc/EngineCount-TotalColor", info.TotalMono.origin.ToString());
+        }
+    }
 }
