@@ -224,4 +224,58 @@ public class BrandTests : IClassFixture<BrandPrinters>
             Assert.Equal("Calc/EngineCount-TotalColor", info.TotalMono.origin.ToString());
         }
     }
+    [Fact]
+    public void LexmarkDerivesCopiesAndDuplexFromItsCounters()
+    {
+        AuditInfo info = ReadFull("lexmark");
+
+        Assert.Equal("Lexmark", info.PrinterManufacturer.value);
+        Assert.Equal("CX510de", info.PrinterModel.value);
+        Assert.Equal("LXSN0001", info.PrinterSerialNumber.value);
+        Assert.Equal(12000, info.EngineCount.value);
+        Assert.Equal(8000, info.TotalMono.value);
+        Assert.Equal(8000 - 1500, info.TotalCopyMono.value);
+        // Duplex sheets: (engine count - simplex sides) * 2.
+        Assert.Equal((12000 - 100) * 2, info.TotalDuplex.value);
+        Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
+    }
+
+    [Theory]
+    [InlineData("gg", "G&G", "GM3310", "GGSN0001", 5000)]
+    [InlineData("pantum", "Pantum", "BM5100ADW", "PTSN0001", 7000)]
+    public void PantumFamilyTakesTheEngineCountAsMono(string community, string manufacturer, string model, string serial, int engine)
+    {
+        AuditInfo info = ReadFull(community);
+
+        Assert.Equal(manufacturer, info.PrinterManufacturer.value);
+        Assert.Equal(model, info.PrinterModel.value);
+        Assert.Equal(serial, info.PrinterSerialNumber.value);
+        Assert.Equal(engine, info.EngineCount.value);
+        Assert.Equal(engine, info.TotalMono.value);
+    }
+
+    [Fact]
+    public void FujiFilmSumsItsPrintCountersAndReadsTheSupplyTable()
+    {
+        AuditInfo info = ReadFull("fujifilm");
+
+        Assert.Equal("FujiFilm", info.PrinterManufacturer.value);
+        Assert.Equal("Apeos C3060", info.PrinterModel.value);
+        Assert.Equal(1000 + 2000, info.TotalPrint.value);
+        Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
+    }
+
+    [Theory]
+    [InlineData("zebra", "Zebra", "ZT410", "ZBSN0001")]
+    [InlineData("katun", "Katun", "Arivia C3135", "KATUNSN01")]
+    [InlineData("sato", "Sato", "CL4NX", null)]
+    public void LabelAndOtherBrandsReadTheirIdentity(string community, string manufacturer, string model, string serial)
+    {
+        AuditInfo info = ReadFull(community);
+
+        Assert.Equal(manufacturer, info.PrinterManufacturer.value);
+        Assert.Equal(model, info.PrinterModel.value);
+        if (serial != null)
+            Assert.Equal(serial, info.PrinterSerialNumber.value);
+    }
 }
