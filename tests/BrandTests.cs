@@ -79,4 +79,203 @@ public class BrandTests : IClassFixture<BrandPrinters>
         Assert.Contains("\"capacity\":\"12000\",\"pages_remaining\":\"9000\"", info.XmlSupplies);
         Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
     }
+    [Fact]
+    public void OlivettiAddsFaxToMonoAndSumsColour()
+    {
+        AuditInfo info = ReadFull("olivetti");
+
+        Assert.Equal("Olivetti", info.PrinterManufacturer.value);
+        Assert.Equal("d-Color MF3302", info.PrinterModel.value);
+        Assert.Equal(3200 + 800 + 30, info.TotalMono.value);
+        Assert.Equal(1600 + 400, info.TotalColor.value);
+        Assert.Equal(3200 + 1600, info.TotalPrint.value);
+        Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
+    }
+
+    [Fact]
+    public void DevelopSumsBothFaxLinesIntoMono()
+    {
+        AuditInfo info = ReadFull("develop");
+
+        Assert.Equal("Develop", info.PrinterManufacturer.value);
+        Assert.Equal(30 + 5, info.TotalFax.value);
+        Assert.Equal(3200 + 800 + 35, info.TotalMono.value);
+        Assert.Equal(1600 + 400, info.TotalColor.value);
+        Assert.Equal(1000, info.TotalScan.value);
+    }
+
+    [Fact]
+    public void IbmSumsTheCopyCounters()
+    {
+        AuditInfo info = ReadFull("ibm");
+
+        Assert.Equal("IBM", info.PrinterManufacturer.value);
+        Assert.Equal(7000, info.TotalMono.value);
+        Assert.Equal(500 + 250, info.TotalCopy.value);
+        Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
+    }
+
+    [Fact]
+    public void EpsonDerivesMonoFromTheMarkerCountAndColourPrints()
+    {
+        AuditInfo info = ReadFull("epson");
+
+        Assert.Equal("Epson", info.PrinterManufacturer.value);
+        Assert.Equal("ET-4750 Series", info.PrinterModel.value);
+        Assert.Equal(10000, info.EngineCount.value);
+        Assert.Equal(2500, info.TotalColor.value);
+        Assert.Equal(10000 - 2500, info.TotalMono.value);
+        Assert.Equal(6000 + 2500, info.TotalPrint.value);
+    }
+
+    [Fact]
+    public void OkiReadsItsOwnEngineAndColourCounters()
+    {
+        AuditInfo info = ReadFull("oki");
+
+        Assert.Equal("OKI", info.PrinterManufacturer.value);
+        Assert.Equal(5000, info.EngineCount.value);
+        Assert.Equal(3500, info.TotalMono.value);
+        Assert.Equal(1500, info.TotalColor.value);
+        Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
+    }
+
+    [Fact]
+    public void ToshibaSumsTheJobTableByColourAndKind()
+    {
+        AuditInfo info = ReadFull("toshiba");
+
+        Assert.Equal("Toshiba", info.PrinterManufacturer.value);
+        Assert.Equal("e-STUDIO2505AC", info.PrinterModel.value);
+        Assert.Equal(100 + 200, info.TotalColor.value);
+        Assert.Equal(300, info.TotalMono.value);
+        Assert.Equal(1000 + 2000, info.TotalOtherColor.value);
+        Assert.Equal(6000, info.TotalOther.value);
+        Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
+    }
+    [Fact]
+    public void RicohFindsItsCountersByLabelAndMapsTheLevelCodes()
+    {
+        AuditInfo info = ReadFull("ricoh");
+
+        Assert.Equal("Ricoh", info.PrinterManufacturer.value);
+        Assert.Equal("MP C3004", info.PrinterModel.value);
+        Assert.Equal(20000, info.EngineCount.value);
+        Assert.Equal(7000 + 6000, info.TotalMono.value);
+        Assert.Equal(3000 + 4000, info.TotalColor.value);
+        Assert.Equal(7000 + 3000, info.TotalPrint.value);
+        // -100 (almost empty) reads as 5 and -3 (some left) as 100.
+        Assert.Equal(new[] { 60, 5, 100, 30 }, Levels(info));
+    }
+
+    [Fact]
+    public void BrotherMapsTheMeterTableByKindAndDerivesMono()
+    {
+        AuditInfo info = ReadFull("brother");
+
+        Assert.Equal("Brother", info.PrinterManufacturer.value);
+        Assert.Equal("HL-L8360CDW series", info.PrinterModel.value);
+        Assert.Equal(4000, info.TotalPrintMono.value);
+        Assert.Equal(2000, info.TotalPrintColor.value);
+        Assert.Equal(700, info.TotalCopyMono.value);
+        Assert.Equal(2000 + 200, info.TotalColor.value);
+        Assert.Equal(10000 - 2200, info.TotalMono.value);
+        Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
+    }
+
+    [Fact]
+    public void JalrovikPicksThePrintCountersOfItsSecondTable()
+    {
+        AuditInfo info = ReadFull("jalrovik");
+
+        Assert.Equal("Jalrovik", info.PrinterManufacturer.value);
+        Assert.Equal(8000, info.TotalMono.value);
+        Assert.Equal(2000, info.TotalColor.value);
+        Assert.Equal(3000, info.TotalPrintMono.value);
+        Assert.Equal(500, info.TotalPrintColor.value);
+        Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
+    }
+    /// <summary>
+    /// Brands that read the Printer-MIB supply table and marker counter: each computes the four
+    /// levels from capacity and level, and (where it reads meters that way) mono as the marker
+    /// count less colour. totalMono -1: the brand derives no mono total.
+    /// </summary>
+    [Theory]
+    [InlineData("panasonic", "Panasonic", "DP-MB545", new[] { 75, 75, 25, 10 }, -1)]
+    [InlineData("oce", "Oce", "PlotWave 345", new[] { 75, 75, 25, 10 }, 10000)]
+    [InlineData("sharp", "Sharp", "MX-2640N", new[] { 75, 75, 25, 10 }, 10000)]
+    [InlineData("elite", "GCC", "Elite P2020", new[] { 75, 75, 25, 10 }, 10000)]
+    [InlineData("monarch", "Monarch", "9416 XL", new[] { 75, 75, 25, 10 }, 10000)]
+    [InlineData("canon", "Canon", "iR-ADV C3520", new[] { 75, 75, 25, 10 }, -1)]
+    [InlineData("riso", "Riso", "ComColor FT5430", new[] { 75, 75, 25, 10 }, -1)]
+    [InlineData("fiery", "Fiery", "E100", new[] { 75, 75, 25, 10 }, 10000)]
+    [InlineData("hp", "HP", "LaserJet M605", new[] { 75, -1, -1, -1 }, -1)]
+    public void PrinterMibBrandsComputeLevelsAndMono(string community, string manufacturer, string model, int[] levels, int totalMono)
+    {
+        AuditInfo info = ReadFull(community);
+
+        Assert.Equal(manufacturer, info.PrinterManufacturer.value);
+        Assert.Equal(model, info.PrinterModel.value);
+        Assert.Equal(levels, Levels(info));
+        Assert.Contains("\"capacity\":\"12000\",\"pages_remaining\":\"9000\"", info.XmlSupplies);
+        if (totalMono >= 0)
+        {
+            Assert.Equal(totalMono, info.TotalMono.value);
+            Assert.Equal("Calc/EngineCount-TotalColor", info.TotalMono.origin.ToString());
+        }
+    }
+    [Fact]
+    public void LexmarkDerivesCopiesAndDuplexFromItsCounters()
+    {
+        AuditInfo info = ReadFull("lexmark");
+
+        Assert.Equal("Lexmark", info.PrinterManufacturer.value);
+        Assert.Equal("CX510de", info.PrinterModel.value);
+        Assert.Equal("LXSN0001", info.PrinterSerialNumber.value);
+        Assert.Equal(12000, info.EngineCount.value);
+        Assert.Equal(8000, info.TotalMono.value);
+        Assert.Equal(8000 - 1500, info.TotalCopyMono.value);
+        // Duplex sheets: (engine count - simplex sides) * 2.
+        Assert.Equal((12000 - 100) * 2, info.TotalDuplex.value);
+        Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
+    }
+
+    [Theory]
+    [InlineData("gg", "G&G", "GM3310", "GGSN0001", 5000)]
+    [InlineData("pantum", "Pantum", "BM5100ADW", "PTSN0001", 7000)]
+    public void PantumFamilyTakesTheEngineCountAsMono(string community, string manufacturer, string model, string serial, int engine)
+    {
+        AuditInfo info = ReadFull(community);
+
+        Assert.Equal(manufacturer, info.PrinterManufacturer.value);
+        Assert.Equal(model, info.PrinterModel.value);
+        Assert.Equal(serial, info.PrinterSerialNumber.value);
+        Assert.Equal(engine, info.EngineCount.value);
+        Assert.Equal(engine, info.TotalMono.value);
+    }
+
+    [Fact]
+    public void FujiFilmSumsItsPrintCountersAndReadsTheSupplyTable()
+    {
+        AuditInfo info = ReadFull("fujifilm");
+
+        Assert.Equal("FujiFilm", info.PrinterManufacturer.value);
+        Assert.Equal("Apeos C3060", info.PrinterModel.value);
+        Assert.Equal(1000 + 2000, info.TotalPrint.value);
+        Assert.Equal(new[] { 75, 75, 25, 10 }, Levels(info));
+    }
+
+    [Theory]
+    [InlineData("zebra", "Zebra", "ZT410", "ZBSN0001")]
+    [InlineData("katun", "Katun", "Arivia C3135", "KATUNSN01")]
+    [InlineData("sato", "Sato", "CL4NX", null)]
+    public void LabelAndOtherBrandsReadTheirIdentity(string community, string manufacturer, string model, string serial)
+    {
+        AuditInfo info = ReadFull(community);
+
+        Assert.Equal(manufacturer, info.PrinterManufacturer.value);
+        Assert.Equal(model, info.PrinterModel.value);
+        if (serial != null)
+            Assert.Equal(serial, info.PrinterSerialNumber.value);
+    }
 }
