@@ -2224,7 +2224,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             if (SupplyPart.BlackCheck(cyanOID)) { supplyOID_Black = "1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.2"; }
             if (SupplyPart.CyanCheck(cyanOID)) { supplyOID_Cyan = "1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.2"; }
             if (SupplyPart.MagentaCheck(cyanOID)) { supplyOID_Magenta = "1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.2"; }
-            if (SupplyPart.YellowCheck(cyanOID)) { supplyOID_Yellow = "1.3.6.1.2.1.43.11.1.1.9.1.2"; }
+            if (SupplyPart.YellowCheck(cyanOID)) { supplyOID_Yellow = "1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.2"; }
 
             if (SupplyPart.BlackCheck(magentaOID)) { supplyOID_Black = "1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.3"; }
             if (SupplyPart.CyanCheck(magentaOID)) { supplyOID_Cyan = "1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.3"; }
