@@ -9,32 +9,27 @@ using Task = Quaberel.DataCollectionIntelligence.Functions.Task;
 namespace Quaberel.Tests;
 
 /// <summary>
-/// The stand-in printers of stubs/printers/brandsa (one community per brand) on 127.0.1.1, and on
-/// 127.0.1.9 the Brother printer, whose web pages (stubs/printers/brandsa/web/brother) the
-/// server stand-in serves on port 80 of the same address.
+/// The stand-in printers of stubs/printers/brandsa (one community per brand) on 127.0.1.1; the
+/// Ricoh and Brother printers, which also read web pages, answer on their own addresses too, where
+/// the server stand-in serves their pages (stubs/printers/brandsa/web/<brand>) on port 80.
 /// </summary>
 public class BrandsAPrinters : IDisposable
 {
     public const string Address = "127.0.1.1";
+    public const string RicohAddress = "127.0.1.4";
     public const string BrotherAddress = "127.0.1.9";
 
     private readonly SnmpSim sim;
-    private readonly ServerStub web;
+    private readonly List<ServerStub> web = new List<ServerStub>();
 
     public BrandsAPrinters()
     {
         string data = Path.Combine(SnmpSim.PrintersDir, "brandsa");
-        sim = new SnmpSim(data, new[] { Address, BrotherAddress });
+        sim = new SnmpSim(data, new[] { Address, RicohAddress, BrotherAddress });
         try
         {
-            web = new ServerStub(null, BrotherAddress, 80);
-            string pages = Path.Combine(data, "web", "brother");
-            foreach (string file in Directory.GetFiles(pages, "*", SearchOption.AllDirectories))
-            {
-                string target = Path.Combine(web.FilesDir, file.Substring(pages.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
+            ServeWebPages(Path.Combine(data, "web", "ricoh"), RicohAddress);
+            ServeWebPages(Path.Combine(data, "web", "brother"), BrotherAddress);
         }
         catch
         {
@@ -43,9 +38,22 @@ public class BrandsAPrinters : IDisposable
         }
     }
 
+    private void ServeWebPages(string pages, string address)
+    {
+        var server = new ServerStub(null, address, 80);
+        web.Add(server);
+        foreach (string file in Directory.GetFiles(pages, "*", SearchOption.AllDirectories))
+        {
+            string target = Path.Combine(server.FilesDir, file.Substring(pages.Length + 1));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(file, target);
+        }
+    }
+
     public void Dispose()
     {
-        web?.Dispose();
+        foreach (ServerStub server in web)
+            server.Dispose();
         sim.Dispose();
     }
 }
@@ -122,9 +130,9 @@ public class BrandsATests : IClassFixture<BrandsAPrinters>
     }
 
     [Fact]
-    public void RicohFindsItsCountersByLabelAndMapsTheLevelCodes()
+    public void RicohFindsItsCountersByLabelAndMapsTheLevelCodesOrReadsTheStatusPage()
     {
-        AuditInfo info = Read("ricoh");
+        AuditInfo info = Read("ricoh", BrandsAPrinters.RicohAddress);
 
         AssertIdentity(info, "Ricoh", "MP C3004", "RSN0000104");
         Assert.Equal(9000, info.EngineCount.value);
@@ -133,9 +141,10 @@ public class BrandsATests : IClassFixture<BrandsAPrinters>
         Assert.Equal(2000, info.TotalPrintMono.value);
         Assert.Equal(1400, info.TotalCopyMono.value);
         Assert.Equal(100, info.TotalFax.value);
-        // Black 40 as read, cyan -100 means nearly empty (5), magenta -3 means full (100), and
-        // yellow, described in supply row 2, is read from that row's level (70).
-        Assert.Equal(new[] { 40, 5, 100, 70 }, Levels(info));
+        // Cyan -100 means nearly empty (5), magenta -3 means full (100), yellow, described in
+        // supply row 2, is read from that row's level (70); black -2 is unknown, so it comes from
+        // the status page, whose black bar is 72 wide: 72 / 1.6.
+        Assert.Equal(new[] { 45, 5, 100, 70 }, Levels(info));
         Assert.Equal("Yes", info.ColorSupport.value);
     }
 
