@@ -11,10 +11,12 @@ namespace Quaberel.Tests;
 /// <summary>
 /// The stand-in printers of stubs/printers/brandsb on 127.0.2.1, one community per brand, and
 /// the HP printer's web pages (stubs/printers/brandsb/hp-web) on the same address, port 80.
+/// 127.0.2.2 answers SNMP only: an HP printer there serves no web pages.
 /// </summary>
 public class BrandsBPrinters : IDisposable
 {
     public const string Address = "127.0.2.1";
+    public const string NoWebAddress = "127.0.2.2";
 
     private readonly SnmpSim sim;
     private readonly ServerStub web;
@@ -22,7 +24,7 @@ public class BrandsBPrinters : IDisposable
     public BrandsBPrinters()
     {
         string data = Path.Combine(SnmpSim.PrintersDir, "brandsb");
-        sim = new SnmpSim(data, new[] { Address });
+        sim = new SnmpSim(data, new[] { Address, NoWebAddress });
         try
         {
             web = new ServerStub(null, Address, 80);
@@ -60,12 +62,12 @@ public class BrandsBPrinters : IDisposable
 /// </summary>
 public class BrandsBTests : IClassFixture<BrandsBPrinters>
 {
-    private static AuditInfo ReadFull(string community)
+    private static AuditInfo ReadFull(string community, string address = BrandsBPrinters.Address)
     {
         var services = new ServiceCollection();
         DataCollectionIntelligenceConfig.RegisterServices(services);
         IApi api = services.BuildServiceProvider().GetRequiredService<IApi>();
-        api.printerip = BrandsBPrinters.Address;
+        api.printerip = address;
         api.ApplyParameters(new SnmpParameters { snmpVersion = CSnmp.SnmpVersion.Ver2, community = community, timeout = 1000, retries = 0 });
         api.task = Task.Full;
         return api.GetOid();
@@ -232,5 +234,17 @@ public class BrandsBTests : IClassFixture<BrandsBPrinters>
         Assert.Equal(1000, info.TotalScan.value);         // ADF 700 + flatbed 300
         Assert.Equal(new[] { 44, 50, 10, 86 }, Levels(info));
         Assert.Contains("\"pages_remaining\":\"1100\"", info.XmlSupplies);
+    }
+
+    [Fact]
+    public void HpWithoutWebPagesSumsTheMarkerCountersOverSnmp()
+    {
+        AuditInfo info = ReadFull("hp-legacy", BrandsBPrinters.NoWebAddress);
+
+        AssertIdentity(info, "HP", "HP", "LaserJet P3015", "VNB3R04321", "3C:2A:F4:25:26:27");
+        Assert.Equal("No", info.ColorSupport.value);
+        Assert.Equal(21500, info.EngineCount.value);      // walk of prtMarkerLifeCount: 20000 + 1500
+        Assert.Equal(21500, info.TotalNormal.value);
+        Assert.Equal(new[] { 25, -1, -1, -1 }, Levels(info));    // 3125 / 12500
     }
 }
