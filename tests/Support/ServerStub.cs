@@ -10,8 +10,9 @@ namespace Quaberel.Tests.Support;
 
 /// <summary>
 /// Runs the central-server stand-in (QuaberelServerStub.exe, built beside the tests) on
-/// 127.0.0.1 and a free port, with its own data folder, and ends it (and removes the folder) on
-/// Dispose. Address is what the agent stores as its server name.
+/// 127.0.0.1 (or the given loopback address) and a free (or the given) port, with its own data
+/// folder, and ends it (and removes the folder) on Dispose. Address is what the agent stores as
+/// its server name.
 /// </summary>
 public sealed class ServerStub : IDisposable
 {
@@ -19,18 +20,22 @@ public sealed class ServerStub : IDisposable
 
     public int Port { get; }
     public string DataDir { get; }
-    public string Address => "127.0.0.1:" + Port;
+    public string Host { get; }
+    public string Address => Host + ":" + Port;
 
     /// <param name="state">Data file to start from; null for the stand-in's default state.</param>
-    public ServerStub(XDocument state = null)
+    /// <param name="address">Loopback address to listen on (a printer's own address for its web pages).</param>
+    /// <param name="port">Port to listen on; 0 for a free one.</param>
+    public ServerStub(XDocument state = null, string address = "127.0.0.1", int port = 0)
     {
+        Host = address;
         DataDir = Path.Combine(Path.GetTempPath(), "quaberel-server-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataDir);
         state?.Save(Path.Combine(DataDir, "state.xml"));
-        Port = FreePort();
+        Port = port == 0 ? FreePort() : port;
 
         string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "QuaberelServerStub.exe");
-        var start = new ProcessStartInfo("mono", $"\"{exe}\" --port {Port} --data \"{DataDir}\"")
+        var start = new ProcessStartInfo("mono", $"\"{exe}\" --address {Host} --port {Port} --data \"{DataDir}\"")
         {
             UseShellExecute = false,
             RedirectStandardOutput = true,
