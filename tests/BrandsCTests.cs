@@ -97,4 +97,65 @@ public class BrandsCTests : IClassFixture<BrandsCPrinters>
         Assert.Equal(43, info.Black.value);
         Assert.Contains("\"black\":{\"description\":\"Toner Carride\"", info.XmlSupplies);
     }
+    [Fact]
+    public void PantumCm1100TakesColourLevelsFromTheOmPageAndDerivesMonoFromTheEngineCount()
+    {
+        AuditInfo info = Read("pantum");
+
+        Assert.Equal("Pantum", info.IdentificationFunction);
+        Assert.Equal("CM1100ADW", info.PrinterModel.value);
+        Assert.Equal("PNSN00007", info.PrinterSerialNumber.value);
+        Assert.Equal("Yes", info.ColorSupport.value);
+        // No mono counter on a colour device: engine 5000 - colour 1200.
+        Assert.Equal(5000, info.EngineCount.value);
+        Assert.Equal(1200, info.TotalColor.value);
+        Assert.Equal(3800, info.TotalMono.value);
+        // Black 1250 of 3000 truncates to 41 %; the colour levels are the OM page's toner keys
+        // (blue = cyan, red = magenta).
+        Assert.Equal(new[] { 41, 70, 55, 30 }, new[] { info.Black.value, info.Cyan.value, info.Magenta.value, info.Yellow.value });
+        Assert.Contains("\"part_number\":\"CTL-1100K\"", info.XmlSupplies);
+        Assert.Contains("\"yellow\":{\"description\":\"\",\"part_number\":\"\",\"serial\":\"\",\"first\":\"\",\"last\":\"\",\"capacity\":\"1500\"", info.XmlSupplies);
+    }
+
+    [Fact]
+    public void KatunReadsTheBillingTableByTypeAndAddsPrintAndCopyTotals()
+    {
+        AuditInfo info = Read("katun");
+
+        Assert.Equal("Katun", info.IdentificationFunction);
+        Assert.Equal("Arivia C3135", info.PrinterModel.value);
+        Assert.Equal("KTSN00008", info.PrinterSerialNumber.value);
+        // Billing rows typed 1 (colour), 2 (mono) and 8 (engine).
+        Assert.Equal(1800, info.TotalColor.value);
+        Assert.Equal(4200, info.TotalMono.value);
+        Assert.Equal(6000, info.EngineCount.value);
+        Assert.Equal(3900 + 1500, info.TotalPrint.value);
+        Assert.Equal(300 + 300, info.TotalCopy.value);
+        // Levels of 120: 37 -> 30 %, 90 -> 75 %, -3 (some left) -> 100 %, 6 -> 5 %.
+        Assert.Equal(new[] { 30, 75, 100, 5 }, new[] { info.Black.value, info.Cyan.value, info.Magenta.value, info.Yellow.value });
+        Assert.Contains("\"magenta\":{\"description\":\"Magenta Toner\"", info.XmlSupplies);
+    }
+
+    [Fact]
+    public void FujiFilmMonoA3DerivesEngineCountAndLargePrintFromItsCounters()
+    {
+        AuditInfo info = Read("fujifilm");
+
+        Assert.Equal("FujiFilm", info.IdentificationFunction);
+        Assert.Equal("Apeos 7580", info.PrinterModel.value);
+        Assert.Equal("FFSN00002", info.PrinterSerialNumber.value);
+        Assert.Equal("No", info.ColorSupport.value);
+        Assert.Equal("Yes", info.LargeSupport.value);
+        // No engine row in the billing table: colour 0 + mono 52000.
+        Assert.Equal(52000, info.EngineCount.value);
+        Assert.Equal(52000, info.TotalMono.value);
+        // Large mono 9000 less large copies 2500.
+        Assert.Equal(6500, info.PrintMonoLarge.value);
+        Assert.Equal(2500, info.LargeCopy.value);
+        Assert.Equal(7000, info.TotalDuplex.value);
+        // An unlabelled toner on a mono device is black: 100 of 120 truncates to 83 %.
+        Assert.Equal(83, info.Black.value);
+        Assert.Equal(new[] { -1, -1, -1 }, new[] { info.Cyan.value, info.Magenta.value, info.Yellow.value });
+        Assert.Contains("\"black\":{\"description\":\"Toner Cartridge\"", info.XmlSupplies);
+    }
 }
