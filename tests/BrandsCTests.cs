@@ -158,4 +158,47 @@ public class BrandsCTests : IClassFixture<BrandsCPrinters>
         Assert.Equal(new[] { -1, -1, -1 }, new[] { info.Cyan.value, info.Magenta.value, info.Yellow.value });
         Assert.Contains("\"black\":{\"description\":\"Toner Cartridge\"", info.XmlSupplies);
     }
+    [Fact]
+    public void ZebraCardPrinterReadsItsEngineCountAndConvertsTheLabelTables()
+    {
+        AuditInfo info = Read("zebra");
+
+        Assert.Equal("Zebra", info.IdentificationFunction);
+        Assert.Equal("ZXP Series 7", info.PrinterModel.value);
+        Assert.Equal("ZBSN00006", info.PrinterSerialNumber.value);
+        Assert.Equal("Lbp", info.DeviceType.value);
+        // Only the ZXP Series 7 card printers read an engine counter.
+        Assert.Equal(15320, info.EngineCount.value);
+        // Codes become words: media type 1, print method 1, host status 3, roll loaded 1, cart type 3.
+        Assert.Contains("\"settings_media_type\":\"label\",\"settings_print_method\":\"thermal-transfer\",\"printer_status\":\"idle\"", info.JsonLabelPrinter);
+        Assert.Contains("\"supplies_media_roll\": [{\"supplies_media_roll_index\": 1,\"supplies_media_roll_loaded\":\"yes\"", info.JsonLabelPrinter);
+        Assert.Contains("\"supplies_media_roll_labels_remain\": 170}]", info.JsonLabelPrinter);
+        Assert.Contains("\"supplies_ribbon_cart_type\":\"wax-resin\"", info.JsonLabelPrinter);
+        Assert.Contains("\"supplies_media_cart\": null", info.JsonLabelPrinter);
+    }
+
+    [Fact]
+    public void RisoSumsMonoAndColourIntoTheEngineCountAndDoublesLargeCountersOfTypeB()
+    {
+        AuditInfo info = Read("riso");
+
+        Assert.Equal("Riso", info.IdentificationFunction);
+        Assert.Equal("ComColor FW5230", info.PrinterModel.value);
+        Assert.Equal("RSSN00005", info.PrinterSerialNumber.value);
+        Assert.Equal("B", info.RisoType.value);
+        // The MIB engine counter is kept as the service count; EngineCount becomes mono + colour.
+        Assert.Equal(12000, info.RisoServiceCount.value);
+        Assert.Equal(7000 + 3000, info.EngineCount.value);
+        // Type B doubles the large counters: 500 -> 1000, 250 -> 500.
+        Assert.Equal(1000, info.LargeMono.value);
+        Assert.Equal(500, info.LargeColor.value);
+        Assert.Equal(1500, info.TotalLarge.value);
+        Assert.Equal(6000 + 2500, info.TotalNormal.value);
+        Assert.Equal(5000 + 2000, info.TotalPrint.value);
+        Assert.Equal(2000 + 1000, info.TotalCopy.value);
+        Assert.Equal(4000 + 25, info.TotalScan.value);
+        // Rows found by colorant name, levels of 1000 truncated: 750, 500, 999, 100.
+        Assert.Equal(new[] { 75, 50, 99, 10 }, new[] { info.Black.value, info.Cyan.value, info.Magenta.value, info.Yellow.value });
+        Assert.Contains("\"yellow\":{\"description\":\"Yellow Ink\"", info.XmlSupplies);
+    }
 }
