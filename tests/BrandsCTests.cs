@@ -201,4 +201,26 @@ public class BrandsCTests : IClassFixture<BrandsCPrinters>
         Assert.Equal(new[] { 75, 50, 99, 10 }, new[] { info.Black.value, info.Cyan.value, info.Magenta.value, info.Yellow.value });
         Assert.Contains("\"yellow\":{\"description\":\"Yellow Ink\"", info.XmlSupplies);
     }
+    [Fact]
+    public void XeroxFindsItsCountersByLabelAndDerivesColourFromTheEngineCount()
+    {
+        AuditInfo info = Read("xerox");
+
+        Assert.Equal("Xerox", info.IdentificationFunction);
+        Assert.Equal("AltaLink C8145", info.PrinterModel.value);
+        Assert.Equal("XRSN00003", info.PrinterSerialNumber.value);
+        // Rows picked by their label in the usage table; no colour row: 20000 - 14000.
+        Assert.Equal(20000, info.EngineCount.value);
+        Assert.Equal(14000, info.TotalMono.value);
+        Assert.Equal(6000, info.TotalColor.value);
+        // The limited-visible-colour meter is added to the colour prints: 4500 + 500.
+        Assert.Equal(5000, info.TotalPrintColor.value);
+        Assert.Equal(11000 + 5000, info.TotalPrint.value);
+        Assert.Equal(3000 + 1000, info.TotalCopy.value);
+        Assert.Equal(200 + 50, info.TotalScan.value);
+        // Levels over capacities 26000/15000: 13000 -> 50 %, -3 (some left) -> 100 %, 4500 -> 30 %, 1500 -> 10 %.
+        Assert.Equal(new[] { 50, 100, 30, 10 }, new[] { info.Black.value, info.Cyan.value, info.Magenta.value, info.Yellow.value });
+        // Part number after "Reorder Number", black install date from the private table.
+        Assert.Contains("\"part_number\":\"006R01697\",\"serial\":\"\",\"first\":\"2026-01-15,10:30:00.0\"", info.XmlSupplies);
+    }
 }
