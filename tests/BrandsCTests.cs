@@ -223,4 +223,29 @@ public class BrandsCTests : IClassFixture<BrandsCPrinters>
         // Part number after "Reorder Number", black install date from the private table.
         Assert.Contains("\"part_number\":\"006R01697\",\"serial\":\"\",\"first\":\"2026-01-15,10:30:00.0\"", info.XmlSupplies);
     }
+    [Fact]
+    public void DevelopSplitsNormalAndLargeCountersOfARenamedGenericModel()
+    {
+        AuditInfo info = Read("develop");
+
+        // "Generic 28BW-4" is routed to Develop, read as its "ineo 283", then reported as the
+        // Generic device it names.
+        Assert.Equal("Develop", info.IdentificationFunction);
+        Assert.Equal("Generic", info.PrinterManufacturer.value);
+        Assert.Equal("28BW-4", info.PrinterModel.value);
+        Assert.Equal("DVSN00004", info.PrinterSerialNumber.value);
+        Assert.Equal(30000, info.EngineCount.value);
+        // Mono total from print 18000 + copy 10000 + fax 2000.
+        Assert.Equal(30000, info.TotalMono.value);
+        // Normal = total - large for print (18000 - 3000) and copy (10000 - 1000), plus fax less
+        // large fax (2000 - 500); large = 3000 + 1000 + 500.
+        Assert.Equal(15000, info.PrintMonoNormal.value);
+        Assert.Equal(9000, info.CopyMonoNormal.value);
+        Assert.Equal(25500, info.NormalMono.value);
+        Assert.Equal(4500, info.LargeMono.value);
+        Assert.Equal(30000 - 6000, info.TotalSimplex.value);
+        // 9600 of 24000.
+        Assert.Equal(40, info.Black.value);
+        Assert.Contains("\"black\":{\"description\":\"Toner (Black)\"", info.XmlSupplies);
+    }
 }
