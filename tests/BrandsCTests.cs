@@ -248,4 +248,25 @@ public class BrandsCTests : IClassFixture<BrandsCPrinters>
         Assert.Equal(40, info.Black.value);
         Assert.Contains("\"black\":{\"description\":\"Toner (Black)\"", info.XmlSupplies);
     }
+    [Fact]
+    public void CanonTs9500BuildsItsTotalsFromTheCountTableAndReadsInkLevelsFromItsIndexPage()
+    {
+        AuditInfo info = Read("canon");
+
+        Assert.Equal("Canon", info.IdentificationFunction);
+        Assert.Equal("TS9500 series", info.PrinterModel.value);
+        Assert.Equal("CNSN00001", info.PrinterSerialNumber.value);
+        // Count table: colour = 122 + 123 (400 + 1800), mono = 108; the engine count (101: 5300)
+        // is replaced by mono + colour.
+        Assert.Equal(2200, info.TotalColor.value);
+        Assert.Equal(3000, info.TotalMono.value);
+        Assert.Equal(5200, info.EngineCount.value);
+        // Copies 201 less colour copies 232; print mono = mono - copy mono; print = mono + colour prints (149).
+        Assert.Equal(1200 - 500, info.TotalCopyMono.value);
+        Assert.Equal(3000 - 700, info.TotalPrintMono.value);
+        Assert.Equal(2300 + 1700, info.TotalPrint.value);
+        // "InkArea Ink<colour> Lv<nnn>" blocks of /index.html.
+        Assert.Equal(new[] { 50, 80, 20, 100 }, new[] { info.Black.value, info.Cyan.value, info.Magenta.value, info.Yellow.value });
+        Assert.Equal("index.html", info.Black.origin.url);
+    }
 }
