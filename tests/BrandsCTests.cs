@@ -105,6 +105,8 @@ public class BrandsCTests : IClassFixture<BrandsCPrinters>
         Assert.Equal("Pantum", info.IdentificationFunction);
         Assert.Equal("CM1100ADW", info.PrinterModel.value);
         Assert.Equal("PNSN00007", info.PrinterSerialNumber.value);
+        Assert.Equal("00:11:22:33:C3:07", info.MacAddress.value);
+        Assert.Equal("1.3.6.1.4.1.40093.1.1.2.6", info.MacAddress.origin.info);
         Assert.Equal("Yes", info.ColorSupport.value);
         // No mono counter on a colour device: engine 5000 - colour 1200.
         Assert.Equal(5000, info.EngineCount.value);

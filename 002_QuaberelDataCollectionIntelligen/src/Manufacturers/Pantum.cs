@@ -88,7 +88,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 
             string oid_macAddress = "1.3.6.1.4.1.40093.1.1.2.6";
             printerinfo.MacAddress.value = api.GetOid(oid_macAddress);
-            Origin.SetSnmpOrigin(oid_macAddress);
+            printerinfo.MacAddress.origin = Origin.SetSnmpOrigin(oid_macAddress);
 
             //
             // Get Printer name
