@@ -280,7 +280,7 @@ namespace Quaberel.DataCollectionIntelligence.Functions
             uint start = (uint)IPAddress.NetworkToHostOrder(BitConverter.ToInt32(startIP.GetAddressBytes(), 0));
             uint end = (uint)IPAddress.NetworkToHostOrder(BitConverter.ToInt32(endIP.GetAddressBytes(), 0));
 
-            uint ipRange = end - start + 1;
+            uint ipRange = end >= start ? end - start + 1 : 0;
 
             return ipRange;
         }

@@ -1,0 +1,185 @@
+using System.Globalization;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Infragistics.Win.Misc;
+using Infragistics.Win.UltraWinDataSource;
+using Infragistics.Win.UltraWinEditors;
+using Quaberel.DataCollectionIntelligence.Functions;
+using QUABEREL;
+using QUABEREL.Agent;
+using QUABEREL.Config;
+using Quaberel.Tests.Support;
+using Xunit;
+using ElmeFen = QUABEREL.Communication.ElmeFen;
+
+namespace Quaberel.Tests;
+
+/// <summary>
+/// The Agent window's pages Information, Communication and Settings: the handlers their buttons
+/// call, on an agent registered on the server stand-in, with the window's dialogs answered.
+/// Needs a display (xvfb-run).
+/// </summary>
+[Collection("bin")]
+public class AgentPagesATests : IDisposable
+{
+    private static readonly string[] DtbFiles =
+        { "QUABERELServer.dtb", "QUABERELSettings.dtb", "QUABERELSchedulers.dtb", "QUABERELIp.dtb", "QUABERELDate.dtb" };
+
+    private readonly string bin = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+    private readonly string work = Path.Combine(Path.GetTempPath(), "AgentPagesATests-" + Guid.NewGuid().ToString("N"));
+    private readonly ServerStub server = new ServerStub();
+    private readonly AppTrace trace = new AppTrace();
+    private readonly CultureInfo uiCulture = Thread.CurrentThread.CurrentUICulture;
+    private readonly FormAgent form;
+    /// <summary>Messages of the dialogs the window opened, in order.</summary>
+    private readonly List<string> dialogs = new List<string>();
+
+    public AgentPagesATests()
+    {
+        Directory.CreateDirectory(work);
+        foreach (var name in DtbFiles)
+            if (File.Exists(Path.Combine(bin, name)))
+                File.Move(Path.Combine(bin, name), Path.Combine(work, name));
+        trace.StartTrace(work, "AgentPagesATests", 0, false);
+
+        new SQLLiteDatabase().ConvertConfigToDatabase();
+        var active = new ActiveServer { ServerName = server.Address, ServerProtocol = "http" };
+        var link = new ElmeFen(trace);
+        link.RegisterAgent(active, "PUK-0001");
+        var agent = new QUABERELConfAgent(trace);
+        agent.GetServer();
+        agent.AgentServer = active.ServerName;
+        agent.AgentIsRegistered = true;
+        agent.AgentId = link.agentID;
+        agent.AgentName = link.customerName;
+        agent.AgentPukCode = "PUK-0001";
+        agent.SetServer();
+        new QUABERELConfSettings(trace).SetLanguage("lngUS");
+        new QUABERELConfLastDate(trace).SetLastDate(7, DateTime.Now.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss"));
+
+        form = new FormAgent(0, "", "", trace, null);
+        form.Show();
+        for (int i = 0; i < 20; i++) Application.DoEvents();
+    }
+
+    public void Dispose()
+    {
+        form.Dispose();
+        Thread.CurrentThread.CurrentUICulture = uiCulture;
+        trace.StopTrace();
+        server.Dispose();
+        foreach (var name in DtbFiles)
+        {
+            File.Delete(Path.Combine(bin, name));
+            if (File.Exists(Path.Combine(work, name)))
+                File.Move(Path.Combine(work, name), Path.Combine(bin, name));
+        }
+        Directory.Delete(work, true);
+    }
+
+    [Fact]
+    public void RangeRowsAreCheckedAndCounted()
+    {
+        AddRow("range", "127.0.0.1", "127.0.0.10");
+        AddRow("range", "127.0.0.20", "127.0.0.10");
+        AddRow("range", "127.0.0.1", "");
+        AddRow("ip", "127.0.0.5", "");
+        AddRow("host", "", "");
+        var rows = Rows();
+
+        Assert.Equal(new[] { "", "!", "!", "", "!" }, rows.Select(r => (string)r["KeyWithError"]));
+        Assert.Equal(10u, Call("CalculateNumberRange", rows[0]));
+        Assert.Equal(0u, Call("CalculateNumberRange", rows[1]));
+
+        // Save refuses the rows marked with '!' with the code's message.
+        Assert.False((bool)Answered(() => Call("SaveSettings"), DialogResult.OK));
+        Assert.Equal(new[] { "The settings contain errors: check the rows marked with '!'." }, dialogs);
+    }
+
+    [Fact]
+    public void LanguageChangeIsSavedAndTranslatesThePages()
+    {
+        Get<UltraComboEditor>("comboBoxLanguage").Value = "lngFR";
+
+        Assert.Equal("lngFR", new QUABERELConfSettings(trace).GetLanguage());
+        Assert.Equal("Client", Get<UltraLabel>("LabelCustomerName").Text);
+    }
+
+    [Fact]
+    public void SaveProxyStoresItAndSendsTheCommunication()
+    {
+        Get<UltraCheckEditor>("CheckProxyUsed").Checked = true;
+        Get<UltraTextEditor>("TextProxyServerName").Text = "127.0.0.9";
+        Get<UltraTextEditor>("TextProxyServerPort").Text = "3128";
+
+        Answered(() => Call("ClickButton_SaveProxy", null, EventArgs.Empty), DialogResult.OK);
+
+        var proxy = new QUABERELConfProxy(trace);
+        proxy.GetProxy();
+        Assert.True(proxy.ProxyUsed);
+        Assert.Equal("127.0.0.9", proxy.ProxyName);
+        Assert.Equal(3128, proxy.ProxyPort);
+        Assert.Contains(server.Requests, r => r.Contains("\tSetCommunication\t"));
+        Assert.Equal(new[] { "The communication settings were saved." }, dialogs);
+    }
+
+    [Fact]
+    public void SaveSettingsStoresThemAndSendsThemWithTheCollections()
+    {
+        AddRow("range", "127.0.0.1", "127.0.0.10");
+        AddRow("host", "printer.local", "");
+        Get<UltraTextEditor>("TextSnmpCommunity").Text = "fleet";
+
+        Assert.True((bool)Answered(() => Call("SaveSettings"), DialogResult.OK));
+
+        var settings = new QUABERELConfSettings(trace);
+        settings.GetParameter();
+        settings.GetCollections();
+        Assert.Equal("fleet", settings.QuaberelParameter.Community);
+        Assert.Equal(new[] { "127.0.0.1-127.0.0.10", "printer.local-" },
+            settings.QUABERELCollection.Cast<IPCollection>().Select(c => c.StartIp + "-" + c.EndIp));
+        Assert.Contains(server.Requests, r => r.Contains("\tSetSettings\t"));
+        Assert.Contains("printer.local", File.ReadAllText(Path.Combine(server.DataDir, "state.xml")));
+        Assert.Equal(new[] { "The settings were saved." }, dialogs);
+    }
+
+    private void AddRow(string type, string from, string to) =>
+        Call("AddRow", type, from, to, 1500, 2, 1, "public", "", "", "", "", "", "");
+
+    private UltraDataRow[] Rows() => Get<UltraDataSource>("DatasourceCollection").Rows.Cast<UltraDataRow>().ToArray();
+
+    private T Get<T>(string field) =>
+        (T)typeof(FormAgent).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+
+    private object Call(string method, params object[] args)
+    {
+        var found = typeof(FormAgent).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic)
+            .Single(m => m.Name == method && m.GetParameters().Length == args.Length
+                && m.GetParameters().Zip(args, (p, a) => a == null || p.ParameterType.IsInstanceOfType(a)).All(ok => ok));
+        return found.Invoke(form, args);
+    }
+
+    /// <summary>
+    /// Runs an action of the window, closing each modal dialog it opens with the given answer and
+    /// noting its message.
+    /// </summary>
+    private object Answered(Func<object> action, DialogResult answer)
+    {
+        using var timer = new System.Windows.Forms.Timer { Interval = 200 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
+                if (open != form && open.Modal)
+                {
+                    dialogs.Add(MessageOf(open));
+                    open.DialogResult = answer;
+                }
+        };
+        timer.Start();
+        return action();
+    }
+
+    private static string MessageOf(Form dialog) =>
+        (dialog.GetType().GetField("LabelMessage", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(dialog) as Control)?.Text ?? dialog.Text;
+}
