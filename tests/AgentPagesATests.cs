@@ -144,6 +144,26 @@ public class AgentPagesATests : IDisposable
         Assert.Equal(new[] { "The settings were saved." }, dialogs);
     }
 
+    [Fact]
+    public void CsvSavedRowsLoadBack()
+    {
+        string csv = Path.Combine(work, "ranges.csv");
+        AddRow("range", "127.0.0.1", "127.0.0.10");
+        AddRow("host", "printer.local", "");
+        Call("AddRow", "ip", "127.0.0.5", "", 2000, 3, 3, "", "user", "ctx", "SHA1", "secret", "AES128", "secret2");
+        var saved = Rows().Select(Csv).ToArray();
+
+        Answered(() => Call("ButtonIPSave_Click", null, EventArgs.Empty), DialogResult.OK, csv);
+        Get<UltraDataSource>("DatasourceCollection").Rows.Clear();
+        Answered(() => Call("ButtonIPLoad_Click", null, EventArgs.Empty), DialogResult.No, csv);
+
+        Assert.Equal(3, File.ReadAllLines(csv).Length);
+        Assert.Equal(saved, Rows().Select(Csv));
+    }
+
+    private static string Csv(UltraDataRow r) =>
+        string.Join(";", new[] { "KeyType", "KeyFrom", "KeyTo", "KeySnmpVersion", "KeySnmpRetries", "KeySnmpTimeout", "KeyCommunity", "KeyUserName", "KeyContext", "KeyAuthenticationAlgorithm", "KeyEncryptionAlgorithm" }.Select(k => Convert.ToString(r[k])));
+
     private void AddRow(string type, string from, string to) =>
         Call("AddRow", type, from, to, 1500, 2, 1, "public", "", "", "", "", "", "");
 
@@ -151,6 +171,9 @@ public class AgentPagesATests : IDisposable
 
     private T Get<T>(string field) =>
         (T)typeof(FormAgent).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+
+    private static T Private<T>(object o, string field) =>
+        (T)typeof(FileDialog).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 
     private object Call(string method, params object[] args)
     {
@@ -164,7 +187,7 @@ public class AgentPagesATests : IDisposable
     /// Runs an action of the window, closing each modal dialog it opens with the given answer and
     /// noting its message.
     /// </summary>
-    private object Answered(Func<object> action, DialogResult answer)
+    private object Answered(Func<object> action, DialogResult answer, string file = null)
     {
         using var timer = new System.Windows.Forms.Timer { Interval = 200 };
         timer.Tick += (s, e) =>
@@ -172,6 +195,14 @@ public class AgentPagesATests : IDisposable
             foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
                 if (open != form && open.Modal)
                 {
+                    if (file != null && open.GetType().Name == "DialogForm")
+                    {
+                        // Mono's file dialog: type the name and press its Open/Save button.
+                        FileDialog dialog = open.Text.StartsWith("Save") ? Get<SaveFileDialog>("saveFileDialog1") : Get<OpenFileDialog>("openFileDialog1");
+                        Private<Control>(dialog, "fileNameComboBox").Text = file;
+                        Private<Button>(dialog, "openSaveButton").PerformClick();
+                        continue;
+                    }
                     dialogs.Add(MessageOf(open));
                     open.DialogResult = answer;
                 }
