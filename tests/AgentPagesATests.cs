@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinDataSource;
 using Infragistics.Win.UltraWinEditors;
+using Infragistics.Win.UltraWinGrid;
 using Quaberel.DataCollectionIntelligence.Functions;
 using QUABEREL;
 using QUABEREL.Agent;
@@ -161,6 +162,45 @@ public class AgentPagesATests : IDisposable
         Assert.Equal(saved, Rows().Select(Csv));
     }
 
+    [Fact]
+    public void RowSnmpIsSetThroughFormSnmpAndRowsAreDeleted()
+    {
+        AddRow("range", "127.0.0.1", "127.0.0.10");
+        AddRow("ip", "127.0.0.5", "");
+        var grid = Get<UltraGrid>("DatagridCollection");
+
+        Answered(() => Call("DatagridCollection_ClickCellButton", grid, new CellEventArgs(grid.Rows[0].Cells["KeySettings"])), DialogResult.Yes,
+            prepare: snmp =>
+            {
+                Field<UltraComboEditor>(snmp, "ComboSnmpVersion").SelectedIndex = 2;
+                Field<UltraTextEditor>(snmp, "TextUserName").Text = "user";
+                Field<UltraComboEditor>(snmp, "ComboboxAuthentication").Value = "SHA1";
+                Field<UltraTextEditor>(snmp, "TextAuthenticationPassword").Text = "authpass";
+                Field<UltraComboEditor>(snmp, "ComboboxPrivacy").Value = "AES128";
+                Field<UltraTextEditor>(snmp, "TextPrivacyPassword").Text = "privpass";
+                Field<UltraButton>(snmp, "ButtonOK").PerformClick();
+            });
+        Answered(() => Call("DatagridCollection_ClickCellButton", grid, new CellEventArgs(grid.Rows[1].Cells["KeyDelete"])), DialogResult.Yes);
+
+        var row = Assert.Single(Rows());
+        Assert.Equal("SNMP v3, user, SHA1, AES128", row["KeyInfo"]);
+        Assert.Equal(new object[] { 3, "", "user", "SHA1", "authpass", "AES128", "privpass" },
+            new[] { "KeySnmpVersion", "KeyCommunity", "KeyUserName", "KeyAuthenticationAlgorithm", "KeyAuthenticationPassword", "KeyEncryptionAlgorithm", "KeyEncryptionPassword" }.Select(k => row[k]));
+    }
+
+    [Fact]
+    public void LeavingSettingsWithChangesAsksAndNoDropsThem()
+    {
+        var bar = Get<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>("ultraExplorerBar1");
+        Call("ultraExplorerBar1_SelectedGroupChanged", bar, new Infragistics.Win.UltraWinExplorerBar.GroupEventArgs(bar.Groups["KeySettings"]));
+        Call("ButtonIPAdd_Click", null, EventArgs.Empty);
+
+        Answered(() => Call("ultraExplorerBar1_SelectedGroupChanged", bar, new Infragistics.Win.UltraWinExplorerBar.GroupEventArgs(bar.Groups["KeyInformation"])), DialogResult.No);
+
+        Assert.Equal(new[] { "The settings were changed. Save them?" }, dialogs);
+        Assert.Empty(Rows());
+    }
+
     private static string Csv(UltraDataRow r) =>
         string.Join(";", new[] { "KeyType", "KeyFrom", "KeyTo", "KeySnmpVersion", "KeySnmpRetries", "KeySnmpTimeout", "KeyCommunity", "KeyUserName", "KeyContext", "KeyAuthenticationAlgorithm", "KeyEncryptionAlgorithm" }.Select(k => Convert.ToString(r[k])));
 
@@ -171,6 +211,9 @@ public class AgentPagesATests : IDisposable
 
     private T Get<T>(string field) =>
         (T)typeof(FormAgent).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+
+    private static T Field<T>(object o, string field) =>
+        (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
 
     private static T Private<T>(object o, string field) =>
         (T)typeof(FileDialog).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
@@ -187,7 +230,7 @@ public class AgentPagesATests : IDisposable
     /// Runs an action of the window, closing each modal dialog it opens with the given answer and
     /// noting its message.
     /// </summary>
-    private object Answered(Func<object> action, DialogResult answer, string file = null)
+    private object Answered(Func<object> action, DialogResult answer, string file = null, Action<Form> prepare = null)
     {
         using var timer = new System.Windows.Forms.Timer { Interval = 200 };
         timer.Tick += (s, e) =>
@@ -201,6 +244,11 @@ public class AgentPagesATests : IDisposable
                         FileDialog dialog = open.Text.StartsWith("Save") ? Get<SaveFileDialog>("saveFileDialog1") : Get<OpenFileDialog>("openFileDialog1");
                         Private<Control>(dialog, "fileNameComboBox").Text = file;
                         Private<Button>(dialog, "openSaveButton").PerformClick();
+                        continue;
+                    }
+                    if (prepare != null && open is FormSnmp)
+                    {
+                        prepare(open);
                         continue;
                     }
                     dialogs.Add(MessageOf(open));
