@@ -201,6 +201,26 @@ public class AgentPagesATests : IDisposable
         Assert.Empty(Rows());
     }
 
+    [Fact]
+    public void OldUrlIsRestored()
+    {
+        var agent = new QUABERELConfAgent(trace);
+        agent.GetServer();
+        agent.CreateTemporaryTableForUrl();
+        new QUABERELConfAgent(trace).SetServerName("127.0.0.1:1");
+        Call("LoadMainInformation");
+        var button = Get<UltraButton>("ButtonRestoreOldUrl");
+        Assert.True(button.Visible);
+
+        Answered(() => Call("ButtonRestoreOldUrl_Click", null, EventArgs.Empty), DialogResult.Yes);
+
+        agent = new QUABERELConfAgent(trace);
+        agent.GetServer();
+        Assert.Equal(server.Address, agent.AgentServer);
+        Assert.Equal("", agent.GetOldUrlName());
+        Assert.False(button.Visible);
+    }
+
     private static string Csv(UltraDataRow r) =>
         string.Join(";", new[] { "KeyType", "KeyFrom", "KeyTo", "KeySnmpVersion", "KeySnmpRetries", "KeySnmpTimeout", "KeyCommunity", "KeyUserName", "KeyContext", "KeyAuthenticationAlgorithm", "KeyEncryptionAlgorithm" }.Select(k => Convert.ToString(r[k])));
 

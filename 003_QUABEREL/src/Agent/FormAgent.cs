@@ -376,7 +376,7 @@ namespace QUABEREL.Agent
                 }
                 else
                 {
-                    this.ButtonRestoreOldUrl.Visible = false;
+                    this.ButtonRestoreOldUrl.Visible = true;
                     // TipRestoreUrlMsg is a format string. Its {0} placeholder receives the old
                     // URL name.
                     string toolTipText = string.Format(QUABEREL.Properties.Resources.TipRestoreUrlMsg, OldUrlName);
