@@ -130,13 +130,13 @@ namespace QUABEREL.Agent
                         param.authentication = CSnmp.AuthenticationDigests.SHA512;
                         break;
                     case 3:
-                        param.authentication = CSnmp.AuthenticationDigests.SHA384;
-                        break;
-                    case 2:
                         param.authentication = CSnmp.AuthenticationDigests.SHA256;
                         break;
-                    case 1:
+                    case 2:
                         param.authentication = CSnmp.AuthenticationDigests.SHA1;
+                        break;
+                    case 1:
+                        param.authentication = CSnmp.AuthenticationDigests.MD5;
                         break;
                     default:
                         param.authentication = CSnmp.AuthenticationDigests.None;
@@ -150,19 +150,19 @@ namespace QUABEREL.Agent
                 switch (ComboboxPrivacy.SelectedIndex)
                 {
                     case 5:
-                        param.protocol = CSnmp.PrivacyProtocols.AES256;
+                        param.protocol = CSnmp.PrivacyProtocols.TripleDES;
                         break;
                     case 4:
-                        param.protocol = CSnmp.PrivacyProtocols.AES192;
-                        break;
-                    case 3:
-                        param.protocol = CSnmp.PrivacyProtocols.AES128;
-                        break;
-                    case 2:
                         param.protocol = CSnmp.PrivacyProtocols.DES;
                         break;
+                    case 3:
+                        param.protocol = CSnmp.PrivacyProtocols.AES256;
+                        break;
+                    case 2:
+                        param.protocol = CSnmp.PrivacyProtocols.AES192;
+                        break;
                     case 1:
-                        param.protocol = CSnmp.PrivacyProtocols.TripleDES;
+                        param.protocol = CSnmp.PrivacyProtocols.AES128;
                         break;
                     default:
                         param.protocol = CSnmp.PrivacyProtocols.None;
