@@ -8,6 +8,9 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Infragistics.Win.Misc;
+using Microsoft.Extensions.DependencyInjection;
+using Quaberel.DataCollectionIntelligence;
+using Quaberel.DataCollectionIntelligence.Snmp;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinMaskedEdit;
@@ -236,7 +239,9 @@ public class AgentPagesBTests : IDisposable
 
     private void Open(FormAgent.PageView page)
     {
-        form = new FormAgent((int)page, "", "", trace, null);
+        var services = new ServiceCollection();
+        DataCollectionIntelligenceConfig.RegisterServices(services);
+        form = new FormAgent((int)page, "", "", trace, services.BuildServiceProvider().GetRequiredService<IApi>());
         form.Show();
         for (int i = 0; i < 20; i++) Application.DoEvents();
     }
