@@ -59,8 +59,7 @@ public class AgentPagesATests : IDisposable
         new QUABERELConfSettings(trace).SetLanguage("lngUS");
         new QUABERELConfLastDate(trace).SetLastDate(7, DateTime.Now.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss"));
 
-        form = new FormAgent(0, "", "", trace, null);
-        form.Show();
+        using (new DialogCloser()) { form = new FormAgent(0, "", "", trace, null); form.Show(); }
         for (int i = 0; i < 20; i++) Application.DoEvents();
     }
 

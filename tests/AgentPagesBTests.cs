@@ -241,8 +241,11 @@ public class AgentPagesBTests : IDisposable
     {
         var services = new ServiceCollection();
         DataCollectionIntelligenceConfig.RegisterServices(services);
-        form = new FormAgent((int)page, "", "", trace, services.BuildServiceProvider().GetRequiredService<IApi>());
-        form.Show();
+        using (new DialogCloser())
+        {
+            form = new FormAgent((int)page, "", "", trace, services.BuildServiceProvider().GetRequiredService<IApi>());
+            form.Show();
+        }
         for (int i = 0; i < 20; i++) Application.DoEvents();
     }
 

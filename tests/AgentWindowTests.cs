@@ -60,8 +60,9 @@ public class AgentWindowTests : IDisposable
     {
         string agentId = RegisterWithCollections();
 
-        using var form = new FormAgent((int)page, "", "", trace, null);
-        form.Show();
+        FormAgent form;
+        using (new DialogCloser()) { form = new FormAgent((int)page, "", "", trace, null); form.Show(); }
+        using var opened = form;
         for (int i = 0; i < 20; i++) Application.DoEvents();
 
         var tabs = Get<UltraTabControl>(form, "TabControlApp").Tabs;
