@@ -86,10 +86,6 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             }
 
             printerinfo.PrinterSerialNumber = api.GetSerialNumber("1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.3.0", "1.3.6.1.2.1.43.5.1.1.17.1", vendorName);
-            if (printerinfo.PrinterSerialNumber.value.Length == 0)
-            {
-                printerinfo.PrinterSerialNumber = api.GetSerialNumber("1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.3.0", "1.3.6.1.2.1.43.5.1.1.17.1", vendorName);
-            }
             printerinfo.MacAddress = api.GetMacAddress(true, printerinfo.Ip);
             printerinfo.PrinterName = api.GetPrinterName("1.3.6.1.2.1.1.5.0", "", "", "");
             api.GetInstallDate("1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerinfo);
