@@ -125,10 +125,12 @@ public class AgentPagesATests : IDisposable
     }
 
     [Fact]
-    public void SaveSettingsStoresThemAndSendsThemWithTheCollections()
+    public void RowsFilledInTheGridAreSavedAndSentWithTheSettings()
     {
-        AddRow("range", "127.0.0.1", "127.0.0.10");
-        AddRow("host", "printer.local", "");
+        ShowSettings();
+        AddRowInGrid(1, "127.0.0.5", null);
+        AddRowInGrid(0, "127.0.0.1", "127.0.0.10");
+        AddRowInGrid(2, "printer.local", null);
         Get<UltraTextEditor>("TextSnmpCommunity").Text = "fleet";
 
         Assert.True((bool)Answered(() => Call("SaveSettings"), DialogResult.OK));
@@ -137,8 +139,8 @@ public class AgentPagesATests : IDisposable
         settings.GetParameter();
         settings.GetCollections();
         Assert.Equal("fleet", settings.QuaberelParameter.Community);
-        Assert.Equal(new[] { "127.0.0.1-127.0.0.10", "printer.local-" },
-            settings.QUABERELCollection.Cast<IPCollection>().Select(c => c.StartIp + "-" + c.EndIp));
+        Assert.Equal(new[] { "1 127.0.0.5- public", "0 127.0.0.1-127.0.0.10 public", "2 printer.local- public" },
+            settings.QUABERELCollection.Cast<IPCollection>().Select(c => c.ObjectType + " " + c.StartIp + "-" + c.EndIp + " " + c.SnmpCommunity));
         Assert.Contains(server.Requests, r => r.Contains("\tSetSettings\t"));
         Assert.Contains("printer.local", File.ReadAllText(Path.Combine(server.DataDir, "state.xml")));
         Assert.Equal(new[] { "The settings were saved." }, dialogs);
@@ -191,7 +193,7 @@ public class AgentPagesATests : IDisposable
     public void LeavingSettingsWithChangesAsksAndNoDropsThem()
     {
         var bar = Get<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>("ultraExplorerBar1");
-        Call("ultraExplorerBar1_SelectedGroupChanged", bar, new Infragistics.Win.UltraWinExplorerBar.GroupEventArgs(bar.Groups["KeySettings"]));
+        ShowSettings();
         Call("ButtonIPAdd_Click", null, EventArgs.Empty);
 
         Answered(() => Call("ultraExplorerBar1_SelectedGroupChanged", bar, new Infragistics.Win.UltraWinExplorerBar.GroupEventArgs(bar.Groups["KeyInformation"])), DialogResult.No);
@@ -225,6 +227,39 @@ public class AgentPagesATests : IDisposable
 
     private void AddRow(string type, string from, string to) =>
         Call("AddRow", type, from, to, 1500, 2, 1, "public", "", "", "", "", "", "");
+
+    private void ShowSettings()
+    {
+        var bar = Get<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>("ultraExplorerBar1");
+        Call("ultraExplorerBar1_SelectedGroupChanged", bar, new Infragistics.Win.UltraWinExplorerBar.GroupEventArgs(bar.Groups["KeySettings"]));
+    }
+
+    /// <summary>Adds a row with the page's button and fills it in the grid as a user does: types From, picks the type in the cell's list, types To.</summary>
+    private void AddRowInGrid(int type, string from, string to)
+    {
+        Call("ButtonIPAdd_Click", null, EventArgs.Empty);
+        Application.DoEvents();
+        var grid = (DataGridView)Get<UltraGrid>("DatagridCollection");
+        var row = grid.Rows[grid.Rows.Count - 1];
+        Edit(row.Cells["KeyFrom"], box => box.Text = from);
+        Edit(row.Cells["KeyType"], combo =>
+        {
+            // What a click on the list's button and one on an item raise (Mono's ComboBox).
+            void Raise(string method) => typeof(ComboBox).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(combo, new object[] { EventArgs.Empty });
+            Raise("OnDropDown");
+            ((ComboBox)combo).SelectedIndex = type;
+            Raise("OnSelectionChangeCommitted");
+        });
+        if (to != null) Edit(row.Cells["KeyTo"], box => box.Text = to);
+    }
+
+    private static void Edit(DataGridViewCell cell, Action<Control> edit)
+    {
+        cell.DataGridView.CurrentCell = cell;
+        cell.DataGridView.BeginEdit(true);
+        edit(cell.DataGridView.EditingControl);
+        cell.DataGridView.EndEdit();
+    }
 
     private UltraDataRow[] Rows() => Get<UltraDataSource>("DatasourceCollection").Rows.Cast<UltraDataRow>().ToArray();
 
