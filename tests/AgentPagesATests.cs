@@ -166,6 +166,7 @@ public class AgentPagesATests : IDisposable
     [Fact]
     public void RowSnmpIsSetThroughFormSnmpAndRowsAreDeleted()
     {
+        ShowSettings();
         AddRow("range", "127.0.0.1", "127.0.0.10");
         AddRow("ip", "127.0.0.5", "");
         var grid = Get<UltraGrid>("DatagridCollection");
@@ -181,8 +182,12 @@ public class AgentPagesATests : IDisposable
                 Field<UltraTextEditor>(snmp, "TextPrivacyPassword").Text = "privpass";
                 Field<UltraButton>(snmp, "ButtonOK").PerformClick();
             });
-        Answered(() => Call("DatagridCollection_ClickCellButton", grid, new CellEventArgs(grid.Rows[1].Cells["KeyDelete"])), DialogResult.Yes);
+        // The delete button clicked with the mouse: the grid makes its cell current, then raises the click.
+        var button = grid.GetCellDisplayRectangle(grid.Columns["KeyDelete"].Index, 1, false);
+        Answered(() => typeof(DataGridView).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, button.X + 5, button.Y + 5, 0) }), DialogResult.Yes);
 
+        Assert.Equal(0, grid.HorizontalScrollingOffset); // the '!' and Type columns are still in view
         var row = Assert.Single(Rows());
         Assert.Equal("SNMP v3, user, SHA1, AES128", row["KeyInfo"]);
         Assert.Equal(new object[] { 3, "", "user", "SHA1", "authpass", "AES128", "privpass" },
