@@ -161,6 +161,7 @@ public class AgentPagesATests : IDisposable
 
         Assert.Equal(3, File.ReadAllLines(csv).Length);
         Assert.Equal(saved, Rows().Select(Csv));
+        Assert.Equal("SNMP v3, user, ctx, SHA1, AES128", Rows()[2]["KeyInfo"]);
     }
 
     [Fact]

@@ -441,21 +441,21 @@ namespace QUABEREL.Agent
                         {
                             case "1":
                             {
-                                if (!string.IsNullOrEmpty(sSnmpRetries)) sInfo = "SNMP v1, " + sCommunity;
+                                if (!string.IsNullOrEmpty(sCommunity)) sInfo = "SNMP v1, " + sCommunity;
                                 break;
                             }
                             case "2":
                             {
-                                if (!string.IsNullOrEmpty(sSnmpRetries)) sInfo = "SNMP v2, " + sCommunity;
+                                if (!string.IsNullOrEmpty(sCommunity)) sInfo = "SNMP v2, " + sCommunity;
                                 break;
                             }
                             case "3":
                             {
                                 sInfo = "SNMP v3";
-                                if (!string.IsNullOrEmpty(sSnmpTimeout)) sInfo += ", " + sUserName;
-                                if (!string.IsNullOrEmpty(sCommunity)) sInfo += ", " + sContext;
-                                if (!string.IsNullOrEmpty(sUserName)) sInfo += ", " + sAuthAlg;
-                                if (!string.IsNullOrEmpty(sAuthAlg)) sInfo += ", " + sEncAlg;
+                                if (!string.IsNullOrEmpty(sUserName)) sInfo += ", " + sUserName;
+                                if (!string.IsNullOrEmpty(sContext)) sInfo += ", " + sContext;
+                                if (!string.IsNullOrEmpty(sAuthAlg)) sInfo += ", " + sAuthAlg;
+                                if (!string.IsNullOrEmpty(sEncAlg)) sInfo += ", " + sEncAlg;
                                 break;
                             }
                         }
