@@ -131,6 +131,8 @@ public class AgentPagesATests : IDisposable
         AddRowInGrid(1, "127.0.0.5", null);
         AddRowInGrid(0, "127.0.0.1", "127.0.0.10");
         AddRowInGrid(2, "printer.local", null);
+        // The first row's list opened and left without a pick: the row keeps its type.
+        Edit(((DataGridView)Get<UltraGrid>("DatagridCollection")).Rows[0].Cells["KeyType"], combo => Raise(combo, "OnDropDown"));
         Get<UltraTextEditor>("TextSnmpCommunity").Text = "fleet";
 
         Assert.True((bool)Answered(() => Call("SaveSettings"), DialogResult.OK));
@@ -250,14 +252,16 @@ public class AgentPagesATests : IDisposable
         Edit(row.Cells["KeyFrom"], box => box.Text = from);
         Edit(row.Cells["KeyType"], combo =>
         {
-            // What a click on the list's button and one on an item raise (Mono's ComboBox).
-            void Raise(string method) => typeof(ComboBox).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(combo, new object[] { EventArgs.Empty });
-            Raise("OnDropDown");
+            Raise(combo, "OnDropDown");
             ((ComboBox)combo).SelectedIndex = type;
-            Raise("OnSelectionChangeCommitted");
+            Raise(combo, "OnSelectionChangeCommitted");
         });
         if (to != null) Edit(row.Cells["KeyTo"], box => box.Text = to);
     }
+
+    /// <summary>Raises what a click on a list's button (OnDropDown) or on one of its items (OnSelectionChangeCommitted) raises in Mono's ComboBox.</summary>
+    private static void Raise(Control combo, string method) =>
+        typeof(ComboBox).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(combo, new object[] { EventArgs.Empty });
 
     private static void Edit(DataGridViewCell cell, Action<Control> edit)
     {
