@@ -54,9 +54,8 @@ public class ManagerTests : IDisposable
     }
 
     /// <summary>
-    /// Copies the binaries (without the updater and repair programs, which operations 8 and 9
-    /// would start) and the settings of an agent registered on the server into the Manager's
-    /// folder, and starts the Manager there.
+    /// Copies the binaries and the settings of an agent registered on the server into the
+    /// Manager's folder, and starts the Manager there.
     /// </summary>
     private void StartManager(ServerStub server, Action<AppTrace> settings = null, Action<string> prepare = null)
     {
@@ -75,8 +74,7 @@ public class ManagerTests : IDisposable
         trace.StopTrace();
 
         Directory.CreateDirectory(dir);
-        string[] skip = { "MiraVanExe.exe", "TalveRen.exe", "QuaberelServerStub.exe" };
-        foreach (string file in Directory.GetFiles(Bin).Where(f => !skip.Contains(Path.GetFileName(f))
+        foreach (string file in Directory.GetFiles(Bin).Where(f => Path.GetFileName(f) != "QuaberelServerStub.exe"
                  && (f.EndsWith(".dll") || f.EndsWith(".exe") || f.EndsWith(".config") || f.EndsWith(".dtb"))))
             File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
         foreach (string file in Databases) File.Delete(Path.Combine(Bin, file));
@@ -108,11 +106,11 @@ public class ManagerTests : IDisposable
         return condition();
     }
 
-    private string ManagerTrace()
+    private string ManagerTrace(string name = "ZenvoNor")
     {
         string traces = Path.Combine(dir, "Traces");
         if (!Directory.Exists(traces)) return string.Empty;
-        return string.Join("\n", Directory.GetFiles(traces, "ZenvoNor*").Select(f =>
+        return string.Join("\n", Directory.GetFiles(traces, name + "*").Select(f =>
         {
             using var reader = new StreamReader(new FileStream(f, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
             return reader.ReadToEnd();
@@ -135,14 +133,16 @@ public class ManagerTests : IDisposable
         Assert.True(WaitFor(() => File.Exists(Path.Combine(dir, "belverix.proxy.test")), 30));
 
         // The Communication step fires 10 s after the start, fetches the operations, and the
-        // Manager runs them: the Windows service control fails on Mono, the updater and repair
-        // programs are missing, and status 3 is sent all the same.
+        // Manager runs them: the Windows service control fails on Mono; the updater and the
+        // repair start beside the Manager and each writes its own trace (/Auto traces the updater
+        // as MiraVanManual): the updater asks the stand-in for its manifest, the repair for its zip.
         Assert.True(WaitFor(() => Status(server, "op-restart") == "3" && Status(server, "op-update") == "3" && Status(server, "op-repair") == "3", 60), ManagerTrace());
         Assert.Contains(server.Requests, r => r.Split('\t')[2] == "GetOperations");
-        string log = ManagerTrace();
-        Assert.Contains("Error while restarting QUABEREL Service", log);
-        Assert.Contains("MiraVanExe.exe does not exist", log);
-        Assert.Contains("TalveRen.exe does not exist", log);
+        Assert.Contains("Error while restarting QUABEREL Service", ManagerTrace());
+        Assert.True(WaitFor(() => ManagerTrace("MiraVanManual").Contains("===== Check Update ended ====="), 30), ManagerTrace());
+        Assert.Contains($"Default update URL return 404, use the fallback URL http://{server.Address}/updatev2/Agent/Core/", ManagerTrace("MiraVanManual"));
+        Assert.True(WaitFor(() => ManagerTrace("TalveRen").Contains("End repair QUABEREL Agent"), 30), ManagerTrace());
+        Assert.Contains($"Update URL Path: http://{server.Address}/updatev2/Agent/Core/3/", ManagerTrace("TalveRen"));
         Assert.False(manager.HasExited);
     }
 

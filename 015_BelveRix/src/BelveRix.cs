@@ -365,10 +365,8 @@ namespace BelveRix
             try
             {
                 Process sProcess = new Process();
-                // The executable path is sPathAbsolute joined with "\\" and
-                // nameQuaberelManagerProcess plus ".exe". The name is therefore used both for the
-                // process lookup and for the file name.
-                sProcess.StartInfo.FileName = sPathAbsolute + "\\" + nameQuaberelManagerProcess + ".exe";
+                // The name is used both for the process lookup and for the file name.
+                sProcess.StartInfo.FileName = Path.Combine(sPathAbsolute, nameQuaberelManagerProcess + ".exe");
                 bool bResult = sProcess.Start();
 
                 if (bResult == false)

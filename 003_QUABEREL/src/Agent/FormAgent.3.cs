@@ -699,7 +699,7 @@ namespace QUABEREL.Agent
                         {
                             try
                             {
-                                Process.Start(pathAbsolute + "\\" + name_file_update);
+                                Process.Start(Path.Combine(pathAbsolute, name_file_update));
                                 Process.GetCurrentProcess().Kill();
                             }
                             catch (Exception ex)

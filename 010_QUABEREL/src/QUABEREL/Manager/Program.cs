@@ -725,7 +725,7 @@ namespace QUABEREL.Manager
                     {
                         // The updater runs as a separate process with "/Auto". Status 3 is sent
                         // once the launch is attempted, not when the update finishes.
-                        Process.Start(sPathAbsolute + @"\MiraVanExe.exe", "/Auto");
+                        Process.Start(Path.Combine(sPathAbsolute, "MiraVanExe.exe"), "/Auto");
                     }
                     else
                     {
@@ -813,7 +813,7 @@ namespace QUABEREL.Manager
                 {
                     if (File.Exists(sPathAbsolute + @"\TalveRen.exe"))
                     {
-                        Process.Start(sPathAbsolute + @"\TalveRen.exe", "/Auto");
+                        Process.Start(Path.Combine(sPathAbsolute, "TalveRen.exe"), "/Auto");
                     }
                     else
                     {
