@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Xml.Linq;
 using IPCChannelRemoting;
@@ -53,11 +54,8 @@ public class ManagerTests : IDisposable
         return state;
     }
 
-    /// <summary>
-    /// Copies the binaries and the settings of an agent registered on the server into the
-    /// Manager's folder, and starts the Manager there.
-    /// </summary>
-    private void StartManager(ServerStub server, Action<AppTrace> settings = null, Action<string> prepare = null)
+    /// <summary>Stores the settings of an agent registered on the server in the .dtb files in bin/.</summary>
+    private void StoreAgent(ServerStub server, Action<AppTrace> settings = null)
     {
         var trace = new AppTrace();
         trace.StartTrace(Path.Combine(dir, "Traces"), "ManagerTests", 0, false);
@@ -72,20 +70,32 @@ public class ManagerTests : IDisposable
         agent.SetServer();
         settings?.Invoke(trace);
         trace.StopTrace();
+    }
 
+    /// <summary>
+    /// Copies the binaries and the settings of an agent registered on the server into the
+    /// Manager's folder, and starts the Manager (or the given program) there.
+    /// </summary>
+    private void StartManager(ServerStub server, Action<AppTrace> settings = null, Action<string> prepare = null, string program = "mono", string arguments = null)
+    {
+        StoreAgent(server, settings);
         Directory.CreateDirectory(dir);
         foreach (string file in Directory.GetFiles(Bin).Where(f => Path.GetFileName(f) != "QuaberelServerStub.exe"
                  && (f.EndsWith(".dll") || f.EndsWith(".exe") || f.EndsWith(".config") || f.EndsWith(".dtb"))))
             File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
         foreach (string file in Databases) File.Delete(Path.Combine(Bin, file));
         prepare?.Invoke(dir);
+        Start(program, arguments ?? $"\"{Path.Combine(dir, "QUABERELManager.exe")}\"", dir);
+    }
 
-        var start = new ProcessStartInfo("mono", $"\"{Path.Combine(dir, "QUABERELManager.exe")}\"")
+    private void Start(string program, string arguments, string folder)
+    {
+        var start = new ProcessStartInfo(program, arguments)
         {
             UseShellExecute = false,
             RedirectStandardOutput = true,
             RedirectStandardError = true,
-            WorkingDirectory = dir,
+            WorkingDirectory = folder,
         };
         start.EnvironmentVariables["MONO_IOMAP"] = "all";
         manager = Process.Start(start);
@@ -116,6 +126,13 @@ public class ManagerTests : IDisposable
             return reader.ReadToEnd();
         }));
     }
+
+    /// <summary>The processes that run this test's QUABERELManager.exe (under Mono all are named mono-sgen).</summary>
+    private int[] ManagerPids() => Directory.GetDirectories("/proc").Select(Path.GetFileName).Where(p => p.All(char.IsDigit)).Where(p =>
+    {
+        try { return File.ReadAllText($"/proc/{p}/cmdline").Contains(Path.Combine(dir, "QUABERELManager.exe")); }
+        catch (IOException) { return false; }
+    }).Select(int.Parse).ToArray();
 
     private static string Status(ServerStub server, string id) =>
         server.State.Root.Element("Agents").Elements("Agent").Single(a => (string)a.Attribute("AgentId") == AgentId)
@@ -243,6 +260,34 @@ public class ManagerTests : IDisposable
         Assert.True(WaitFor(() => !File.Exists(old), 40), ManagerTrace());
         Assert.True(File.Exists(recent));
     }
+
+    [Fact]
+    public void BelveRixStartsTheManagerAndRestoresAMissingFile()
+    {
+        using var server = new ServerStub(RegisteredAgent());
+        string lockFile = Path.Combine(dir, "BelveRix.lock");
+        string update = Path.Combine(dir, "Update", "V" + AssemblyName.GetAssemblyName(Path.Combine(Bin, "BelveRix.exe")).Version);
+        // QUABERELAgent.dll, on BelveRix's list, is only in Update\V<version>.
+        StartManager(server, prepare: folder =>
+        {
+            Directory.CreateDirectory(update);
+            File.Move(Path.Combine(folder, "QUABERELAgent.dll"), Path.Combine(update, "QUABERELAgent.dll"));
+        }, program: "mono-service", arguments: $"-l:{lockFile} \"{Path.Combine(dir, "BelveRix.exe")}\"");
+        try
+        {
+            Assert.True(WaitFor(() => ManagerTrace().Contains("Read Config File for the first time"), 30), ManagerTrace("BelveRix"));
+            int length = ManagerTrace().Length;
+            Assert.True(WaitFor(() => ManagerTrace().Length > length, 30));
+            Assert.Single(ManagerPids());
+            Assert.True(File.Exists(Path.Combine(dir, "QUABERELAgent.dll")));
+        }
+        finally
+        {
+            if (File.Exists(lockFile)) Process.GetProcessById(int.Parse(File.ReadAllText(lockFile))).Kill();
+            foreach (int pid in ManagerPids()) Process.GetProcessById(pid).Kill();
+        }
+    }
+
     private static ChannelAgent Register(ISharedAssemblyInterface remote, string address, string puk) =>
         JsonConvert.DeserializeObject<ChannelAgent>(remote.RegisterAgent("http", address, puk));
 
