@@ -9,6 +9,7 @@ using IPCChannelRemoting;
 using Newtonsoft.Json;
 using Quaberel.DataCollectionIntelligence.Functions;
 using Quaberel.Tests.Support;
+using QUABEREL.Agent;
 using QUABEREL.Config;
 using Remoteable;
 using Xunit;
@@ -116,9 +117,9 @@ public class ManagerTests : IDisposable
         return condition();
     }
 
-    private string ManagerTrace(string name = "ZenvoNor")
+    private string ManagerTrace(string name = "ZenvoNor", string folder = null)
     {
-        string traces = Path.Combine(dir, "Traces");
+        string traces = Path.Combine(folder ?? dir, "Traces");
         if (!Directory.Exists(traces)) return string.Empty;
         return string.Join("\n", Directory.GetFiles(traces, name + "*").Select(f =>
         {
@@ -285,6 +286,44 @@ public class ManagerTests : IDisposable
         {
             if (File.Exists(lockFile)) Process.GetProcessById(int.Parse(File.ReadAllText(lockFile))).Kill();
             foreach (int pid in ManagerPids()) Process.GetProcessById(pid).Kill();
+        }
+    }
+
+    [Fact]
+    public void AgentScanNowIsRunByAManagerFoundUnderItsName()
+    {
+        using var server = new ServerStub(RegisteredAgent());
+        StoreAgent(server);
+        // Mono names a process after its executable: run by a copy of Mono named QUABERELManager,
+        // the Manager is found under the name the Agent's Scan now looks for. It runs in bin/,
+        // beside the .dtb files the Agent window (in this process) queues the scan in.
+        string mono = Path.Combine(dir, "QUABERELManager");
+        File.Copy("/proc/self/exe", mono);
+        int seen = ManagerTrace(folder: Bin).Length;
+        Start(mono, $"\"{Path.Combine(Bin, "QUABERELManager.exe")}\"", Bin);
+        var trace = new AppTrace();
+        trace.StartTrace(Path.Combine(dir, "Traces"), "ManagerTests", 0, false);
+        try
+        {
+            Assert.True(WaitFor(() => ManagerTrace(folder: Bin).Substring(seen).Contains("Discovery scheduler: Activated"), 30), ManagerTrace(folder: Bin));
+            Thread.Sleep(1000);
+            using (new DialogCloser())
+            using (var form = new FormAgent((int)FormAgent.PageView.Configuration, "", "", trace, null))
+            {
+                form.Show();
+                typeof(FormAgent).GetMethod("ClickButton_ScanNow", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+            }
+            // Operation 1: a Discovery, then the scan of all devices, whose plain result stays beside the Manager.
+            Assert.True(WaitFor(() => Directory.GetFiles(Bin, AgentId + "-*-17.agent.uncrypted").Any(), 60), ManagerTrace(folder: Bin).Substring(seen));
+            Assert.Contains("Start operation full scan request by Client", ManagerTrace(folder: Bin).Substring(seen));
+        }
+        finally
+        {
+            trace.StopTrace();
+            manager.Kill();
+            manager.WaitForExit(10000);
+            foreach (string file in Directory.GetFiles(Bin, AgentId + "-*").Concat(Databases.Concat(new[] { "belverix.proxy.test", "QUABERELEula.Content", "QUABERELLogo.Content" }).Select(f => Path.Combine(Bin, f))))
+                File.Delete(file);
         }
     }
 
