@@ -250,8 +250,8 @@ public class ManagerTests : IDisposable
         Assert.True(WaitFor(() => File.Exists(result), 30));
 
         // serviceHealthcheck.go runs the server check, which rewrites its result file. (With the
-        // placeholder encryption key the file it uploads cannot be read back, the check says KO
-        // and serviceHealthcheck.ok, written only on OK, does not appear.)
+        // placeholder encryption key it says KO or OK, see README, so serviceHealthcheck.ok, written
+        // only on OK, is not looked for.)
         File.Delete(result);
         File.WriteAllText(Path.Combine(dir, "serviceHealthcheck.go"), "");
         Assert.True(WaitFor(() => ManagerTrace().Contains("Service healthcheck file has been created"), 30), ManagerTrace());
