@@ -2,12 +2,14 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Xml.Linq;
 using IPCChannelRemoting;
 using Newtonsoft.Json;
 using Quaberel.DataCollectionIntelligence.Functions;
 using Quaberel.Tests.Support;
+using QUABEREL.Agent;
 using QUABEREL.Config;
 using Remoteable;
 using Xunit;
@@ -53,12 +55,8 @@ public class ManagerTests : IDisposable
         return state;
     }
 
-    /// <summary>
-    /// Copies the binaries (without the updater and repair programs, which operations 8 and 9
-    /// would start) and the settings of an agent registered on the server into the Manager's
-    /// folder, and starts the Manager there.
-    /// </summary>
-    private void StartManager(ServerStub server, Action<AppTrace> settings = null, Action<string> prepare = null)
+    /// <summary>Stores the settings of an agent registered on the server in the .dtb files in bin/.</summary>
+    private void StoreAgent(ServerStub server, Action<AppTrace> settings = null)
     {
         var trace = new AppTrace();
         trace.StartTrace(Path.Combine(dir, "Traces"), "ManagerTests", 0, false);
@@ -73,21 +71,32 @@ public class ManagerTests : IDisposable
         agent.SetServer();
         settings?.Invoke(trace);
         trace.StopTrace();
+    }
 
+    /// <summary>
+    /// Copies the binaries and the settings of an agent registered on the server into the
+    /// Manager's folder, and starts the Manager (or the given program) there.
+    /// </summary>
+    private void StartManager(ServerStub server, Action<AppTrace> settings = null, Action<string> prepare = null, string program = "mono", string arguments = null)
+    {
+        StoreAgent(server, settings);
         Directory.CreateDirectory(dir);
-        string[] skip = { "MiraVanExe.exe", "TalveRen.exe", "QuaberelServerStub.exe" };
-        foreach (string file in Directory.GetFiles(Bin).Where(f => !skip.Contains(Path.GetFileName(f))
+        foreach (string file in Directory.GetFiles(Bin).Where(f => Path.GetFileName(f) != "QuaberelServerStub.exe"
                  && (f.EndsWith(".dll") || f.EndsWith(".exe") || f.EndsWith(".config") || f.EndsWith(".dtb"))))
             File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
         foreach (string file in Databases) File.Delete(Path.Combine(Bin, file));
         prepare?.Invoke(dir);
+        Start(program, arguments ?? $"\"{Path.Combine(dir, "QUABERELManager.exe")}\"", dir);
+    }
 
-        var start = new ProcessStartInfo("mono", $"\"{Path.Combine(dir, "QUABERELManager.exe")}\"")
+    private void Start(string program, string arguments, string folder)
+    {
+        var start = new ProcessStartInfo(program, arguments)
         {
             UseShellExecute = false,
             RedirectStandardOutput = true,
             RedirectStandardError = true,
-            WorkingDirectory = dir,
+            WorkingDirectory = folder,
         };
         start.EnvironmentVariables["MONO_IOMAP"] = "all";
         manager = Process.Start(start);
@@ -108,16 +117,23 @@ public class ManagerTests : IDisposable
         return condition();
     }
 
-    private string ManagerTrace()
+    private string ManagerTrace(string name = "ZenvoNor", string folder = null)
     {
-        string traces = Path.Combine(dir, "Traces");
+        string traces = Path.Combine(folder ?? dir, "Traces");
         if (!Directory.Exists(traces)) return string.Empty;
-        return string.Join("\n", Directory.GetFiles(traces, "ZenvoNor*").Select(f =>
+        return string.Join("\n", Directory.GetFiles(traces, name + "*").Select(f =>
         {
             using var reader = new StreamReader(new FileStream(f, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
             return reader.ReadToEnd();
         }));
     }
+
+    /// <summary>The processes that run this test's QUABERELManager.exe (under Mono all are named mono-sgen).</summary>
+    private int[] ManagerPids() => Directory.GetDirectories("/proc").Select(Path.GetFileName).Where(p => p.All(char.IsDigit)).Where(p =>
+    {
+        try { return File.ReadAllText($"/proc/{p}/cmdline").Contains(Path.Combine(dir, "QUABERELManager.exe")); }
+        catch (IOException) { return false; }
+    }).Select(int.Parse).ToArray();
 
     private static string Status(ServerStub server, string id) =>
         server.State.Root.Element("Agents").Elements("Agent").Single(a => (string)a.Attribute("AgentId") == AgentId)
@@ -135,14 +151,16 @@ public class ManagerTests : IDisposable
         Assert.True(WaitFor(() => File.Exists(Path.Combine(dir, "belverix.proxy.test")), 30));
 
         // The Communication step fires 10 s after the start, fetches the operations, and the
-        // Manager runs them: the Windows service control fails on Mono, the updater and repair
-        // programs are missing, and status 3 is sent all the same.
+        // Manager runs them: the Windows service control fails on Mono; the updater and the
+        // repair start beside the Manager and each writes its own trace (/Auto traces the updater
+        // as MiraVanManual): the updater asks the stand-in for its manifest, the repair for its zip.
         Assert.True(WaitFor(() => Status(server, "op-restart") == "3" && Status(server, "op-update") == "3" && Status(server, "op-repair") == "3", 60), ManagerTrace());
         Assert.Contains(server.Requests, r => r.Split('\t')[2] == "GetOperations");
-        string log = ManagerTrace();
-        Assert.Contains("Error while restarting QUABEREL Service", log);
-        Assert.Contains("MiraVanExe.exe does not exist", log);
-        Assert.Contains("TalveRen.exe does not exist", log);
+        Assert.Contains("Error while restarting QUABEREL Service", ManagerTrace());
+        Assert.True(WaitFor(() => ManagerTrace("MiraVanManual").Contains("===== Check Update ended ====="), 30), ManagerTrace());
+        Assert.Contains($"Default update URL return 404, use the fallback URL http://{server.Address}/updatev2/Agent/Core/", ManagerTrace("MiraVanManual"));
+        Assert.True(WaitFor(() => ManagerTrace("TalveRen").Contains("End repair QUABEREL Agent"), 30), ManagerTrace());
+        Assert.Contains($"Update URL Path: http://{server.Address}/updatev2/Agent/Core/3/", ManagerTrace("TalveRen"));
         Assert.False(manager.HasExited);
     }
 
@@ -232,8 +250,8 @@ public class ManagerTests : IDisposable
         Assert.True(WaitFor(() => File.Exists(result), 30));
 
         // serviceHealthcheck.go runs the server check, which rewrites its result file. (With the
-        // placeholder encryption key the file it uploads cannot be read back, the check says KO
-        // and serviceHealthcheck.ok, written only on OK, does not appear.)
+        // placeholder encryption key it says KO or OK, see README, so serviceHealthcheck.ok, written
+        // only on OK, is not looked for.)
         File.Delete(result);
         File.WriteAllText(Path.Combine(dir, "serviceHealthcheck.go"), "");
         Assert.True(WaitFor(() => ManagerTrace().Contains("Service healthcheck file has been created"), 30), ManagerTrace());
@@ -243,6 +261,72 @@ public class ManagerTests : IDisposable
         Assert.True(WaitFor(() => !File.Exists(old), 40), ManagerTrace());
         Assert.True(File.Exists(recent));
     }
+
+    [Fact]
+    public void BelveRixStartsTheManagerAndRestoresAMissingFile()
+    {
+        using var server = new ServerStub(RegisteredAgent());
+        string lockFile = Path.Combine(dir, "BelveRix.lock");
+        string update = Path.Combine(dir, "Update", "V" + AssemblyName.GetAssemblyName(Path.Combine(Bin, "BelveRix.exe")).Version);
+        // QUABERELAgent.dll, on BelveRix's list, is only in Update\V<version>.
+        StartManager(server, prepare: folder =>
+        {
+            Directory.CreateDirectory(update);
+            File.Move(Path.Combine(folder, "QUABERELAgent.dll"), Path.Combine(update, "QUABERELAgent.dll"));
+        }, program: "mono-service", arguments: $"-l:{lockFile} \"{Path.Combine(dir, "BelveRix.exe")}\"");
+        try
+        {
+            Assert.True(WaitFor(() => ManagerTrace().Contains("Read Config File for the first time"), 30), ManagerTrace("BelveRix"));
+            int length = ManagerTrace().Length;
+            Assert.True(WaitFor(() => ManagerTrace().Length > length, 30));
+            Assert.Single(ManagerPids());
+            Assert.True(File.Exists(Path.Combine(dir, "QUABERELAgent.dll")));
+        }
+        finally
+        {
+            if (File.Exists(lockFile)) Process.GetProcessById(int.Parse(File.ReadAllText(lockFile))).Kill();
+            foreach (int pid in ManagerPids()) Process.GetProcessById(pid).Kill();
+        }
+    }
+
+    [Fact]
+    public void AgentScanNowIsRunByAManagerFoundUnderItsName()
+    {
+        using var server = new ServerStub(RegisteredAgent());
+        StoreAgent(server);
+        // Mono names a process after its executable: run by a copy of Mono named QUABERELManager,
+        // the Manager is found under the name the Agent's Scan now looks for. It runs in bin/,
+        // beside the .dtb files the Agent window (in this process) queues the scan in.
+        string mono = Path.Combine(dir, "QUABERELManager");
+        File.Copy("/proc/self/exe", mono);
+        int seen = ManagerTrace(folder: Bin).Length;
+        Start(mono, $"\"{Path.Combine(Bin, "QUABERELManager.exe")}\"", Bin);
+        var trace = new AppTrace();
+        trace.StartTrace(Path.Combine(dir, "Traces"), "ManagerTests", 0, false);
+        try
+        {
+            Assert.True(WaitFor(() => ManagerTrace(folder: Bin).Substring(seen).Contains("Discovery scheduler: Activated"), 30), ManagerTrace(folder: Bin));
+            Thread.Sleep(1000);
+            using (new DialogCloser())
+            using (var form = new FormAgent((int)FormAgent.PageView.Configuration, "", "", trace, null))
+            {
+                form.Show();
+                typeof(FormAgent).GetMethod("ClickButton_ScanNow", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+            }
+            // Operation 1: a Discovery, then the scan of all devices, whose plain result stays beside the Manager.
+            Assert.True(WaitFor(() => Directory.GetFiles(Bin, AgentId + "-*-17.agent.uncrypted").Any(), 60), ManagerTrace(folder: Bin).Substring(seen));
+            Assert.Contains("Start operation full scan request by Client", ManagerTrace(folder: Bin).Substring(seen));
+        }
+        finally
+        {
+            trace.StopTrace();
+            manager.Kill();
+            manager.WaitForExit(10000);
+            foreach (string file in Directory.GetFiles(Bin, AgentId + "-*").Concat(Databases.Concat(new[] { "belverix.proxy.test", "QUABERELEula.Content", "QUABERELLogo.Content" }).Select(f => Path.Combine(Bin, f))))
+                File.Delete(file);
+        }
+    }
+
     private static ChannelAgent Register(ISharedAssemblyInterface remote, string address, string puk) =>
         JsonConvert.DeserializeObject<ChannelAgent>(remote.RegisterAgent("http", address, puk));
 
