@@ -1365,7 +1365,7 @@ namespace QUABEREL.Manager
                 // The pending operations are copied into memory and then removed from storage with
                 // DeleteOperations. This way each operation is dispatched once even if the file
                 // changes again during a long job.
-                myOperations.Clear();
+                List<OperationToDo> myOperations = new List<OperationToDo>();
                 int iOperationCount = myQuaberelConfOperations.QuaberelOperations.Count;
                 if (iOperationCount > 0)
                 {
