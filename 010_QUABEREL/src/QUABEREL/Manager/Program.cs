@@ -52,7 +52,6 @@ namespace QUABEREL.Manager
         private static string sPathArchivesFiles = sPathAbsolute + @"\Archives";
         private static string sServiceResult = $@"{sPathAbsolute}\belverix.proxy.test";
 
-        private static List<OperationToDo> myOperations = new List<OperationToDo>();
         private static bool readingInProgress = false;
 
         // AddFsFileWatcher
