@@ -18,10 +18,15 @@ public class ConfigTests : IDisposable
 
     private readonly string dir = Path.GetDirectoryName(typeof(SQLLiteDatabase).Assembly.Location);
     private readonly AppTrace trace = new AppTrace();
+    /// <summary>Where the .dtb files found beside the assemblies wait for the end of the test.</summary>
+    private readonly string kept = Path.Combine(Path.GetTempPath(), "ConfigTests-" + Guid.NewGuid().ToString("N"));
 
     public ConfigTests()
     {
-        DeleteFiles();
+        Directory.CreateDirectory(kept);
+        foreach (string file in Files)
+            if (File.Exists(Path.Combine(dir, file)))
+                File.Move(Path.Combine(dir, file), Path.Combine(kept, file));
         // Level 2 writes no trace file.
         trace.StartTrace(Path.Combine(dir, "Traces"), "ConfigTests", 2, false);
     }
@@ -29,6 +34,10 @@ public class ConfigTests : IDisposable
     public void Dispose()
     {
         DeleteFiles();
+        foreach (string file in Files)
+            if (File.Exists(Path.Combine(kept, file)))
+                File.Move(Path.Combine(kept, file), Path.Combine(dir, file));
+        Directory.Delete(kept, true);
     }
 
     private void DeleteFiles()

@@ -30,7 +30,17 @@ public class ManagerTests : IDisposable
     private static readonly string[] Databases = { "QUABERELServer.dtb", "QUABERELSettings.dtb", "QUABERELSchedulers.dtb", "QUABERELIp.dtb", "QUABERELDate.dtb" };
 
     private readonly string dir = Path.Combine(Path.GetTempPath(), "quaberel-manager-" + Guid.NewGuid().ToString("N"));
+    /// <summary>Where the .dtb files found in bin/ wait for the end of the test.</summary>
+    private readonly string kept = Path.Combine(Path.GetTempPath(), "quaberel-dtb-" + Guid.NewGuid().ToString("N"));
     private Process manager;
+
+    public ManagerTests()
+    {
+        Directory.CreateDirectory(kept);
+        foreach (string file in Databases)
+            if (File.Exists(Path.Combine(Bin, file)))
+                File.Move(Path.Combine(Bin, file), Path.Combine(kept, file));
+    }
 
     public void Dispose()
     {
@@ -39,6 +49,13 @@ public class ManagerTests : IDisposable
             try { if (!manager.HasExited) { manager.Kill(); manager.WaitForExit(10000); } } catch (InvalidOperationException) { }
             manager.Dispose();
         }
+        foreach (string file in Databases)
+        {
+            File.Delete(Path.Combine(Bin, file));
+            if (File.Exists(Path.Combine(kept, file)))
+                File.Move(Path.Combine(kept, file), Path.Combine(Bin, file));
+        }
+        Directory.Delete(kept, true);
         try { Directory.Delete(dir, true); } catch (IOException) { }
     }
 

@@ -48,6 +48,8 @@ public class ScanTests : IClassFixture<ScanPrinters>, IDisposable
 {
     private const string AgentId = "99999999-0000-0000-0000-000000000007";
     private const string Puk = "PUK-0007";
+    private static readonly string[] DtbFiles =
+        { "QUABERELServer.dtb", "QUABERELSettings.dtb", "QUABERELSchedulers.dtb", "QUABERELIp.dtb", "QUABERELDate.dtb" };
 
     private static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
     private readonly AppTrace trace = new AppTrace();
@@ -55,6 +57,10 @@ public class ScanTests : IClassFixture<ScanPrinters>, IDisposable
 
     public ScanTests()
     {
+        Directory.CreateDirectory(traces);
+        foreach (var name in DtbFiles)
+            if (File.Exists(Path.Combine(Bin, name)))
+                File.Move(Path.Combine(Bin, name), Path.Combine(traces, name));
         trace.StartTrace(traces, "ScanTests", 0, false);
         var services = new ServiceCollection();
         DataCollectionIntelligenceConfig.RegisterServices(services);
@@ -66,6 +72,12 @@ public class ScanTests : IClassFixture<ScanPrinters>, IDisposable
     public void Dispose()
     {
         trace.StopTrace();
+        foreach (var name in DtbFiles)
+        {
+            File.Delete(Path.Combine(Bin, name));
+            if (File.Exists(Path.Combine(traces, name)))
+                File.Move(Path.Combine(traces, name), Path.Combine(Bin, name));
+        }
         try { Directory.Delete(traces, true); } catch (IOException) { }
         RemoveResults();
         foreach (string folder in new[] { "Meters", "Trace" })
@@ -83,7 +95,7 @@ public class ScanTests : IClassFixture<ScanPrinters>, IDisposable
     /// <summary>Fresh .dtb files; the agent is registered on the given server.</summary>
     private void Settings(string server)
     {
-        foreach (string file in new[] { "QUABERELServer.dtb", "QUABERELSettings.dtb", "QUABERELSchedulers.dtb", "QUABERELIp.dtb", "QUABERELDate.dtb" })
+        foreach (string file in DtbFiles)
             File.Delete(Path.Combine(Bin, file));
         new SQLLiteDatabase().ConvertConfigToDatabase();
         var agent = new QUABERELConfAgent(trace);

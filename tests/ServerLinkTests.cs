@@ -23,6 +23,8 @@ public class ServerLinkTests : IDisposable
 {
     private const string AgentId = "11111111-2222-3333-4444-555555555555";
     private const string Puk = "PUK-0002";
+    private static readonly string[] DtbFiles =
+        { "QUABERELServer.dtb", "QUABERELSettings.dtb", "QUABERELSchedulers.dtb", "QUABERELIp.dtb", "QUABERELDate.dtb" };
 
     private static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
     private static readonly ResourceManager Messages = new ResourceManager("QUABEREL.Properties.Resources", typeof(ElmeFen).Assembly);
@@ -31,19 +33,29 @@ public class ServerLinkTests : IDisposable
 
     public ServerLinkTests()
     {
+        Directory.CreateDirectory(traces);
+        foreach (var name in DtbFiles)
+            if (File.Exists(Path.Combine(Bin, name)))
+                File.Move(Path.Combine(Bin, name), Path.Combine(traces, name));
         trace.StartTrace(traces, "ServerLinkTests", 0, false);
     }
 
     public void Dispose()
     {
         trace.StopTrace();
+        foreach (var name in DtbFiles)
+        {
+            File.Delete(Path.Combine(Bin, name));
+            if (File.Exists(Path.Combine(traces, name)))
+                File.Move(Path.Combine(traces, name), Path.Combine(Bin, name));
+        }
         try { Directory.Delete(traces, true); } catch (IOException) { }
     }
 
     /// <summary>Fresh .dtb files whose agent points at the given server.</summary>
     private void Settings(string server, bool registered)
     {
-        foreach (string file in new[] { "QUABERELServer.dtb", "QUABERELSettings.dtb", "QUABERELSchedulers.dtb", "QUABERELIp.dtb", "QUABERELDate.dtb" })
+        foreach (string file in DtbFiles)
             File.Delete(Path.Combine(Bin, file));
         new SQLLiteDatabase().ConvertConfigToDatabase();
         var agent = new QUABERELConfAgent(trace);
