@@ -339,7 +339,7 @@ public class ManagerTests : IDisposable
             trace.StopTrace();
             manager.Kill();
             manager.WaitForExit(10000);
-            foreach (string file in Directory.GetFiles(Bin, AgentId + "-*").Concat(Databases.Concat(new[] { "belverix.proxy.test", "QUABERELEula.Content", "QUABERELLogo.Content" }).Select(f => Path.Combine(Bin, f))))
+            foreach (string file in Directory.GetFiles(Bin, AgentId + "-*").Concat(new[] { "belverix.proxy.test", "QUABERELEula.Content", "QUABERELLogo.Content" }.Select(f => Path.Combine(Bin, f))))
                 File.Delete(file);
         }
     }
