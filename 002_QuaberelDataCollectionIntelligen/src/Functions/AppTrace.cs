@@ -185,7 +185,7 @@ public class AppTrace
             // The semaphore is still held here; StartTrace replaces configlock, and the finally
             // below releases the new instance.
             StartTrace(storePathLog, storeFileLog, storeLevelTrace, storeWithTime);
-            listener.WriteLine(string.Format("{0} - {1} - {2,-11} - {3}",
+            listener?.WriteLine(string.Format("{0} - {1} - {2,-11} - {3}",
                 DateTime.Now.ToString("yyyy-MM-dd"),
                 DateTime.Now.ToString("HH:mm:ss.ffffff"),
                 TypeTrace.Information.ToString(),
@@ -241,7 +241,7 @@ public class AppTrace
             // Réinitialisation du log si changement de date
             StopTrace();
             StartTrace(storePathLog, storeFileLog, storeLevelTrace, storeWithTime);
-            listener.WriteLine(string.Format("{0} - {1} - {2,-11} - {3}",
+            listener?.WriteLine(string.Format("{0} - {1} - {2,-11} - {3}",
                 DateTime.Now.ToString("yyyy-MM-dd"),
                 DateTime.Now.ToString("HH:mm:ss.ffffff"),
                 typeTrace,
