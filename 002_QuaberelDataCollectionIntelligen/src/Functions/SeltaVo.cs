@@ -136,10 +136,10 @@ namespace Quaberel.DataCollectionIntelligence.Functions
                         else if (SubSubKey.GetValue("IPAddress") != null)
                         {
                             string[] sIP = (string[])SubSubKey.GetValue("IPAddress", SubSubKey);
-                            sNetworkCardInfo += strFriendlyName.ToString() + " (";
                             for (int i = 0; i < sIP.Length; i++)
                             {
-                                sNetworkCardInfo += sIP[i] + ")";
+                                if (i > 0) sNetworkCardInfo += "|";
+                                sNetworkCardInfo += strFriendlyName.ToString() + " (" + sIP[i] + ")";
                                 numInterfaces++;
                                 isAddressFind = true;
                             }
