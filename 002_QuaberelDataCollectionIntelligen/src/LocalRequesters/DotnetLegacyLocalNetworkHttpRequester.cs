@@ -78,6 +78,10 @@ namespace Quaberel.DataCollectionIntelligence.LocalRequesters
             {
                 throw new QuaberelHttpRequestException(ex.Message, ex);
             }
+            finally
+            {
+                SSLStatusOff();
+            }
         }
         /// <summary>
         /// Inteliga HTTP Request para obtener la URL requerida en local con .Net Framework
