@@ -5,6 +5,7 @@ using Quaberel.DataCollectionIntelligence.Services;
 using System;
 using System.Diagnostics;
 using System.Net.Http;
+using System.Text;
 
 namespace Quaberel.DataCollectionIntelligence.LocalRequesters;
 
@@ -44,7 +45,7 @@ public class LocalNetworkHttpRequester : IHttpRequester
             // Blocks on the async call, so each request holds the calling thread until the
             // response body is read.
             response = httpClient.GetAsync(urlRequest).Result;
-            responseContent = response.Content.ReadAsStringAsync().Result;
+            responseContent = Encoding.GetEncoding(encoding).GetString(response.Content.ReadAsByteArrayAsync().Result);
         }
         catch (Exception ex)
         {
@@ -79,7 +80,7 @@ public class LocalNetworkHttpRequester : IHttpRequester
         try
         {
             response = httpClient.GetAsync(urlRequest).Result;
-            responseContent = response.Content.ReadAsStringAsync().Result;
+            responseContent = Encoding.GetEncoding(encoding).GetString(response.Content.ReadAsByteArrayAsync().Result);
         }
         catch (Exception ex)
         {
