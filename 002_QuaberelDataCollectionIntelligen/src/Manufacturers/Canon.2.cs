@@ -1033,7 +1033,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 				string oidNormalDuplexMonoLocal = "1.3.6.1.4.1.1602.1.11.1.4.1.4.330";
 				string oidNormalDuplexMonoPos = "1.3.6.1.4.1.1602.1.11.1.4.1.4.238";
 				string oidNormalSimplexColor = "1.3.6.1.4.1.1602.1.11.1.4.1.4.316";
-				string oidNormalSimplexColor2 = "1.3.6.1.4.1.1602.1.11.4.3.1.4.224";
+				string oidNormalSimplexColor2 = "1.3.6.1.4.1.1602.1.11.1.4.1.4.224";
 				string oidNormalDuplexColorLocal = "1.3.6.1.4.1.1602.1.11.1.4.1.4.326";
 				string oidNormalDuplexColorPos = "1.3.6.1.4.1.1602.1.11.1.4.1.4.234";
 
