@@ -158,10 +158,10 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers {
                     WebResponse response = request.GetResponse();
                     for (int index = 0; index < response.Headers.Count; index++) {
                         string header = response.Headers.Get(index).ToString();
-                        // For type 0 the value of the first header holding both "=" and ";" is
-                        // taken as the cookie, from the first "=" up to the following ";". The
-                        // loop stops at that header.
-                        if (iType == 0 && header.Contains("=") && header.Contains(";")) {
+                        // For type 0 the value of the first header holding a ";" after its first
+                        // "=" is taken as the cookie, from the first "=" up to the following ";".
+                        // The loop stops at that header.
+                        if (iType == 0 && header.Contains("=") && header.IndexOf(";", header.IndexOf("=")) > 0) {
                             buffer = header.Substring(header.IndexOf("=") + 1);
                             cookieValue = buffer.Substring(0, buffer.IndexOf(";"));
                             break;
