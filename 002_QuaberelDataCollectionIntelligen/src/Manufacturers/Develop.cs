@@ -34,7 +34,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
         private string logManufacturer = "Develop";
 
         /// <summary>
-        /// Created once per handler and filled by GetSupplyLevelDevelop and the supplies mapper.
+        /// Recreated for each supply task and filled by GetSupplyLevelDevelop and the supplies mapper.
         /// </summary>
         private JsonSupplyRoot jsonSupplyRoot = new JsonSupplyRoot();
 
@@ -609,6 +609,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 // snmpStatus is shared with the counter reads below; it is reset so a status left
                 // from an earlier step cannot leak into the supply reads.
                 snmpStatus = SnmpStatus.None;
+                jsonSupplyRoot = new JsonSupplyRoot();
                 if (withFullTrace)
                 {
                     TTrace.Log(TTraceLevel.INFO, "[" + ipIndex + "] - [" + logManufacturer + "] - [" + "Supply" + "]");
@@ -1728,9 +1729,13 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                     intTotalDuplex = api.GetOidNumber(snDuplexImp);
                     if (intTotalDuplex > 0)
                     {
-                        // Same sheet-to-impression split for print. TotalPrint is read as it
-                        // stands here; the fallback sum of print counters is filled only later in
-                        // Parse.
+                        // Same sheet-to-impression split for print. TotalPrint is filled here from
+                        // the print counters when no direct counter has set it.
+                        if (printerinfo.TotalPrint.value == 0)
+                        {
+                            printerinfo.TotalPrint.value = printerinfo.TotalPrintMono.value + printerinfo.TotalPrintColor.value;
+                            printerinfo.TotalPrint.origin = Origin.SetCalcOrigin("TotalPrintMono+TotalPrintColor");
+                        }
                         printerinfo.SimplexPrint.value = intTotalDuplex - (printerinfo.TotalPrint.value - intTotalDuplex);
                         printerinfo.SimplexPrint.origin = Origin.SetCalcOrigin("(OID(" + snDuplexImp + ")*2)-TotalPrint");
                         printerinfo.DuplexPrint.value = (printerinfo.TotalPrint.value - intTotalDuplex) * 2;
@@ -1743,8 +1748,13 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                         intTotalDuplex = api.GetOidNumber(snDuplexCopyImp);
                         if (intTotalDuplex > 0)
                         {
-                            // Same split for copy, on MFPs only. TotalCopy is also read before its
-                            // fallback sum is computed further down.
+                            // Same split for copy, on MFPs only. TotalCopy is filled here the same
+                            // way when no direct counter has set it.
+                            if (printerinfo.TotalCopy.value == 0)
+                            {
+                                printerinfo.TotalCopy.value = printerinfo.TotalCopyMono.value + printerinfo.TotalCopyColor.value;
+                                printerinfo.TotalCopy.origin = Origin.SetCalcOrigin("TotalCopyMono+TotalCopyColor");
+                            }
                             printerinfo.SimplexCopy.value = intTotalDuplex - (printerinfo.TotalCopy.value - intTotalDuplex);
                             printerinfo.SimplexCopy.origin = Origin.SetCalcOrigin("(2*" + snDuplexPages + ")-TotalCopy");
                             printerinfo.DuplexCopy.value = (printerinfo.TotalCopy.value - intTotalDuplex) * 2;
@@ -1925,9 +1935,8 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             if (task == Task.Supply || task == Task.Full)
             {
 
-                // jsonSupplyRoot is an instance field that Parse never resets. A handler reused
-                // for several devices therefore carries earlier entries, and has_supplies stays as
-                // the last device left it.
+                // jsonSupplyRoot is recreated before GetSupply runs for each supply task, so it
+                // holds only this device's entries.
                 if (jsonSupplyRoot.has_supplies == true)
                 {
                     printerinfo.XmlSupplies = jsonSupplyRoot.CreateString();
