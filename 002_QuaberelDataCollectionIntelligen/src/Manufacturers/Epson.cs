@@ -2907,7 +2907,7 @@ public class Epson
 			CSnmp.UdpTarget udpTarget = new CSnmp.UdpTarget((System.Net.IPAddress)ipAddress, api.printerPort, api.GetSnmpTimeout(), api.GetSnmpRetries());
 			CSnmp.Oid oid = new CSnmp.Oid(originalOID);
 			CSnmp.Oid oid2 = (CSnmp.Oid)oid.Clone();
-			CSnmp.Pdu pdu = new CSnmp.Pdu(CSnmp.PduType.Get);
+			CSnmp.Pdu pdu = new CSnmp.Pdu(CSnmp.PduType.GetNext);
 			// The loop ends on a null packet, an SNMP error status, an unexpected varbind count, a
 			// no-such or end-of-view value, or an OID outside originalOID.
 			while (oid2 != null)
