@@ -65,9 +65,8 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             deviceCapabilitiesSetter.SetPrintTechnologie();
             deviceCapabilitiesSetter.SetTypology(deviceModel);
             deviceCapabilitiesSetter.SetDuplexSupport(deviceModel);
-            // SetParts later reads ColorSupport, which is only filled for Meters, Supply and Full;
-            // a Parts-only task reads the drum only if ColorSupport was already "No".
-            if (task is Task.Meters or Task.Supply or Task.Full) deviceCapabilitiesSetter.SetColorSupport(deviceModel);
+            // SetParts later reads ColorSupport, which is filled for Meters, Supply, Parts and Full.
+            if (task is Task.Meters or Task.Supply or Task.Parts or Task.Full) deviceCapabilitiesSetter.SetColorSupport(deviceModel);
             if (task is Task.Meters or Task.Full) deviceCapabilitiesSetter.SetFormat(deviceModel);
             if (task is Task.Alert or Task.Full)
             {
