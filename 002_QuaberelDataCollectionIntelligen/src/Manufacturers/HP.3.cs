@@ -383,6 +383,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 				// The second page is read straight over plain HTTP from the printer address rather
 				// than through api.
 				serverAlt = "/hp/device/webAccess/open_usage.xml";
+				count = 0;
 				reader = new XmlTextReader("http://" + printerinfo.Ip + serverAlt);
 				reader.DtdProcessing = DtdProcessing.Ignore;
 				while (reader.Read())
@@ -413,8 +414,8 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 						switch (nodename)
 						{
 							case "Usage":
-								// count still holds the total from the first page, so this page
-								// adds to it, and the engine count set below replaces the one set
+								// count was reset before this page, so it holds only this page's
+								// total, and the engine count set below replaces the one set
 								// above.
 								count += Convert.ToDouble(reader.Value);
 								continue;
