@@ -475,12 +475,12 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers {
                                                                 printerinfo.TotalMono.value = printerinfo.TotalColor.value;
                                                                 printerinfo.TotalMono.origin = Origin.SetCalcOrigin("TotalColor");
                                                                 printerinfo.TotalColor.value = 0;
-                                                        } else {
+                                                        } else if(printerinfo.EngineCount.value > printerinfo.TotalColor.value) {
                                                                 // Otherwise mono is derived by subtraction. Example:
                                                                 // EngineCount 5000 minus TotalColor 1200 gives
-                                                                // TotalMono 3800. The result is negative whenever
-                                                                // TotalColor is greater than EngineCount, and no
-                                                                // clamp is applied here.
+                                                                // TotalMono 3800. When TotalColor is greater than
+                                                                // EngineCount, TotalMono stays 0 for the later
+                                                                // fallbacks.
                                                                 printerinfo.TotalMono.value = printerinfo.EngineCount.value - printerinfo.TotalColor.value;
                                                                 printerinfo.TotalMono.origin = Origin.SetCalcOrigin("EngineCount-TotalColor");
                                                         }
