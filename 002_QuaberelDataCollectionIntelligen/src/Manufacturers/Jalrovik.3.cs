@@ -294,7 +294,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 tmpTonerResult = 100 * curValue / maxValue;
                 // A negative result comes from a negative cur, such as an "unknown" or "some
                 // remaining" sentinel. It is reported as defaultValue and never as a percentage.
-                if (tmpTonerResult < 0)
+                if (tmpTonerResult < 0 || curValue < 0)
                     tmpTonerResult = defaultValue;
                 else if (maxValue > 100)
                 {
@@ -321,7 +321,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                         if (curValue == defaultValue)
                             curValue = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
                         tmpTonerResult = 100 * curValue / maxValue;
-                        if (tmpTonerResult < 0)
+                        if (tmpTonerResult < 0 || curValue < 0 || snmpStatus == SnmpStatus.NotResponding)
                             tmpTonerResult = defaultValue;
                         else if (maxValue > 100)
                         {
