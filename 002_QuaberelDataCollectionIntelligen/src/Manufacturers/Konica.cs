@@ -1533,6 +1533,14 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                     // below and added to the large totals.
                     tmp = api.GetOidNumber(KONICA_TOTAL_MONO_FAX_TRANSMISSION_OID);
                     int tmpColor = api.GetOidNumber(KONICA_TOTAL_COLOR_FAX_TRANSMISSION_OID);
+                    if (tmp < 0)
+                    {
+                        tmp = 0;
+                    }
+                    if (tmpColor < 0)
+                    {
+                        tmpColor = 0;
+                    }
 
                     int tmp2 = 0;
 
