@@ -2549,6 +2549,9 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                     GetSupplyDetailValues(api, colorIndex, descriptionOid, serialOid, partOid, capacityOid, currentLevelOid,
                         out string serial, out string description, out string partNumber, out int capacity, out int pagesPrinted, out int pagesRemaining, out int tonerLevelPercentage);
 
+                    if (capacity == 0)
+                        continue;
+
                     if (colorIndex == blackIndex)
                     {
                         FillBlackCartridgeDetails(printerinfo, serial, description, partNumber, capacity, pagesPrinted, pagesRemaining, tonerLevelPercentage);
@@ -2684,7 +2687,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 pagesPrinted = 0;
             }
             pagesRemaining = lifeRemaining;
-            tonerLevelPercentage = GetPercentage(pagesRemaining, capacity);
+            tonerLevelPercentage = capacity != 0 ? GetPercentage(pagesRemaining, capacity) : 0;
         }
 
         public void FillBlackCartridgeDetails(AuditInfo printerinfo, string serial, string description, string partNumber, int capacity, int pagesPrinted, int pagesRemaining, int tonerLevelPercentage)
