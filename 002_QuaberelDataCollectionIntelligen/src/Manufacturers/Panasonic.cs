@@ -812,11 +812,10 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                     if (withFullTrace) TTrace.Log(TTraceLevel.INFO, $"[{ipIndex}] - [{logManufacturer}] - [{"GetSupplyLevelPanasonic"}] - [{"End 2"}]");
                     return level;
                 }
-                // Integer division rounds toward zero, so small negative "remaining" values give
-                // 0, not a negative number. For example, -3 with max 2000 gives -300 / 2000 = 0,
-                // while -30 with max 2000 gives -1 and so falls back to defaultValue.
+                // Negative "remaining" values are special codes, not amounts, so they fall back
+                // to defaultValue. For example, -3 with max 2000 gives defaultValue, not 0.
                 level = (100 * supplyRemain) / supplyMax;
-                if (level < 0)
+                if (level < 0 || supplyRemain < 0)
                 {
                     level = defaultValue;
                 }
@@ -845,7 +844,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                             supplyRemain = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
                         }
                         level = (100 * supplyRemain) / supplyMax;
-                        if (level < 0)
+                        if (level < 0 || supplyRemain < 0)
                         {
                             level = defaultValue;
                         }
