@@ -2055,7 +2055,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                     { GetRicoh(api, printerinfo, 1); }
                 }
 
-                if (printerinfo.PrinterModel.value.ToUpper().StartsWith("Aficio SP 3510"))
+                if (printerinfo.PrinterModel.value.ToUpper().StartsWith("Aficio SP 3510".ToUpper()))
                 {
                     GetRicoh(api, printerinfo, 1);
                 }
@@ -2730,11 +2730,11 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                         // The first value after the label is the black and white scanner count.
                         // The colour cell is not added.
                         string[] tempArray = tempstr1.Split('\t');
-                        if (tempArray.Length >= 2)
+                        if (tempArray.Length >= 3)
                         {
                             try
                             {
-                                auditinfo.TotalScan.value = Int32.Parse(tempArray[1]);
+                                auditinfo.TotalScan.value = Int32.Parse(tempArray[2]);
                                 auditinfo.TotalScan.origin = Origin.SetHtmlOrigin(lang);
                             }
                             catch
