@@ -658,8 +658,11 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                     printerinfo.TotalFax.value = iAdv;
                     printerinfo.TotalFax.origin = Origin.SetSnmpOrigin(advP);
                 }
-                printerinfo.TotalFax.value = api.GetOidNumber(advC);
-                printerinfo.TotalFax.origin = Origin.SetSnmpOrigin(advC);
+                if (printerinfo.TotalFax.value == 0)
+                {
+                    printerinfo.TotalFax.value = api.GetOidNumber(advC);
+                    printerinfo.TotalFax.origin = Origin.SetSnmpOrigin(advC);
+                }
 
                 // TotalScan is the sum of two counters, e.g. 400 + 25 = 425. A missing counter is
                 // expected to read as 0 and add nothing.
