@@ -79,8 +79,8 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             printerinfo.TotalColor.value = api.GetOidNumber(TOTAL_COLOR_ENGINE);
 
             // Only the row walk is guarded. An exception from any read stops the walk, so rows
-            // before the failing one stay added and later rows are skipped, which leaves partial
-            // totals with only an error trace. Failures while reading the engine counts above are
+            // before the failing one stay added and later rows are skipped; the exception is then
+            // passed on to the caller after the error trace. Failures while reading the engine counts above are
             // not caught here and reach the caller.
             try
             {
@@ -774,10 +774,10 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 {
                     TTrace.Log(TTraceLevel.ERROR, String.Format("[{0}] - [{1}] - [{2}] - [{3}]", ipIndex, logManufacturer, "Meters loop", ex.Message), Array.Empty<object>());
                 }
+                throw;
             }
 
-            // The end trace is written even after an exception in the row walk, so an End line
-            // alone does not mean every row was counted.
+            // The end trace is written only when the row walk finishes without an exception.
             if (withFullTrace)
             {
                 TTrace.Log(TTraceLevel.INFO, String.Format("[{0}] - [{1}] - [{2}] - [{3}]", ipIndex, logManufacturer, "GetMetersSamsung", "End"), Array.Empty<object>());
