@@ -24,13 +24,17 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services
                 bool characterSetFound = false;
                 int i = 1;
 
-                // The loop stops only when a language entry equals the requested code, so a device
-                // that never reports it keeps this polling forever.
+                // The loop stops when a language entry equals the requested code, or when the
+                // table has no further rows.
                 while (!characterSetFound)
                 {
                     // Rows are scanned from index 1 up; the charset is read from the same row
                     // index as the matching language.
                     string languagecode = api.GetOid(oidBase_Languages + "." + i.ToString());
+                    if (string.IsNullOrEmpty(languagecode))
+                    {
+                        break;
+                    }
                     if (languagecode == language)
                     {
                         characterSetFound = true;
