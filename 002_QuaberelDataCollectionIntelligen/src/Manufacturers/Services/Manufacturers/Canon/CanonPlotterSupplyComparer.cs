@@ -28,8 +28,18 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
 
             if (x.Color != y.Color)
             {
-                // Assumes both colours have values once they differ; the cast to byte orders by
+                // A missing colour sorts first; otherwise the cast to byte orders by
                 // the enum's underlying value.
+                if (!x.Color.HasValue)
+                {
+                    return -1;
+                }
+
+                if (!y.Color.HasValue)
+                {
+                    return 1;
+                }
+
                 return ((byte)x.Color.Value).CompareTo((byte)y.Color.Value);
             }
 
