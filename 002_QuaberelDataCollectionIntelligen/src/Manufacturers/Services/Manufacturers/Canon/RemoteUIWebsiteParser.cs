@@ -101,12 +101,12 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
             }
 
             // inktank[0]=[255,100,65480];  .. inktank[7]=[65281,90,65478]
-            Regex regex1 = new Regex("inktank\\[\\d+\\]=\\[(\\d+),(\\d+),(\\d+)\\];", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+            Regex regex1 = new Regex("inktank\\[(\\d+)\\]=\\[(\\d+),(\\d+),(\\d+)\\];", RegexOptions.IgnoreCase | RegexOptions.Compiled);
             MatchCollection matches1 = regex1.Matches(contentResponse);
             foreach (Match match1 in matches1)
             {
                 // Match found results
-                if (match1.Success && match1.Groups.Count >= 3 && int.TryParse(match1.Groups[1].Value, out int colorIndex) && colors.TryGetValue(colorIndex, out string colorValue) && int.TryParse(match1.Groups[2].Value, out int levelIndex) && colorMatching.ContainsKey(colorValue) && levelMatching.ContainsKey(levelIndex))
+                if (match1.Success && match1.Groups.Count >= 4 && int.TryParse(match1.Groups[1].Value, out int colorIndex) && colors.TryGetValue(colorIndex, out string colorValue) && int.TryParse(match1.Groups[3].Value, out int levelIndex) && colorMatching.ContainsKey(colorValue) && levelMatching.ContainsKey(levelIndex))
                 {
                     colorMatching[colorValue].value = levelMatching[levelIndex];
                     colorMatching[colorValue].origin = Origin.SetHtmlOrigin(url);
