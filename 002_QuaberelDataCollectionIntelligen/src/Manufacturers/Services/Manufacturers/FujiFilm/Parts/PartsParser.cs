@@ -41,6 +41,11 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
                 string partCapacityOid = SnmpHelper.RebaseOid(basePartCapacitiesOid, partIndex);
                 int partLevel = api.GetOidNumber(partLevelOid);
                 int partCapacity = api.GetOidNumber(partCapacityOid);
+                if (partCapacity <= 0 && !thresholdParser.IsThresholdLevel(partLevel))
+                {
+                    continue; // no usable capacity to scale the level against
+                }
+
                 SetWasteTonerContainer(printerinfo, partDescription, partLevel, partCapacity);
                 SetDrum(printerinfo, partDescription, partLevel, partCapacity);
                 SetDeveloper(printerinfo, partDescription, partLevel, partCapacity);
