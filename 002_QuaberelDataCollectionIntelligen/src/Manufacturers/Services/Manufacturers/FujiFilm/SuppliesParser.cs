@@ -47,6 +47,9 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
                     // Reads the current level and capacity
                     var supplyLevel = api.GetOidNumber(levelOidChilds);
                     var supplyCapacity = api.GetOidNumber(capacityOidChilds);
+                    // A measured level cannot be turned into a percentage without a capacity.
+                    if (supplyCapacity == 0 && !thresholdParser.IsThresholdLevel(supplyLevel))
+                        continue;
                     // An unlabelled toner is assumed black only on a device known to be mono.
                     // Otherwise it is skipped.
                     if (string.IsNullOrEmpty(color))
@@ -95,7 +98,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
             else
             {
                 // Integer division truncates, so level 37 with capacity 120 gives 30. A capacity
-                // of 0 throws DivideByZeroException.
+                // of 0 is skipped by the caller before reaching this division.
                 supplyLevelPercentage = (supplyLevel * 100) / supplyCapacity;
                 origin = Origin.SetCalcOrigin("(" + supplyLevel.ToString() + " * 100) / " + supplyCapacity.ToString());
             }
