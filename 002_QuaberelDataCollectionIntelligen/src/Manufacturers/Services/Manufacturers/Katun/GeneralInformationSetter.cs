@@ -35,7 +35,7 @@ internal class GeneralInformationSetter
 
     public void SetHostname(IApi api, AuditInfo printerInfo)
     {
-        const string hostnameOid = "1.3.6.1.2.1.1.5";
+        const string hostnameOid = "1.3.6.1.2.1.1.5.0";
         const string hostnameOidAlt = "1.3.6.1.2.1.43.14.1.1.9.1.12";
         printerInfo.PrinterName = api.GetPrinterName(hostnameOid, hostnameOidAlt, string.Empty, string.Empty);
 
