@@ -52,6 +52,11 @@ internal class PartsParser
                 var partLevel = api.GetOidNumber(partLevelOid);
                 var partCapacity = api.GetOidNumber(partCapacityOid);
 
+                if (partCapacity == 0 && !thresholdParser.IsThresholdLevel(partLevel))
+                {
+                    continue;
+                }
+
                 // Every setter checks the description itself, so one row can only fill the fields
                 // whose label it matches.
                 SetWasteTonerContainer(printerinfo, partDescription, partLevel, partCapacity);
