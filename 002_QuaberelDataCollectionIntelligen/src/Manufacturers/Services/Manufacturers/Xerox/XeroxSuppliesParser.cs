@@ -41,8 +41,8 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
 
             // Check if it's already a standard date format: "YYYY-MM-DD,HH:MM:SS.S"
             var regex = new Regex(@"\d{4}-\d{2}-\d{2},\d{2}:\d{2}:\d{2}\.\d", RegexOptions.Compiled);
-            // A null raw value makes Regex.Match throw ArgumentNullException, and nothing here
-            // catches it.
+            // A null raw value is treated as empty so that Regex.Match does not throw.
+            blackInstallDateRawValue = blackInstallDateRawValue ?? string.Empty;
             var match = regex.Match(blackInstallDateRawValue);
             if (match.Success)
             {
@@ -56,9 +56,8 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
                 {
                     try
                     {
-                        // An integer given to the DateTime constructor is read as 100-nanosecond
-                        // ticks from the year 1, so any int gives a date in the year 0001.
-                        jsonSupplyRoot.SetBlackFirst(new DateTime(timestamp).ToString("yyyy-MM-dd HH:mm:ss"));
+                        // The integer is read as seconds since the Unix epoch.
+                        jsonSupplyRoot.SetBlackFirst(DateTimeOffset.FromUnixTimeSeconds(timestamp).UtcDateTime.ToString("yyyy-MM-dd HH:mm:ss"));
                     }
                     catch (Exception ex)
                     {
@@ -85,7 +84,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
                 for (int i = 0; i < colorInstallDateOid.Length; i++)
                 {
                     string descriptor = api.GetOid(colorDescriptorOid[i]);
-                    var colorInstallDateRawValue = api.GetOid(colorInstallDateOid[i]);
+                    var colorInstallDateRawValue = api.GetOid(colorInstallDateOid[i]) ?? string.Empty;
 
                     // Check if it's already a standard date format: "YYYY-MM-DD,HH:MM:SS.S"
                     var cmatch = regex.Match(colorInstallDateRawValue);
@@ -112,7 +111,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
                         {
                             try
                             {
-                                string parsedDate = new DateTime(colorTimestamp).ToString("yyyy-MM-dd HH:mm:ss");
+                                string parsedDate = DateTimeOffset.FromUnixTimeSeconds(colorTimestamp).UtcDateTime.ToString("yyyy-MM-dd HH:mm:ss");
                                 if (SupplyPart.CyanCheck(descriptor))
                                 {
                                     jsonSupplyRoot.SetCyanFirst(parsedDate);
