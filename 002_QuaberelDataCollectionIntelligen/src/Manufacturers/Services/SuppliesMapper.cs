@@ -232,13 +232,13 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services
             bool supplyResolved = false;
 
             // Percentage from remaining and capacity; e.g. 1200 of 3000 gives 40. Integer division
-            // truncates, and a result of 0 or over 100 is discarded.
+            // truncates, and a result over 100 is discarded.
             if (supply.Remaining > 0 && supply.Capacity > 0)
             {
                 // Remaining times 100 is int arithmetic and is not checked for overflow.
                 int supplyValue = (supply.Remaining.Value * 100) / supply.Capacity.Value;
 
-                if (supplyValue > 0 && supplyValue <= 100)
+                if (supplyValue >= 0 && supplyValue <= 100)
                 {
                     supplyInfo.value = supplyValue;
                     supplyResolved = true;
