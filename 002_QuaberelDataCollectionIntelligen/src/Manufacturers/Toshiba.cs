@@ -2603,7 +2603,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers {
 						} else {
 							// Integer division truncates. For example, 3000 of 12000 gives 25, and
 							// 119 of 120 gives 99.
-							supplyLevel = 100 * curSupplyLevel / maxSupplyLevel;
+							supplyLevel = curSupplyLevel < 0 ? curSupplyLevel : 100 * curSupplyLevel / maxSupplyLevel;
 
 							if (supplyLevel < 0) {
 								// On Lexmark engines, a result of -3 means empty and is reported
@@ -2644,7 +2644,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers {
 										curSupplyLevel = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
 									}
 
-									supplyLevel = 100 * curSupplyLevel / maxSupplyLevel;
+									supplyLevel = curSupplyLevel < 0 ? curSupplyLevel : 100 * curSupplyLevel / maxSupplyLevel;
 
 									if (supplyLevel < 0) {
 										if (isLexmarkEngine && supplyLevel == -3) {
