@@ -328,7 +328,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 prep_oid_value = api.GetFirmwareVersion("1.3.6.1.2.1.1.1.0", "", "", "");
                 if (prep_oid_value.value.ToUpper().Contains("System".ToUpper()))
                 {
-                    prep_oid_value.value = prep_oid_value.value.Substring(prep_oid_value.value.IndexOf("System") + 6);
+                    prep_oid_value.value = prep_oid_value.value.Substring(prep_oid_value.value.IndexOf("System", StringComparison.OrdinalIgnoreCase) + 6);
                     if (prep_oid_value.value.Contains(","))
                     {
                         prep_oid_value.value = prep_oid_value.value.Substring(0, prep_oid_value.value.IndexOf(','));
@@ -363,7 +363,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                     //*************************************
                     if (prep_oid_value.value.ToUpper().Contains("System Software".ToUpper()))
                     {
-                        prep_oid_value.value = prep_oid_value.value.Substring(prep_oid_value.value.IndexOf("System Software") + 15);
+                        prep_oid_value.value = prep_oid_value.value.Substring(prep_oid_value.value.IndexOf("System Software", StringComparison.OrdinalIgnoreCase) + 15);
                         if (prep_oid_value.value.Contains(","))
                         {
                             prep_oid_value.value = prep_oid_value.value.Substring(0, prep_oid_value.value.IndexOf(','));
@@ -378,7 +378,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                     // one can trim further what an earlier one already cut.
                     if (prep_oid_value.value.ToUpper().Contains("System".ToUpper()))
                     {
-                        prep_oid_value.value = prep_oid_value.value.Substring(prep_oid_value.value.IndexOf("System") + 6);
+                        prep_oid_value.value = prep_oid_value.value.Substring(prep_oid_value.value.IndexOf("System", StringComparison.OrdinalIgnoreCase) + 6);
                         if (prep_oid_value.value.Contains(","))
                         {
                             prep_oid_value.value = prep_oid_value.value.Substring(0, prep_oid_value.value.IndexOf(','));
@@ -391,7 +391,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 
                     if (prep_oid_value.value.ToUpper().Contains("version".ToUpper()))
                     {
-                        prep_oid_value.value = prep_oid_value.value.Substring(prep_oid_value.value.IndexOf("version") + 7);
+                        prep_oid_value.value = prep_oid_value.value.Substring(prep_oid_value.value.IndexOf("version", StringComparison.OrdinalIgnoreCase) + 7);
                         if (prep_oid_value.value.Contains(","))
                         {
                             prep_oid_value.value = prep_oid_value.value.Substring(0, prep_oid_value.value.IndexOf(','));
@@ -2555,12 +2555,14 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             //=============================
             try
             {
-                // If the marker is missing, both values stay at "0" and are written as 0 with an
-                // HTML origin.
-                auditinfo.TotalColor.value = Convert.ToInt32(xerox_color);
-                auditinfo.TotalColor.origin = Origin.SetHtmlOrigin(html_uri);
-                auditinfo.TotalMono.value = Convert.ToInt32(xerox_mono);
-                auditinfo.TotalMono.origin = Origin.SetHtmlOrigin(html_uri);
+                // If the marker is missing, nothing is written and the existing totals are kept.
+                if (data.Length > 0)
+                {
+                    auditinfo.TotalColor.value = Convert.ToInt32(xerox_color);
+                    auditinfo.TotalColor.origin = Origin.SetHtmlOrigin(html_uri);
+                    auditinfo.TotalMono.value = Convert.ToInt32(xerox_mono);
+                    auditinfo.TotalMono.origin = Origin.SetHtmlOrigin(html_uri);
+                }
             }
             catch (Exception e)
             {
