@@ -86,11 +86,11 @@ public partial class API : IApi
         int numResult = 0;
         try
         {
-            // The input string is first turned into one char per byte of the platform default code
+            // The input string is first turned into one char per byte of the Latin-1 code
             // page, so a value that arrived as up to four raw bytes can be re-read as the four
             // bytes of a float.
             byte[] utf8Bytes = Encoding.UTF8.GetBytes(sColorAccent);
-            byte[] bytes = Encoding.Convert(Encoding.UTF8, Encoding.Default, utf8Bytes);
+            byte[] bytes = Encoding.Convert(Encoding.UTF8, Encoding.GetEncoding("ISO-8859-1"), utf8Bytes);
             sColorAccent = string.Empty;
             foreach (byte t in bytes)
             {
@@ -169,7 +169,7 @@ public partial class API : IApi
         try
         {
             byte[] utf8Bytes = Encoding.UTF8.GetBytes(inputString);
-            byte[] bytes = Encoding.Convert(Encoding.UTF8, Encoding.Default, utf8Bytes);
+            byte[] bytes = Encoding.Convert(Encoding.UTF8, Encoding.GetEncoding("ISO-8859-1"), utf8Bytes);
             inputString = string.Empty;
             foreach (byte t in bytes)
             {
