@@ -422,6 +422,7 @@ namespace Quaberel.DataCollectionIntelligence.Snmp
             private static bool IsConnectionSuccessful = false;
             private static Exception socketexception;
             private static ManualResetEvent TimeoutObject = new ManualResetEvent(false);
+            private static TcpClient currentClient;
 
             public static TcpClient Connect(IPEndPoint remoteEndPoint, int timeoutMSec)
             {
@@ -433,6 +434,7 @@ namespace Quaberel.DataCollectionIntelligence.Snmp
                 string serverip = Convert.ToString(remoteEndPoint.Address);
                 int serverport = remoteEndPoint.Port;
                 TcpClient tcpclient = new TcpClient();
+                currentClient = tcpclient;
 
                 tcpclient.BeginConnect(serverip, serverport, CallBackMethod, tcpclient);
 
@@ -451,13 +453,17 @@ namespace Quaberel.DataCollectionIntelligence.Snmp
                 else
                 {
                     // Closing the client on timeout ends the pending connect; its callback then
-                    // still runs and sets the event.
+                    // still runs but leaves the event of a later attempt alone.
                     tcpclient.Close();
                     throw new TimeoutException("TimeOut Exception");
                 }
             }
             private static void CallBackMethod(IAsyncResult asyncresult)
             {
+                if (!ReferenceEquals(asyncresult.AsyncState, currentClient))
+                {
+                    return;
+                }
                 try
                 {
                     IsConnectionSuccessful = false;
