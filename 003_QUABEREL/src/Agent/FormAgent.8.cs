@@ -329,17 +329,17 @@ namespace QUABEREL.Agent
         }
 
         /// <summary>
-        /// A plain cell click deletes or edits straight away, without the confirmation that
-        /// ClickCellButton asks for.
+        /// A plain cell click deletes or edits only when the column is not a button column;
+        /// button columns are handled by ClickCellButton, which asks for confirmation.
         /// </summary>
         private void DatagridCollection_ClickCell(object sender, ClickCellEventArgs e)
         {
-            if (e.Cell.Column.Key.Equals("KeyDelete"))
+            if (e.Cell.Column.Key.Equals("KeyDelete") && e.Cell.Column.Style != Infragistics.Win.UltraWinGrid.ColumnStyle.Button)
             {
                 DeleteCollection(e.Cell);
             }
 
-            if (e.Cell.Column.Key.Equals("KeySettings"))
+            if (e.Cell.Column.Key.Equals("KeySettings") && e.Cell.Column.Style != Infragistics.Win.UltraWinGrid.ColumnStyle.Button)
             {
                 UpdateCollection(e.Cell);
             }
