@@ -64,12 +64,12 @@ namespace QUABEREL.Agent
                 FileName = "taskkill.exe ",
                 UseShellExecute = true,
                 Verb = "runas",
-                Arguments = "/IM \"" + (processusExeName ?? String.Empty).Replace("\"", String.Empty) + "QUABERELManager.exe\" /F",
+                Arguments = "/IM \"" + (processusExeName ?? String.Empty).Replace("\"", String.Empty) + ".exe\" /F",
             };
 
             Process p = Process.Start(proc);
 
-            // Blocks the UI thread until taskkill finishes, so callers can rely on the manager
+            // Blocks the UI thread until taskkill finishes, so callers can rely on the process
             // being stopped afterwards.
             p.WaitForExit();
         }
