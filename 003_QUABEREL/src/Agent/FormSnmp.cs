@@ -164,6 +164,11 @@ namespace QUABEREL.Agent
             else
             {
                 TextAuthenticationPassword.Enabled = true;
+                if (string.IsNullOrEmpty(TextAuthenticationPassword.Text))
+                {
+                    TextAuthenticationPassword.ReadOnly = false;
+                    ManagementAuthenticationPassword(true);
+                }
                 ComboboxPrivacy.Enabled = true;
             }
         }
@@ -178,6 +183,11 @@ namespace QUABEREL.Agent
             else
             {
                 TextPrivacyPassword.Enabled = true;
+                if (string.IsNullOrEmpty(TextPrivacyPassword.Text))
+                {
+                    TextPrivacyPassword.ReadOnly = false;
+                    ManagementPrivacyPassword(true);
+                }
             }
         }
 
