@@ -202,11 +202,16 @@ namespace QUABEREL.Full
 
         /// <summary>
         /// Runs when StartRangeFull returns, including when it throws: the exception lands in
-        /// e.Error, which is not inspected here, so the operation is still reported as finished
-        /// (status 3).
+        /// e.Error, which is logged; the operation is still reported as finished (status 3), the
+        /// status every part sends when an operation ends.
         /// </summary>
         private void FinishedRangeFull(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                appTrace.Write(TypeTrace.EXCEPTION, string.Format("Exception operation '{0}' {1}: {2}", "RangeFull", sOperationId, e.Error.Message));
+            }
+
             /* set view 'Finished' */
             if (sOperationId != "")
             {
@@ -290,10 +295,16 @@ namespace QUABEREL.Full
                     }
                 }
 
-                // An exception from one scan ends the loop, so later operations are neither
-                // scanned nor marked started, yet FinishedRangeFullDevice still marks every
-                // operation in the list as finished.
-                scan.StartScanRange();
+                // An exception from one scan is logged and the loop goes on with the next
+                // operation.
+                try
+                {
+                    scan.StartScanRange();
+                }
+                catch (Exception Ex)
+                {
+                    appTrace.Write(TypeTrace.EXCEPTION, string.Format("Exception operation '{0}' {1}: {2}", "ScanDevice", deviceOperation.operationId, Ex.Message));
+                }
             }
         }
 
