@@ -327,6 +327,8 @@ namespace QUABEREL.Classes
 
                     var sFileName = entry.FullName;
 
+                    if (!Path.GetFullPath(Path.Combine(extractPath, sFileName)).StartsWith(extractPath, StringComparison.Ordinal)) continue;
+
                     this.appTrace.Write(TypeTrace.Information, string.Format("Extract file {0}", sFileName));
 
                     var destinationFile = Path.Combine(this.sPathRepair + "\\Source", sFileName);
