@@ -533,10 +533,10 @@ namespace QUABEREL.Repair.Config
 				}
 				else
 				{
-					// The first-row insert writes RangeTimeout as 2, not the 250 used by the class
-					// defaults. GetParameter only replaces a zero, so 2 is what is read back.
+					// The first-row insert writes RangeTimeout as 250, the value used by the class
+					// defaults.
 					cmdStr = string.Format("insert into Parameter (Method, Community, Timeout, Retries, RangeConnection, RangeTimeout, CardName, Language) values ('{0}', '{1}', {2}, {3}, {4}, {5}, '{6}', '{7}')",
-						EscapeSql(QuaberelParameter.Method), "public", 5000, 2, 5, 2, "", "lngFR");
+						EscapeSql(QuaberelParameter.Method), "public", 5000, 2, 5, 250, "", "lngFR");
 				}
 
 				if (appTrace != null) appTrace.Write(TypeTrace.Debug, "SetMethod: " + cmdStr);
@@ -580,10 +580,10 @@ namespace QUABEREL.Repair.Config
 				}
 				else
 				{
-					// This first-row insert writes RangeTimeout as 2 as well, so the stored value
-					// differs from the 250 the defaults use elsewhere.
+					// This first-row insert writes RangeTimeout as 250 as well, matching the
+					// defaults used elsewhere.
 					cmdStr = string.Format("insert into Parameter (Method, Community, Timeout, Retries, RangeConnection, RangeTimeout, CardName, Language) values ('{0}', '{1}', {2}, {3}, {4}, {5}, '{6}', '{7}')",
-						"networkRange", "public", 5000, 2, 5, 2, "", EscapeSql(newLanguage));
+						"networkRange", "public", 5000, 2, 5, 250, "", EscapeSql(newLanguage));
 				}
 
 				if (appTrace != null) appTrace.Write(TypeTrace.Debug, "SetLanguage: " + cmdStr);
@@ -656,18 +656,17 @@ namespace QUABEREL.Repair.Config
 				}
 				else
 				{
-					// When no Parameter row exists yet, the insert stores "networkRange" and
-					// "lngFR" whatever Method and Language hold in memory. Only the other fields
-					// come from QuaberelParameter.
+					// When no Parameter row exists yet, the insert stores every field, Method and
+					// Language included, from QuaberelParameter.
 					cmdStr = string.Format("insert into Parameter (Method, Community, Timeout, Retries, RangeConnection, RangeTimeout, CardName, Language) values ('{0}', '{1}', {2}, {3}, {4}, {5}, '{6}', '{7}')",
-						"networkRange",
+						EscapeSql(QuaberelParameter.Method),
 						QuaberelParameter.Community.Replace("'", "''"),
 						QuaberelParameter.SnmpTimeout,
 						QuaberelParameter.SnmpRetries,
 						QuaberelParameter.RangeConnection,
 						QuaberelParameter.RangeTimeout,
 						QuaberelParameter.CardName.Replace("'", "''"),
-						"lngFR");
+						EscapeSql(QuaberelParameter.Language));
 				}
 
 				if (appTrace != null) appTrace.Write(TypeTrace.Debug, "SetParameter: " + cmdStr);
@@ -696,12 +695,15 @@ namespace QUABEREL.Repair.Config
 			sqlcon.ConnectionString = sConnexion;
 			string cmdStr = string.Empty;
 
+			IDbTransaction sqltran = null;
 			try
 			{
 				sqlcon.Open();
+				sqltran = sqlcon.BeginTransaction();
 
 				// Delete all ranges
 				IDbCommand sqlcmdDelete = sqlcon.CreateCommand();
+				sqlcmdDelete.Transaction = sqltran;
 				cmdStr = string.Empty;
 				cmdStr = "delete from Ranges";
 				sqlcmdDelete.CommandText = cmdStr;
@@ -714,18 +716,20 @@ namespace QUABEREL.Repair.Config
 					cmdStr = string.Empty;
 					// Ids are rewritten as 0, 1, 2… in list order on every save, and GetRanges
 					// reads them back ordered by Id, so the list order survives a round trip. The
-					// delete and the inserts are not in a transaction, so a failure partway leaves
-					// only the ranges written so far.
+					// delete and the inserts run in one transaction, so a failure partway keeps
+					// the previously stored ranges.
 					cmdStr = string.Format("insert into Ranges (Id, RangeName) values ({0}, '{1}')", countRange, EscapeSql(oneRange));
 					sqlcmdDelete.CommandText = cmdStr;
 					sqlcmdDelete.ExecuteNonQuery();
 					countRange++;
 				}
+				sqltran.Commit();
 				sqlcmdDelete.Dispose();
 			}
 			catch (Exception ex)
 			{
 				if (appTrace != null) appTrace.Write(TypeTrace.Error, "SetRanges error: " + ex.Message);
+				try { if (sqltran != null) sqltran.Rollback(); } catch (Exception) { }
 			}
 			finally
 			{
@@ -744,12 +748,15 @@ namespace QUABEREL.Repair.Config
 			sqlcon.ConnectionString = sConnexion;
 			string cmdStr = string.Empty;
 
+			IDbTransaction sqltran = null;
 			try
 			{
 				sqlcon.Open();
+				sqltran = sqlcon.BeginTransaction();
 
 				// Delete all hosts
 				IDbCommand sqlcmdDelete = sqlcon.CreateCommand();
+				sqlcmdDelete.Transaction = sqltran;
 				cmdStr = string.Empty;
 				cmdStr = "delete from Hosts";
 				sqlcmdDelete.CommandText = cmdStr;
@@ -760,19 +767,21 @@ namespace QUABEREL.Repair.Config
 				foreach (string oneHost in QuaberelHosts)
 				{
 					cmdStr = string.Empty;
-					// Ids follow list order from 0, matching GetHosts' order by Id. With no
-					// transaction around the delete and the inserts, a mid-loop failure leaves a
-					// partial host list.
+					// Ids follow list order from 0, matching GetHosts' order by Id. The delete and
+					// the inserts run in one transaction, so a mid-loop failure keeps the
+					// previously stored host list.
 					cmdStr = string.Format("insert into Hosts (Id, HostName) values ({0}, '{1}')", countHost, EscapeSql(oneHost));
 					sqlcmdDelete.CommandText = cmdStr;
 					sqlcmdDelete.ExecuteNonQuery();
 					countHost++;
 				}
+				sqltran.Commit();
 				sqlcmdDelete.Dispose();
 			}
 			catch (Exception ex)
 			{
 				if (appTrace != null) appTrace.Write(TypeTrace.Error, "SetHosts error: " + ex.Message);
+				try { if (sqltran != null) sqltran.Rollback(); } catch (Exception) { }
 			}
 			finally
 			{
@@ -808,8 +817,8 @@ namespace QUABEREL.Repair.Config
 		public string Language        { get; set; }
 
 		/// <summary>
-		/// These defaults match GetParameter's fallbacks, except that the first-row inserts store
-		/// RangeTimeout as 2.
+		/// These defaults match GetParameter's fallbacks and the RangeTimeout the first-row inserts
+		/// store.
 		/// </summary>
 		public QUABERELConfParameter()
 		{
