@@ -369,7 +369,7 @@ namespace QUABEREL.Send
             {
                 QUABEREL.HttpUpload.HttpResponse wsHttpResponse = new QUABEREL.HttpUpload.HttpResponse();
 
-                FileStream myStream = new FileStream(P_sLongFileName, FileMode.Open);
+                FileStream myStream = new FileStream(P_sLongFileName, FileMode.Open, FileAccess.Read);
                 Byte[] bFileStream = new byte[myStream.Length];
                 myStream.Read(bFileStream, 0, Convert.ToInt32(myStream.Length));
 
