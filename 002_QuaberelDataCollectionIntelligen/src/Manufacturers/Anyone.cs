@@ -803,7 +803,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 				// remaining" as a negative value) makes the result negative, and that is replaced
 				// by defaultValue.
 				retVal = 100 * curLvl / maxLvl;
-				if (retVal < 0)
+				if (retVal < 0 || curLvl < 0)
 				{
 					retVal = defaultValue;
 				}
@@ -852,7 +852,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 							curLvl = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
 						}
 						retVal = 100 * curLvl / maxLvl;
-						if (retVal < 0)
+						if (retVal < 0 || curLvl < 0)
 						{
 							retVal = defaultValue;
 						}

@@ -2166,7 +2166,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 // give 25. A negative level, which the Printer MIB uses for "unknown" or "some
                 // remaining", makes the result negative and it is replaced with defaultValue.
                 s1 = (100 * cCurrentLevel) / value_max;
-                if (s1 < 0)
+                if (s1 < 0 || cCurrentLevel < 0)
                 {
                     s1 = defaultValue;
                 }
@@ -2211,7 +2211,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                             cCurrentLevel = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
                         }
                         s1 = (100 * cCurrentLevel) / value_max;
-                        if (s1 < 0)
+                        if (s1 < 0 || cCurrentLevel < 0)
                         {
                             s1 = defaultValue;
                         }

@@ -84,7 +84,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                     // A negative ratio can only come from a negative current value read with a
                     // non-zero status. It is replaced by defaultValue so the caller never sees a
                     // negative level.
-                    if (num < 0)
+                    if (num < 0 || num3 < 0)
                     {
                         num = defaultValue;
                     }
@@ -124,7 +124,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                         else
                         {
                             num = 100 * num3 / num2;
-                            if (num < 0)
+                            if (num < 0 || num3 < 0)
                             {
                                 num = defaultValue;
                             }

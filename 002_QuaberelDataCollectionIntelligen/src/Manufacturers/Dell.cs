@@ -1053,7 +1053,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 // Integer division rounds down, e.g. 100 * 1999 / 2000 = 99. A current value above
                 // max gives more than 100, which is not clamped.
                 percentLevel = 100 * curValue / maxValue;
-                if (percentLevel < 0)
+                if (percentLevel < 0 || curValue < 0)
                 {
                     percentLevel = defaultValue;
                 }
@@ -1087,7 +1087,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                             curValue = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
                         }
                         percentLevel = 100 * curValue / maxValue;
-                        if (percentLevel < 0)
+                        if (percentLevel < 0 || curValue < 0)
                         {
                             percentLevel = defaultValue;
                         }

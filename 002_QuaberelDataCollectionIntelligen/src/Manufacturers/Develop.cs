@@ -2615,7 +2615,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 // 11990 of 12000 gives 99, not 100. A negative current level makes the result
                 // negative, which the next check turns into defaultValue.
                 supplyLevel = (100 * curLevel) / capacityLevel;
-                if (supplyLevel < 0)
+                if (supplyLevel < 0 || curLevel < 0)
                 {
                     supplyLevel = defaultValue;
                 }
@@ -2671,7 +2671,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                             curLevel = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
                         }
                         supplyLevel = (100 * curLevel) / capacityLevel;
-                        if (supplyLevel < 0)
+                        if (supplyLevel < 0 || curLevel < 0)
                         {
                             supplyLevel = defaultValue;
                         }

@@ -916,7 +916,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 }
 
                 level = (100 * cur) / max;
-                if (level < 0)
+                if (level < 0 || cur < 0)
                 {
                     level = defaultValue;
                 }
@@ -964,7 +964,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                             cur = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
                         }
                         level = (100 * cur) / max;
-                        if (level < 0)
+                        if (level < 0 || cur < 0)
                         {
                             level = defaultValue;
                         }

@@ -2790,7 +2790,7 @@ public class Epson
 				// as an "unknown" sentinel, makes the result negative, and the next check replaces
 				// it with defaultValue.
 				num = 100 * num3 / num2;
-				if (num < 0)
+				if (num < 0 || num3 < 0)
 				{
 					num = defaultValue;
 				} 
@@ -2831,7 +2831,7 @@ public class Epson
 							num3 = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
 						}
 						num = 100 * num3 / num2;
-						if (num < 0)
+						if (num < 0 || num3 < 0)
 						{
 							num = defaultValue;
 						}

@@ -1060,7 +1060,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 // reading gives a negative percentage, which is replaced by defaultValue.
                 supply = 100 * size2 / size;
 
-                if (supply < 0)
+                if (supply < 0 || size2 < 0)
                 {
                     supply = defaultValue;
                 }
@@ -1099,7 +1099,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 
                         supply = 100 * size2 / size;
 
-                        if (supply < 0)
+                        if (supply < 0 || size2 < 0)
                         {
                             supply = defaultValue;
                         }

@@ -1189,7 +1189,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 // once slCur is above about 21.4 million.
                 slLevel = (100 * slCur) / slMax;
 
-                if (slLevel < 0)
+                if (slLevel < 0 || slCur < 0)
                 {
                     slLevel = defaultValue;
                 }
@@ -1236,7 +1236,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                         // even if it is lower, so a full reading can become, for example, 98.
                         slLevel = (100 * slCur) / slMax;
 
-                        if (slLevel < 0)
+                        if (slLevel < 0 || slCur < 0)
                         {
                             slLevel = defaultValue;
                         }

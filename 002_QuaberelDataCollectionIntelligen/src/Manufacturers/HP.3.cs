@@ -552,7 +552,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 
 					// Integer percent: 750 of 1000 gives 75.
 					level = 100 * currentCapacity / maxCapacity;
-					if (level < 0)
+					if (level < 0 || currentCapacity < 0)
 					{
 						level = defaultValue;
 					}
@@ -580,7 +580,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 							if (currentCapacity == defaultValue) currentCapacity = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
 
 							level = 100 * currentCapacity / maxCapacity;
-							if (level < 0)
+							if (level < 0 || currentCapacity < 0)
 							{
 								level = defaultValue;
 							}

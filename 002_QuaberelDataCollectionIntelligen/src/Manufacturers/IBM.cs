@@ -1004,7 +1004,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 level = (100 * cur) / max;
 
 
-                if (level < 0)
+                if (level < 0 || cur < 0)
                 {
                     level = defaultValue;
                 }
@@ -1053,7 +1053,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                         //Calculando o percentual
                         level = (100 * cur) / max;
 
-                        if (level < 0)
+                        if (level < 0 || cur < 0)
                         {
                             level = defaultValue;
                         }

@@ -2829,7 +2829,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 value = (100 * curStatus) / maxStatus;
                 // Negative results come from negative special values such as -2 or -3 in the
                 // current level.
-                if (value < 0)
+                if (value < 0 || curStatus < 0)
                 {
                     value = defaultValue;
                 }
@@ -2862,7 +2862,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                         curStatus = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
                     }
                     value = (100 * curStatus) / maxStatus;
-                    if (value < 0)
+                    if (value < 0 || curStatus < 0)
                     {
                         value = defaultValue;
                     }

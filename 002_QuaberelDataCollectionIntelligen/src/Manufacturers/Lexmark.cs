@@ -2249,7 +2249,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                     // value of 100 therefore means cur is at least max, and that case is read a
                     // second time below.
                     result = 100 * cur / max;
-                    if (result < 0)
+                    if (result < 0 || cur < 0)
                     {
                         result = defaultValue;
                     }
@@ -2285,7 +2285,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                             if (cur == defaultValue)
                                 cur = api.GetOidNumber(curOid, defaultValue, out snmpStatus); //Faz a segunda tentativa caso tenha ocorrido no primeiro reset da impressora
                             result = 100 * cur / max;
-                            if (result < 0)
+                            if (result < 0 || cur < 0)
                             {
                                 result = defaultValue;
                             }

@@ -863,7 +863,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 // 130 give 100 * 130 / 400 = 32. A negative result, as when a device reports cur
                 // as a negative special value, is replaced by defaultValue.
                 retno = 100 * cur / max;
-                if (retno < 0)
+                if (retno < 0 || cur < 0)
                 {
                     retno = defaultValue;
                 }
@@ -911,7 +911,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                             cur = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
                         }
                         retno = 100 * cur / max;
-                        if (retno < 0)
+                        if (retno < 0 || cur < 0)
                         {
                             retno = defaultValue;
                         }

@@ -739,7 +739,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 // result negative, and that is replaced by defaultValue below. 100 * cur overflows
                 // int once cur passes about 21.4 million.
                 outvalue = (100 * cur) / max;
-                if (outvalue < 0)
+                if (outvalue < 0 || cur < 0)
                 {
                     outvalue = defaultValue;
                 }
@@ -793,7 +793,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                         // Same formula as the first pass. For example, max 8000 and cur 8000 give
                         // 100 again and are kept, with no third attempt.
                         outvalue = (100 * cur) / max;
-                        if (outvalue < 0)
+                        if (outvalue < 0 || cur < 0)
                         {
                             outvalue = defaultValue;
                         }

@@ -1658,7 +1658,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 // 1200 give 45000 / 1200 = 37. A negative current level makes the result negative
                 // and falls back to defaultValue below.
                 _level = 100 * _cur / _max;
-                if (_level < 0)
+                if (_level < 0 || _cur < 0)
                 {
                     _level = defaultValue;
                 }
@@ -1699,7 +1699,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                             _cur = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
                         }
                         _level = 100 * _cur / _max;
-                        if (_level < 0)
+                        if (_level < 0 || _cur < 0)
                         {
                             _level = defaultValue;
                         }

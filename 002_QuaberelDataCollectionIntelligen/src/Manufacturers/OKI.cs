@@ -2323,7 +2323,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 result = (100 * curValue) / maxValue;
                 // A negative quotient, whether from a negative current reading or a wrapped
                 // product, is replaced by the caller's default instead of being reported.
-                if (result < 0)
+                if (result < 0 || curValue < 0)
                 {
                     result = defaultValue;
                 }
@@ -2358,7 +2358,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                         curValue = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
                         if (curValue == defaultValue) { curValue = api.GetOidNumber(curOid, defaultValue, out snmpStatus); }
                         result = (100 * curValue) / maxValue;
-                        if (result < 0)
+                        if (result < 0 || curValue < 0)
                         {
                             result = defaultValue;
                         }

@@ -1566,7 +1566,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 supplyValue = 100 * curValue / maxValue;
                 // A negative level, from a negative current value, is replaced by defaultValue
                 // rather than reported.
-                if (supplyValue < 0)
+                if (supplyValue < 0 || curValue < 0)
                     supplyValue = defaultValue;
                 else
                 {
@@ -1598,7 +1598,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 
                         supplyValue = 100 * curValue / maxValue;
 
-                        if (supplyValue < 0)
+                        if (supplyValue < 0 || curValue < 0)
                             supplyValue = defaultValue;
                         else
                         {

@@ -850,7 +850,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 // Toner level as a whole-number percentage, truncated: max 3000 and current 1250
                 // give (100*1250)/3000 = 41. A negative result is replaced with defaultValue.
                 percent_left = (100 * cur_value) / max_value;
-                if (percent_left < 0)
+                if (percent_left < 0 || cur_value < 0)
                     percent_left = defaultValue;
                 else
                 {
@@ -883,7 +883,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                         if (cur_value == defaultValue)
                             cur_value = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
                         percent_left = (100 * cur_value) / max_value;
-                        if (percent_left < 0)
+                        if (percent_left < 0 || cur_value < 0)
                             percent_left = defaultValue;
                         else
                         {

@@ -2427,7 +2427,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 // replaces with the default.
                 level = (100 * current) / max;
 
-                if (level < 0)
+                if (level < 0 || current < 0)
                 {
                     level = defaultValue;
                 }
@@ -2465,7 +2465,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
 
                         level = (100 * current) / max;
 
-                        if (level < 0)
+                        if (level < 0 || current < 0)
                         {
                             level = defaultValue;
                         }

@@ -1091,7 +1091,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 ev = 100 * curLevel / maxLevel;
                 // Negative current levels, which the Printer MIB uses for "unknown" or "other",
                 // make ev negative. They are replaced by the default value.
-                if (ev < 0)
+                if (ev < 0 || curLevel < 0)
                 {
                     ev = defaultValue;
                 }
@@ -1139,7 +1139,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                             curLevel = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
                         }
                         ev = 100 * curLevel / maxLevel;
-                        if (ev < 0)
+                        if (ev < 0 || curLevel < 0)
                         {
                             ev = defaultValue;
                         }

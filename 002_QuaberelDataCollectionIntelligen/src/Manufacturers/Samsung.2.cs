@@ -315,7 +315,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 // remaining" marker) gives a negative result, which is replaced by the default
                 // value below.
                 supplyLevel = 100 * supplyCur / supplyMax;
-                if (supplyLevel < 0)
+                if (supplyLevel < 0 || supplyCur < 0)
                 {
                     supplyLevel = defaultValue;
                 }
@@ -366,7 +366,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                         // so a failed re-read is still used in the division as long as max was
                         // positive.
                         supplyLevel = 100 * supplyCur / supplyMax;
-                        if (supplyLevel < 0)
+                        if (supplyLevel < 0 || supplyCur < 0)
                         {
                             supplyLevel = defaultValue;
                         }

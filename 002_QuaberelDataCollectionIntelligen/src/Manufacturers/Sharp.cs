@@ -2624,7 +2624,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                     // gives 33. A negative result, from an unknown or unavailable level code,
                     // becomes the default.
                     retorno = 100 * actual / maximo;
-                    if (retorno < 0)
+                    if (retorno < 0 || actual < 0)
                     {
                         retorno = defaultValue;
                     }
@@ -2670,7 +2670,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                             else
                             {
                                 retorno = 100 * actual / maximo;
-                                if (retorno < 0)
+                                if (retorno < 0 || actual < 0)
                                 {
                                     retorno = defaultValue;
                                 }

@@ -2125,7 +2125,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                     // can overflow when cur is above about 21 million.
                     defv = (100 * cur) / max;
 
-                    if (defv < 0)
+                    if (defv < 0 || cur < 0)
                     {
                         defv = defaultValue;
                     }
@@ -2165,7 +2165,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                             }
                             defv = (100 * cur) / max;
 
-                            if (defv < 0)
+                            if (defv < 0 || cur < 0)
                             {
                                 defv = defaultValue;
                             }
