@@ -93,7 +93,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             //
             // Get Printer name
             //
-            string oidmopria_name = "1.3.6.1.2.1.1.5";
+            string oidmopria_name = "1.3.6.1.2.1.1.5.0";
             string oidpantum_name = "1.3.6.1.4.1.40093.1.1.1.10";
             printerinfo.PrinterName = api.GetPrinterName(oidmopria_name, oidpantum_name, "", "");
 

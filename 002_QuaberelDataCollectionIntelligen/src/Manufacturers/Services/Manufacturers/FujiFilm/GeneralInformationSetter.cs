@@ -40,7 +40,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
 
         public void SetHostname(IApi api, AuditInfo printerinfo)
         {
-            var oid1 = "1.3.6.1.2.1.1.5";
+            var oid1 = "1.3.6.1.2.1.1.5.0";
             var oid2 = "1.3.6.1.2.1.43.14.1.1.9.1.12";
             printerinfo.PrinterName =  api.GetPrinterName(oid1, oid2, "", "");
 

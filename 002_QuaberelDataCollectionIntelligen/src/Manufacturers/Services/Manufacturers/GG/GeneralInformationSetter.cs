@@ -38,7 +38,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services.Manufacture
 
         public void SetHostname(IApi api, AuditInfo printerInfo)
         {
-            var nameOid = "1.3.6.1.2.1.1.5";
+            var nameOid = "1.3.6.1.2.1.1.5.0";
             var descriptionOid = "1.3.6.1.4.1.40093.1.1.1.10";
 
             printerInfo.PrinterName = api.GetPrinterName(nameOid, descriptionOid, string.Empty, string.Empty); // It has no origin
