@@ -585,7 +585,7 @@ namespace QUABEREL.Update
                             string directoryPath = Path.GetFullPath(Path.Combine(destinationFolder, entry.FullName));
                             string parentDirectoryPath = Path.GetDirectoryName(directoryPath);
 
-                            if (parentDirectoryPath.Length > 0)
+                            if (parentDirectoryPath.Length > 0 && directoryPath.StartsWith(destinationFolder, StringComparison.Ordinal))
                                 Directory.CreateDirectory(parentDirectoryPath);
 
                             // sanitize then extract
