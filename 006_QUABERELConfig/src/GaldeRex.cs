@@ -547,11 +547,11 @@ namespace QUABEREL.Config
                 }
                 else
                 {
-                    // A first insert stores Method as "networkRange" and Language as "lngFR",
-                    // whatever the in-memory values are.
+                    // A first insert stores every field, Method and Language included, from
+                    // QuaberelParameter.
                     sqlRequest = string.Format("insert into Parameter (Method, Community, Timeout, Retries, RangeConnection, RangeTimeout, CardName, Language) " +
                     "values ('{0}', '{1}', {2}, {3}, {4}, {5}, '{6}', '{7}')",
-                        "networkRange", QuaberelParameter.Community.Replace("'", "''"), QuaberelParameter.SnmpTimeout, QuaberelParameter.SnmpRetries, QuaberelParameter.RangeConnection, QuaberelParameter.RangeTimeout, QuaberelParameter.CardName.Replace("'", "''"), "lngFR");
+                        QuaberelParameter.Method?.Replace("'", "''"), QuaberelParameter.Community.Replace("'", "''"), QuaberelParameter.SnmpTimeout, QuaberelParameter.SnmpRetries, QuaberelParameter.RangeConnection, QuaberelParameter.RangeTimeout, QuaberelParameter.CardName.Replace("'", "''"), QuaberelParameter.Language?.Replace("'", "''"));
                 }
                 if (this.appTrace != null)
                     this.appTrace.Write(TypeTrace.LOCALCONFIG, "SetParameter local: " + sqlRequest);
@@ -635,24 +635,23 @@ namespace QUABEREL.Config
                 string sqlRequest = string.Empty;
                 sqlConnection.Open();
                 IDbCommand sqlCommand = sqlConnection.CreateCommand();
-                sqlRequest = "delete from Collections";
-                sqlCommand.CommandText = sqlRequest;
-                // Collections is emptied outside the transaction below, so if an insert fails the
-                // rollback restores none of the old rows and the table can be left empty or partly
-                // filled.
-                sqlCommand.ExecuteNonQuery();
-                if (this.appTrace != null)
-                    this.appTrace.Write(TypeTrace.LOCALCONFIG, "SetCollections local: " + sqlRequest);
-                // Ids are renumbered from 1 in list order on every save, so GetCollections' "order
-                // by Id" gives back the list in the order it was saved. For example, three entries
-                // are stored with Ids 1, 2 and 3.
-                int IdCollection = 1;
-                if (this.appTrace != null)
-                    this.appTrace.Write(TypeTrace.LOCALCONFIG, string.Format("SetCollections info: Collection [{0}]]", this.QUABERELCollection.Count));
-                // All the inserts run in one transaction, and Commit is reached only when every
-                // row succeeds. Disposing without Commit rolls the inserts back.
+                // The delete and all the inserts run in one transaction, and Commit is reached
+                // only when every row succeeds. Disposing without Commit rolls them back.
                 using (var command = sqlConnection.BeginTransaction())
                 {
+                    sqlRequest = "delete from Collections";
+                    sqlCommand.CommandText = sqlRequest;
+                    // Collections is emptied inside the transaction, so if an insert fails the
+                    // rollback restores the old rows.
+                    sqlCommand.ExecuteNonQuery();
+                    if (this.appTrace != null)
+                        this.appTrace.Write(TypeTrace.LOCALCONFIG, "SetCollections local: " + sqlRequest);
+                    // Ids are renumbered from 1 in list order on every save, so GetCollections' "order
+                    // by Id" gives back the list in the order it was saved. For example, three entries
+                    // are stored with Ids 1, 2 and 3.
+                    int IdCollection = 1;
+                    if (this.appTrace != null)
+                        this.appTrace.Write(TypeTrace.LOCALCONFIG, string.Format("SetCollections info: Collection [{0}]]", this.QUABERELCollection.Count));
                     sqlRequest = "INSERT INTO Collections (" + 
                         "Id, " + 
                         "ObjectType, " + 
