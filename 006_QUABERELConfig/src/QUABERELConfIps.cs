@@ -244,16 +244,17 @@ namespace QUABEREL.Config
                 connection.Open();
                 IDbCommand cmd = connection.CreateCommand();
 
-                sQuery = string.Empty;
-                sQuery = "delete from CollectIp";
-                cmd.CommandText = sQuery;
-                // A CommandTimeout of 0 means no command timeout.
-                cmd.CommandTimeout = 0;
-                cmd.ExecuteNonQuery();
-
-                // Manage transaction to increase speed
+                // Manage transaction to increase speed; the delete runs inside it, so a failed
+                // insert keeps the saved rows.
                 using (var transaction = connection.BeginTransaction())
                 {
+                    sQuery = string.Empty;
+                    sQuery = "delete from CollectIp";
+                    cmd.CommandText = sQuery;
+                    // A CommandTimeout of 0 means no command timeout.
+                    cmd.CommandTimeout = 0;
+                    cmd.ExecuteNonQuery();
+
                     // Ids are renumbered from 0 in list order on each save, which is the order
                     // GetIps reads them back in.
                     int i = 0;
