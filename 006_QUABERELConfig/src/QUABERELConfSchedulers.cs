@@ -227,15 +227,18 @@ namespace QUABEREL.Config
 
 			string SQL = string.Empty;
 
+			System.Data.IDbTransaction sqliteTransaction = null;
 			try
 			{
 				sqliteConnexion.Open();
+				sqliteTransaction = sqliteConnexion.BeginTransaction();
 
 				SQL = string.Empty;
-				// Every row is deleted before the list is inserted, and no transaction wraps the
-				// two steps. If an insert fails, the table keeps only the rows inserted before it.
+				// Every row is deleted before the list is inserted, in one transaction with the
+				// inserts. If an insert fails, the table keeps the rows it held before.
 				SQL = "delete from Scheduler";
 				var sqliteCommand = sqliteConnexion.CreateCommand();
+				sqliteCommand.Transaction = sqliteTransaction;
 				sqliteCommand.CommandText = SQL;
 				sqliteCommand.ExecuteNonQuery();
 
@@ -250,11 +253,13 @@ namespace QUABEREL.Config
 					sqliteCommand.ExecuteNonQuery();
 				}
 
+				sqliteTransaction.Commit();
 				sqliteCommand.Dispose();
 			}
 			catch (Exception exc)
 			{
 				appTrace.Write(TypeTrace.ERROR, "SetSchedulers local error: " + exc.Message);
+				try { if (sqliteTransaction != null) sqliteTransaction.Rollback(); } catch (Exception) { }
 			}
 			finally
 			{

@@ -213,16 +213,18 @@ namespace QUABEREL.Repair.Config
 
             string sSqlQuery = String.Empty;
 
+            IDbTransaction oTransaction = null;
             try
             {
                 oConnection.Open();
+                oTransaction = oConnection.BeginTransaction();
 
                 sSqlQuery = String.Empty;
-                // The table is wiped before the inserts, and there is no transaction around them.
-                // If one insert throws, the rows already deleted stay deleted and only the rows
-                // inserted before the failure remain.
+                // The table is wiped before the inserts, in one transaction with them. If one
+                // insert throws, the rollback keeps the rows the table held before.
                 sSqlQuery = "delete from Scheduler";
                 IDbCommand oDeleteCommand = oConnection.CreateCommand();
+                oDeleteCommand.Transaction = oTransaction;
                 oDeleteCommand.CommandText = sSqlQuery;
                 oDeleteCommand.ExecuteNonQuery();
 
@@ -250,11 +252,13 @@ namespace QUABEREL.Repair.Config
                     oDeleteCommand.ExecuteNonQuery();
                 }
 
+                oTransaction.Commit();
                 oDeleteCommand.Dispose();
             }
             catch (Exception exception)
             {
                 appTrace.Write(TypeTrace.Error, "SetSchedulers error: " + exception.Message);
+                try { if (oTransaction != null) oTransaction.Rollback(); } catch (Exception) { }
             }
             finally
             {
@@ -669,14 +673,17 @@ namespace QUABEREL.Repair.Config
             oConnection.ConnectionString = sConnexion;
             string sSqlQuery = string.Empty;
 
+            IDbTransaction oTransaction = null;
             try
             {
                 oConnection.Open();
+                oTransaction = oConnection.BeginTransaction();
 
                 IDbCommand oCommand = oConnection.CreateCommand();
+                oCommand.Transaction = oTransaction;
                 sSqlQuery = String.Empty;
-                // All addresses are deleted and then reinserted one by one, outside a transaction.
-                // A failure partway leaves only a prefix of the list stored.
+                // All addresses are deleted and then reinserted one by one, in one transaction.
+                // A failure partway keeps the list stored before.
                 sSqlQuery = "delete from Ips";
                 oCommand.CommandText = sSqlQuery;
                 // A timeout of 0 means the command never times out, so a long list is not cut
@@ -699,11 +706,13 @@ namespace QUABEREL.Repair.Config
                     id++;
                 }
 
+                oTransaction.Commit();
                 oCommand.Dispose();
             }
             catch (Exception exception)
             {
                 if (appTrace != null) appTrace.Write(TypeTrace.Error, "SetIps error: " + exception.Message);
+                try { if (oTransaction != null) oTransaction.Rollback(); } catch (Exception) { }
             }
             finally
             {
