@@ -1285,12 +1285,12 @@ namespace Quaberel.DataCollectionIntelligence.Services
 
             try
             {
-                // The UTF-8 to Encoding.Default round trip and the per-byte char cast turn each
+                // The UTF-8 to Latin-1 round trip and the per-byte char cast turn each
                 // byte back into one char. The length check that follows therefore counts bytes,
                 // not UTF-16 units.
                 byte[] utf8String = System.Text.Encoding.UTF8.GetBytes(sColorAccent);
                 byte[] asciiBytes = System.Text.Encoding.Convert(System.Text.Encoding.UTF8,
-                    System.Text.Encoding.Default, utf8String);
+                    System.Text.Encoding.GetEncoding("ISO-8859-1"), utf8String);
                 sColorAccent = string.Empty;
                 foreach (byte asciiByte in asciiBytes)
                 {
@@ -1375,7 +1375,7 @@ namespace Quaberel.DataCollectionIntelligence.Services
             {
                 byte[] utf8String = System.Text.Encoding.UTF8.GetBytes(inputString);
                 byte[] asciiBytes = System.Text.Encoding.Convert(System.Text.Encoding.UTF8,
-                    System.Text.Encoding.Default, utf8String);
+                    System.Text.Encoding.GetEncoding("ISO-8859-1"), utf8String);
                 inputString = string.Empty;
                 foreach (byte asciiByte in asciiBytes)
                 {
