@@ -130,6 +130,16 @@ public class GetOidTests : IClassFixture<GetOidPrinters>
     }
 
     [Fact]
+    public void ANegativeLevelCodeIsNotReportedAsAnEmptyToner()
+    {
+        // generic-some: prtMarkerSuppliesMaxCapacity 20000, prtMarkerSuppliesLevel -3 ("some
+        // remaining"): no level is known (-1); the truncated 100 * -3 / 20000 would say 0 %, empty.
+        AuditInfo info = Read("generic-some", Task.Supply);
+
+        Assert.Equal(-1, info.Black.value);
+    }
+
+    [Fact]
     public void EpureStructurePrinterDropsPartialLevelsAndUnreadMeters()
     {
         IApi api = NewApi("generic");
