@@ -127,6 +127,8 @@ public class BrandsCTests : IClassFixture<BrandsCPrinters>
         Assert.Equal("Katun", info.IdentificationFunction);
         Assert.Equal("Arivia C3135", info.PrinterModel.value);
         Assert.Equal("KTSN00008", info.PrinterSerialNumber.value);
+        // The host name is the sysName instance (1.3.6.1.2.1.1.5.0).
+        Assert.Equal("PRN-KATUN", info.PrinterName.value);
         // Billing rows typed 1 (colour), 2 (mono) and 8 (engine).
         Assert.Equal(1800, info.TotalColor.value);
         Assert.Equal(4200, info.TotalMono.value);
