@@ -185,6 +185,19 @@ public class AgentPagesATests : IDisposable
                 Field<UltraTextEditor>(snmp, "TextPrivacyPassword").Text = "privpass";
                 Field<UltraButton>(snmp, "ButtonOK").PerformClick();
             });
+        // Reopened on its stored passwords: authentication set to None and back leaves both password
+        // boxes empty, and they must take new passwords.
+        bool editable = false;
+        Answered(() => Call("DatagridCollection_ClickCellButton", grid, new CellEventArgs(grid.Rows[0].Cells["KeySettings"])), DialogResult.Yes,
+            prepare: snmp =>
+            {
+                Field<UltraComboEditor>(snmp, "ComboboxAuthentication").Value = "None";
+                Field<UltraComboEditor>(snmp, "ComboboxAuthentication").Value = "SHA1";
+                Field<UltraComboEditor>(snmp, "ComboboxPrivacy").Value = "AES128";
+                editable = !Field<UltraTextEditor>(snmp, "TextAuthenticationPassword").ReadOnly && !Field<UltraTextEditor>(snmp, "TextPrivacyPassword").ReadOnly;
+                Field<UltraButton>(snmp, "ButtonCancel").PerformClick();
+            });
+        Assert.True(editable);
         // The delete button clicked with the mouse: the grid makes its cell current, then raises the click.
         var button = grid.GetCellDisplayRectangle(grid.Columns["KeyDelete"].Index, 1, false);
         Answered(() => typeof(DataGridView).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
