@@ -2790,7 +2790,7 @@ public class Epson
 				// as an "unknown" sentinel, makes the result negative, and the next check replaces
 				// it with defaultValue.
 				num = 100 * num3 / num2;
-				if (num < 0)
+				if (num < 0 || num3 < 0)
 				{
 					num = defaultValue;
 				} 
@@ -2831,7 +2831,7 @@ public class Epson
 							num3 = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
 						}
 						num = 100 * num3 / num2;
-						if (num < 0)
+						if (num < 0 || num3 < 0)
 						{
 							num = defaultValue;
 						}
@@ -2907,7 +2907,7 @@ public class Epson
 			CSnmp.UdpTarget udpTarget = new CSnmp.UdpTarget((System.Net.IPAddress)ipAddress, api.printerPort, api.GetSnmpTimeout(), api.GetSnmpRetries());
 			CSnmp.Oid oid = new CSnmp.Oid(originalOID);
 			CSnmp.Oid oid2 = (CSnmp.Oid)oid.Clone();
-			CSnmp.Pdu pdu = new CSnmp.Pdu(CSnmp.PduType.Get);
+			CSnmp.Pdu pdu = new CSnmp.Pdu(CSnmp.PduType.GetNext);
 			// The loop ends on a null packet, an SNMP error status, an unexpected varbind count, a
 			// no-such or end-of-view value, or an OID outside originalOID.
 			while (oid2 != null)

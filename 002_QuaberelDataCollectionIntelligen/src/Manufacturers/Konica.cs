@@ -1533,6 +1533,14 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                     // below and added to the large totals.
                     tmp = api.GetOidNumber(KONICA_TOTAL_MONO_FAX_TRANSMISSION_OID);
                     int tmpColor = api.GetOidNumber(KONICA_TOTAL_COLOR_FAX_TRANSMISSION_OID);
+                    if (tmp < 0)
+                    {
+                        tmp = 0;
+                    }
+                    if (tmpColor < 0)
+                    {
+                        tmpColor = 0;
+                    }
 
                     int tmp2 = 0;
 
@@ -2821,7 +2829,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 value = (100 * curStatus) / maxStatus;
                 // Negative results come from negative special values such as -2 or -3 in the
                 // current level.
-                if (value < 0)
+                if (value < 0 || curStatus < 0)
                 {
                     value = defaultValue;
                 }
@@ -2854,7 +2862,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                         curStatus = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
                     }
                     value = (100 * curStatus) / maxStatus;
-                    if (value < 0)
+                    if (value < 0 || curStatus < 0)
                     {
                         value = defaultValue;
                     }

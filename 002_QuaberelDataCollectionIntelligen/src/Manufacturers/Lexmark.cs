@@ -2249,7 +2249,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                     // value of 100 therefore means cur is at least max, and that case is read a
                     // second time below.
                     result = 100 * cur / max;
-                    if (result < 0)
+                    if (result < 0 || cur < 0)
                     {
                         result = defaultValue;
                     }
@@ -2285,7 +2285,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                             if (cur == defaultValue)
                                 cur = api.GetOidNumber(curOid, defaultValue, out snmpStatus); //Faz a segunda tentativa caso tenha ocorrido no primeiro reset da impressora
                             result = 100 * cur / max;
-                            if (result < 0)
+                            if (result < 0 || cur < 0)
                             {
                                 result = defaultValue;
                             }
@@ -2549,6 +2549,9 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                     GetSupplyDetailValues(api, colorIndex, descriptionOid, serialOid, partOid, capacityOid, currentLevelOid,
                         out string serial, out string description, out string partNumber, out int capacity, out int pagesPrinted, out int pagesRemaining, out int tonerLevelPercentage);
 
+                    if (capacity == 0)
+                        continue;
+
                     if (colorIndex == blackIndex)
                     {
                         FillBlackCartridgeDetails(printerinfo, serial, description, partNumber, capacity, pagesPrinted, pagesRemaining, tonerLevelPercentage);
@@ -2684,7 +2687,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 pagesPrinted = 0;
             }
             pagesRemaining = lifeRemaining;
-            tonerLevelPercentage = GetPercentage(pagesRemaining, capacity);
+            tonerLevelPercentage = capacity != 0 ? GetPercentage(pagesRemaining, capacity) : 0;
         }
 
         public void FillBlackCartridgeDetails(AuditInfo printerinfo, string serial, string description, string partNumber, int capacity, int pagesPrinted, int pagesRemaining, int tonerLevelPercentage)

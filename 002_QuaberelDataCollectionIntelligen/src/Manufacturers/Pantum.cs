@@ -93,7 +93,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
             //
             // Get Printer name
             //
-            string oidmopria_name = "1.3.6.1.2.1.1.5";
+            string oidmopria_name = "1.3.6.1.2.1.1.5.0";
             string oidpantum_name = "1.3.6.1.4.1.40093.1.1.1.10";
             printerinfo.PrinterName = api.GetPrinterName(oidmopria_name, oidpantum_name, "", "");
 
@@ -850,7 +850,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 // Toner level as a whole-number percentage, truncated: max 3000 and current 1250
                 // give (100*1250)/3000 = 41. A negative result is replaced with defaultValue.
                 percent_left = (100 * cur_value) / max_value;
-                if (percent_left < 0)
+                if (percent_left < 0 || cur_value < 0)
                     percent_left = defaultValue;
                 else
                 {
@@ -883,7 +883,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                         if (cur_value == defaultValue)
                             cur_value = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
                         percent_left = (100 * cur_value) / max_value;
-                        if (percent_left < 0)
+                        if (percent_left < 0 || cur_value < 0)
                             percent_left = defaultValue;
                         else
                         {

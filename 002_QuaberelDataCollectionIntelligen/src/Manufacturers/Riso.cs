@@ -658,8 +658,11 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                     printerinfo.TotalFax.value = iAdv;
                     printerinfo.TotalFax.origin = Origin.SetSnmpOrigin(advP);
                 }
-                printerinfo.TotalFax.value = api.GetOidNumber(advC);
-                printerinfo.TotalFax.origin = Origin.SetSnmpOrigin(advC);
+                if (printerinfo.TotalFax.value == 0)
+                {
+                    printerinfo.TotalFax.value = api.GetOidNumber(advC);
+                    printerinfo.TotalFax.origin = Origin.SetSnmpOrigin(advC);
+                }
 
                 // TotalScan is the sum of two counters, e.g. 400 + 25 = 425. A missing counter is
                 // expected to read as 0 and add nothing.
@@ -1088,7 +1091,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                 ev = 100 * curLevel / maxLevel;
                 // Negative current levels, which the Printer MIB uses for "unknown" or "other",
                 // make ev negative. They are replaced by the default value.
-                if (ev < 0)
+                if (ev < 0 || curLevel < 0)
                 {
                     ev = defaultValue;
                 }
@@ -1136,7 +1139,7 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers
                             curLevel = api.GetOidNumber(curOid, defaultValue, out snmpStatus);
                         }
                         ev = 100 * curLevel / maxLevel;
-                        if (ev < 0)
+                        if (ev < 0 || curLevel < 0)
                         {
                             ev = defaultValue;
                         }
