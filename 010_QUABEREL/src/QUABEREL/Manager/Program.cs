@@ -500,15 +500,15 @@ namespace QUABEREL.Manager
                     appTrace.Write(TypeTrace.DEBUG, $@"Start set operation 'StartService' {sOperationId} to view 2 [Started]");
                     try
                     {
-                        ElmeFen myBriveDex = new ElmeFen(appTrace);
-                        myBriveDex.agentID = sAgentId;
-                        myBriveDex.pukCode = sPukCode;
-                        myBriveDex.arrayOperation.Clear();
+                        ElmeFen elmeFen = new ElmeFen(appTrace);
+                        elmeFen.agentID = sAgentId;
+                        elmeFen.pukCode = sPukCode;
+                        elmeFen.arrayOperation.Clear();
                         Operation operation0 = new Operation();
                         operation0.IdOperation = sOperationId;
                         operation0.NewStatut = 2;
-                        myBriveDex.arrayOperation.Add(operation0);
-                        myBriveDex.SetOperations(myActiveServer, myBriveDex.agentID, myBriveDex.pukCode);
+                        elmeFen.arrayOperation.Add(operation0);
+                        elmeFen.SetOperations(myActiveServer, elmeFen.agentID, elmeFen.pukCode);
                     }
                     catch (Exception ex) { appTrace.Write(TypeTrace.ERROR, $@"Exception operation 'StartService' view 2 [Started]: {ex.Message}"); }
                     finally { appTrace.Write(TypeTrace.DEBUG, $@"End set operation 'StartService' {sOperationId} to view 2 [Started]"); }
@@ -532,15 +532,15 @@ namespace QUABEREL.Manager
                     appTrace.Write(TypeTrace.DEBUG, $@"Start set operation 'StartService' {sOperationId} to view 3 [Finished]");
                     try
                     {
-                        ElmeFen myBriveDex = new ElmeFen(appTrace);
-                        myBriveDex.agentID = sAgentId;
-                        myBriveDex.pukCode = sPukCode;
-                        myBriveDex.arrayOperation.Clear();
+                        ElmeFen elmeFen = new ElmeFen(appTrace);
+                        elmeFen.agentID = sAgentId;
+                        elmeFen.pukCode = sPukCode;
+                        elmeFen.arrayOperation.Clear();
                         Operation operation0 = new Operation();
                         operation0.IdOperation = sOperationId;
                         operation0.NewStatut = 3;
-                        myBriveDex.arrayOperation.Add(operation0);
-                        myBriveDex.SetOperations(myActiveServer, myBriveDex.agentID, myBriveDex.pukCode);
+                        elmeFen.arrayOperation.Add(operation0);
+                        elmeFen.SetOperations(myActiveServer, elmeFen.agentID, elmeFen.pukCode);
                     }
                     catch (Exception ex) { appTrace.Write(TypeTrace.ERROR, $@"Exception operation 'StartService' view 3 [Finished]: {ex.Message}"); }
                     finally { appTrace.Write(TypeTrace.DEBUG, $@"End set operation 'StartService' {sOperationId} to view 3 [Finished]"); }
@@ -685,15 +685,15 @@ namespace QUABEREL.Manager
                     appTrace.Write(TypeTrace.DEBUG, $@"Start set operation 'Update' {sOperationId} to view 2 [Started]");
                     try
                     {
-                        ElmeFen myBriveDex = new ElmeFen(appTrace);
-                        myBriveDex.agentID = sAgentId;
-                        myBriveDex.pukCode = sPukCode;
-                        myBriveDex.arrayOperation.Clear();
+                        ElmeFen elmeFen = new ElmeFen(appTrace);
+                        elmeFen.agentID = sAgentId;
+                        elmeFen.pukCode = sPukCode;
+                        elmeFen.arrayOperation.Clear();
                         Operation operation0 = new Operation();
                         operation0.IdOperation = sOperationId;
                         operation0.NewStatut = 2;
-                        myBriveDex.arrayOperation.Add(operation0);
-                        myBriveDex.SetOperations(myActiveServer, myBriveDex.agentID, myBriveDex.pukCode);
+                        elmeFen.arrayOperation.Add(operation0);
+                        elmeFen.SetOperations(myActiveServer, elmeFen.agentID, elmeFen.pukCode);
                     }
                     catch (Exception ex) { appTrace.Write(TypeTrace.ERROR, $@"Exception operation 'Update' view 2 [Started]: {ex.Message}"); }
                     finally { appTrace.Write(TypeTrace.DEBUG, $@"End set operation 'Update' {sOperationId} to view 2 [Started]"); }
@@ -741,15 +741,15 @@ namespace QUABEREL.Manager
                     appTrace.Write(TypeTrace.DEBUG, $@"Start set operation 'Update' {sOperationId} to view 3 [Finished]");
                     try
                     {
-                        ElmeFen myBriveDex = new ElmeFen(appTrace);
-                        myBriveDex.agentID = sAgentId;
-                        myBriveDex.pukCode = sPukCode;
-                        myBriveDex.arrayOperation.Clear();
+                        ElmeFen elmeFen = new ElmeFen(appTrace);
+                        elmeFen.agentID = sAgentId;
+                        elmeFen.pukCode = sPukCode;
+                        elmeFen.arrayOperation.Clear();
                         Operation operation0 = new Operation();
                         operation0.IdOperation = sOperationId;
                         operation0.NewStatut = 3;
-                        myBriveDex.arrayOperation.Add(operation0);
-                        myBriveDex.SetOperations(myActiveServer, myBriveDex.agentID, myBriveDex.pukCode);
+                        elmeFen.arrayOperation.Add(operation0);
+                        elmeFen.SetOperations(myActiveServer, elmeFen.agentID, elmeFen.pukCode);
                     }
                     catch (Exception ex) { appTrace.Write(TypeTrace.ERROR, $@"Exception operation 'Update' view 3 [Finished]: {ex.Message}"); }
                     finally { appTrace.Write(TypeTrace.DEBUG, $@"End set operation 'Update' {sOperationId} to view 3 [Finished]"); }
@@ -777,15 +777,15 @@ namespace QUABEREL.Manager
                     appTrace.Write(TypeTrace.DEBUG, $@"Start set operation 'Repair' {sOperationId} to view 2 [Started]");
                     try
                     {
-                        ElmeFen myBriveDex = new ElmeFen(appTrace);
-                        myBriveDex.agentID = sAgentId;
-                        myBriveDex.pukCode = sPukCode;
-                        myBriveDex.arrayOperation.Clear();
+                        ElmeFen elmeFen = new ElmeFen(appTrace);
+                        elmeFen.agentID = sAgentId;
+                        elmeFen.pukCode = sPukCode;
+                        elmeFen.arrayOperation.Clear();
                         Operation operation0 = new Operation();
                         operation0.IdOperation = sOperationId;
                         operation0.NewStatut = 2;
-                        myBriveDex.arrayOperation.Add(operation0);
-                        myBriveDex.SetOperations(myActiveServer, myBriveDex.agentID, myBriveDex.pukCode);
+                        elmeFen.arrayOperation.Add(operation0);
+                        elmeFen.SetOperations(myActiveServer, elmeFen.agentID, elmeFen.pukCode);
                     }
                     catch (Exception ex) { appTrace.Write(TypeTrace.ERROR, $@"Exception operation 'Repair' view 2 [Started]: {ex.Message}"); }
                     finally { appTrace.Write(TypeTrace.DEBUG, $@"End set operation 'Repair' {sOperationId} to view 2 [Started]"); }
@@ -828,15 +828,15 @@ namespace QUABEREL.Manager
                     appTrace.Write(TypeTrace.DEBUG, $@"Start set operation 'Repair' {sOperationId} to view 3 [Finished]");
                     try
                     {
-                        ElmeFen myBriveDex = new ElmeFen(appTrace);
-                        myBriveDex.agentID = sAgentId;
-                        myBriveDex.pukCode = sPukCode;
-                        myBriveDex.arrayOperation.Clear();
+                        ElmeFen elmeFen = new ElmeFen(appTrace);
+                        elmeFen.agentID = sAgentId;
+                        elmeFen.pukCode = sPukCode;
+                        elmeFen.arrayOperation.Clear();
                         Operation operation0 = new Operation();
                         operation0.IdOperation = sOperationId;
                         operation0.NewStatut = 3;
-                        myBriveDex.arrayOperation.Add(operation0);
-                        myBriveDex.SetOperations(myActiveServer, myBriveDex.agentID, myBriveDex.pukCode);
+                        elmeFen.arrayOperation.Add(operation0);
+                        elmeFen.SetOperations(myActiveServer, elmeFen.agentID, elmeFen.pukCode);
                     }
                     catch (Exception ex) { appTrace.Write(TypeTrace.ERROR, $@"Exception operation 'Repair' view 3 [Finished]: {ex.Message}"); }
                     finally { appTrace.Write(TypeTrace.DEBUG, $@"End set operation 'Repair' {sOperationId} to view 3 [Finished]"); }
