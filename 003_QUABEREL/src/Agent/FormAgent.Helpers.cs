@@ -53,7 +53,7 @@ namespace QUABEREL.Agent
             return "";
         }
 
-        private void KillProcessWithElevatedRIghtsRequest(String processusExeName)
+        private void KillProcessWithElevatedRightsRequest(String processName)
         {
 
             // Double quotes are stripped from the given name so it cannot end the quoted /IM
@@ -64,7 +64,7 @@ namespace QUABEREL.Agent
                 FileName = "taskkill.exe ",
                 UseShellExecute = true,
                 Verb = "runas",
-                Arguments = "/IM \"" + (processusExeName ?? String.Empty).Replace("\"", String.Empty) + ".exe\" /F",
+                Arguments = "/IM \"" + (processName ?? String.Empty).Replace("\"", String.Empty) + ".exe\" /F",
             };
 
             Process p = Process.Start(proc);

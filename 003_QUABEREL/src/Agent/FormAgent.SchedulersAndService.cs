@@ -485,7 +485,7 @@ namespace QUABEREL.Agent
                         }
                         else
                         {
-                            KillProcessWithElevatedRIghtsRequest(process.ProcessName);
+                            KillProcessWithElevatedRightsRequest(process.ProcessName);
                         }
                     }
                 }
