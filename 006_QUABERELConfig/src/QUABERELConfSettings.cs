@@ -637,7 +637,7 @@ namespace QUABEREL.Config
                 IDbCommand sqlCommand = sqlConnection.CreateCommand();
                 // The delete and all the inserts run in one transaction, and Commit is reached
                 // only when every row succeeds. Disposing without Commit rolls them back.
-                using (var command = sqlConnection.BeginTransaction())
+                using (var transaction = sqlConnection.BeginTransaction())
                 {
                     sqlRequest = "delete from Collections";
                     sqlCommand.CommandText = sqlRequest;
@@ -712,7 +712,7 @@ namespace QUABEREL.Config
                         sqlCommand.ExecuteNonQuery();
                         IdCollection += 1;
                     }
-                    command.Commit();
+                    transaction.Commit();
                 }
                 
                 sqlCommand.Dispose();
