@@ -585,12 +585,12 @@ namespace QUABEREL.Update
                             string directoryPath = Path.GetFullPath(Path.Combine(destinationFolder, entry.FullName));
                             string parentDirectoryPath = Path.GetDirectoryName(directoryPath);
 
-                            if (parentDirectoryPath.Length > 0 && directoryPath.StartsWith(destinationFolder, StringComparison.Ordinal))
-                                Directory.CreateDirectory(parentDirectoryPath);
-
                             // sanitize then extract
                             if (directoryPath.StartsWith(destinationFolder, StringComparison.Ordinal))
                             {
+                                if (parentDirectoryPath.Length > 0)
+                                    Directory.CreateDirectory(parentDirectoryPath);
+
                                 entry.ExtractToFile(directoryPath);
 
                                 appTrace.Write(TypeTrace.INFORMATION, $"End uncompress zip file {cz.zipFileName}");

@@ -71,7 +71,6 @@ namespace Quaberel.DataCollectionIntelligence.LocalRequesters
                         throw new QuaberelHttpRequestException(webEx.Message, webEx.InnerException);
                     }
                 }
-                SSLStatusOff();
                 return QuaberelHttpResponseMessageMapper.MapFromLegacyDotnetFrameworkClients(response.StatusCode, respuesta, response.StatusDescription, tiempo);
             }
             catch (Exception ex)
