@@ -127,6 +127,8 @@ public class BrandsATests : IClassFixture<BrandsAPrinters>
         Assert.Equal(1700 + 100, info.TotalCopy.value);
         Assert.Equal(40 + 50 + 60, info.TotalScan.value);
         Assert.Equal(new[] { 25, 50, 5, 91 }, Levels(info));
+        // The black toner and the black drum share colorant 1: the toner's row is the one read.
+        Assert.Contains("\"black\":{\"description\":\"Black Toner\"", info.XmlSupplies);
     }
 
     [Fact]

@@ -161,8 +161,8 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services
 
         /// <summary>
         /// Maps each colorant index value to the supply row id that names it. Example: the entry at
-        /// ...43.11.1.1.3.1.2 with value 3 adds the key "3" with the value "2". Two supply rows
-        /// naming the same colorant make Add throw ArgumentException.
+        /// ...43.11.1.1.3.1.2 with value 3 adds the key "3" with the value "2". Where several supply
+        /// rows name the same colorant (a toner and its drum), the first row is kept.
         /// </summary>
         private Dictionary<string, string> GetSuppliesColorsMatching()
         {
@@ -179,7 +179,8 @@ namespace Quaberel.DataCollectionIntelligence.Manufacturers.Services
 
                 var supplyIndex = description.Value.ToString();
 
-                colorsMatching.Add(supplyIndex, supplyId);
+                if (!colorsMatching.ContainsKey(supplyIndex))
+                    colorsMatching.Add(supplyIndex, supplyId);
             }
 
             return colorsMatching;
