@@ -299,5 +299,10 @@ public class ServerLinkTests : IDisposable
 
         Exception refused = Assert.ThrowsAny<Exception>(() => elmeFen.GetConfiguration(Active(server.Address), "agent-not-registered", "PUK-0003"));
         Assert.Equal(Messages.GetString("NotRegisteredAgent"), refused.Message);
+
+        // The server refuses the ranges of an agent it has not registered, and the sender hears it.
+        var link = new QUABEREL.SingleClass.CommunicationHttp { Url = "http://" + server.Address + "/QuaberelAgentWS/ElmeFen.asmx" };
+        link.inputConfig = new QUABEREL.ElmeFen.AgentConfiguration { agentID = "agent-not-registered", pukCode = "PUK-0003" };
+        Assert.ThrowsAny<Exception>(() => link.SetCollections());
     }
 }

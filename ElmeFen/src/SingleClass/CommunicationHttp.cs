@@ -200,9 +200,8 @@ namespace QUABEREL.SingleClass
         }
 
         /// <summary>
-        /// This method returns nothing and, unlike the others, does not throw on failure.
-        /// ProtocolException is rethrown, a closed connection is retried once, and any other
-        /// exception is swallowed.
+        /// This method returns nothing and throws on failure. ProtocolException is rethrown, a
+        /// closed connection is retried once, and any other exception is rethrown.
         /// </summary>
         public void SetCollections()
         {
@@ -224,6 +223,8 @@ namespace QUABEREL.SingleClass
                     System.Net.ServicePointManager.FindServicePoint(new Uri(Url)).CloseConnectionGroup(ConnectionGroupName);
                     elmeFenSoapClient.SetCollections(inputConfig);
                 }
+                else
+                    throw;
             }
         }
 
