@@ -108,6 +108,44 @@ public class UpdaterTests : IDisposable
         Assert.Equal("old", File.ReadAllText(Path.Combine(bin, Probe + ".bak")));
     }
 
+    [Fact]
+    public void AnArchiveFoundOnlyUnderItsFallbackNameIsInstalled()
+    {
+        File.WriteAllText(Track(Probe), "old");
+        var miraVan = new MiraVan(true);
+        Serve(miraVan, newer, (Probe, "new"));
+        string zip = Path.Combine(Folder(newer), "UpdaterTest.zip");
+        File.Move(zip, zip + ".exe");
+
+        miraVan.Start(true);
+        miraVan.Stop();
+
+        Assert.Equal("new", File.ReadAllText(Path.Combine(bin, Probe)));
+    }
+
+    [Fact]
+    public void AnArchiveTheServerLacksStopsTheUpdate()
+    {
+        File.WriteAllText(Track(Probe), "old");
+        var miraVan = new MiraVan(true);
+        Serve(miraVan, newer, (Probe, "new"));
+        // A first archive the server does not have; the second is also served under its fallback name.
+        string zip = Path.Combine(Folder(newer), "UpdaterTest.zip");
+        File.Copy(zip, zip + ".exe");
+        string manifest = Directory.GetFiles(Folder(newer)).Single(f => !f.Contains(".zip"));
+        XDocument app = XDocument.Load(manifest);
+        app.Root.Element("zip").AddBeforeSelf(new XElement("zip", "Missing.zip"));
+        app.Save(manifest);
+
+        miraVan.Start(true);
+        miraVan.Stop();
+
+        Assert.Equal("old", File.ReadAllText(Path.Combine(bin, Probe)));
+    }
+
+    private string Folder(Version version) =>
+        Path.Combine(server.DataDir, "files", "updatev2", "Agent", "Core", version.Major.ToString());
+
     private string Track(string name)
     {
         var path = Path.Combine(bin, name);
@@ -137,7 +175,7 @@ public class UpdaterTests : IDisposable
     /// </summary>
     private void Serve(MiraVan miraVan, Version version, params (string name, string text)[] files)
     {
-        string folder = Path.Combine(server.DataDir, "files", "updatev2", "Agent", "Core", version.Major.ToString());
+        string folder = Folder(version);
         Directory.CreateDirectory(folder);
         var manifest = new XElement("app", new XElement("version", version.ToString()));
         if (files.Length > 0)

@@ -407,6 +407,8 @@ namespace QUABEREL.Update
 
             foreach (ZipFiles cz in clZip)
             {
+                // Once an archive has failed there is no update, and the flag must stay false.
+                if (!bOk) break;
                 appTrace.Write(TypeTrace.INFORMATION, $"Start download file {cz.zipFileName}");
                 FileInfo f = new FileInfo(sPathUpdate + "\\" + cz.zipFileName);
                 string sPath = f.DirectoryName;
@@ -486,6 +488,7 @@ namespace QUABEREL.Update
                                     Client.DownloadFile(UpdateServer + cz.zipFileName + ".exe", sPathUpdate + "\\" + cz.zipFileName);
                                     i = 3;
                                     bDownload = true;
+                                    cz.isDownloaded = true;
                                 }
                                 catch (Exception e)
                                 {
@@ -648,9 +651,9 @@ namespace QUABEREL.Update
                                                     bool bIsOk = false;
                                                     try
                                                     {
+                                                        mIdentity.mustStart = true;
                                                         ServiceInstaller.StopService(mIdentity.srvName);
                                                         WaitForServiceStatus(mIdentity.srvName, System.ServiceProcess.ServiceControllerStatus.Stopped);
-                                                        mIdentity.mustStart = true;
                                                         bIsOk = true;
                                                     }
                                                     catch (Exception ex1)
@@ -903,6 +906,9 @@ namespace QUABEREL.Update
                     catch (Exception e1)
                     {
                         appTrace.Write(TypeTrace.ERROR, $"Error while copying file: '{e1.ToString()}'");
+                        // The old file, renamed to .bak above, is put back in its place.
+                        string sTo = sPathAbsolute + "\\" + myContent.contentFileName;
+                        if (!File.Exists(sTo) && File.Exists(sTo + ".bak")) File.Move(sTo + ".bak", sTo);
                     }
                 }
             }
