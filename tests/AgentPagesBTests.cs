@@ -153,8 +153,8 @@ public class AgentPagesBTests : IDisposable
         Get<UltraNumericEditor>("TextMibTimeout").Value = 1000;
         Get<UltraNumericEditor>("TextMibRetries").Value = 1;
 
-        // The button runs this on a BackgroundWorker, whose save dialog the answering timer here
-        // cannot reach from the window's thread (Mono's X11 driver dies): the walk runs here on it.
+        // The button runs this on a BackgroundWorker; here it runs on the window's thread, where
+        // the answering timer answers its save dialog.
         FormAgent.mibWalkIP = Get<IpAddressInput.IpAddressControl>("TextMibIpAddress2").stringIP;
         Answering(() => Invoke("StartMibwalk", Get<BackgroundWorker>("bwMibWalk"), new DoWorkEventArgs(null)));
 

@@ -112,7 +112,8 @@ namespace QUABEREL.Agent
             saveFileDialog1.Filter = Properties.Resources.TextFilter;
             saveFileDialog1.FileName = mibWalkIP + ".txt";
             saveFileDialog1.InitialDirectory = defaultInitialDirectoryForFileDialogs;
-            DialogResult dialogResult = saveFileDialog1.ShowDialog(this);
+            // The dialog is shown on the window's thread; a common dialog needs an STA thread.
+            DialogResult dialogResult = (DialogResult)Invoke(new Func<DialogResult>(() => saveFileDialog1.ShowDialog(this)));
 
             if (dialogResult != DialogResult.OK)
                 return;
