@@ -330,9 +330,9 @@ namespace QUABEREL.Agent
                     TextScheduleValueSupply.Visible = true;
                     // Supply allows a minute interval from 30 to 60, defaulting to 60. The other
                     // minute-capable task, Alert, uses 15 to 60.
+                    TextScheduleValueSupply.MaxValue = 60;
                     TextScheduleValueSupply.MinValue = 30;
                     TextScheduleValueSupply.Value = 60;
-                    TextScheduleValueSupply.MaxValue = 60;
                     LabelScheduleSupply.Text = QUABEREL.Properties.Resources.ScheduleEvery;
                     LabelScheduleSupply.Visible = true;
                 }
@@ -445,9 +445,9 @@ namespace QUABEREL.Agent
                     ComboScheduleWeeklyAlert.Visible = false;
                     TextScheduleValueAlert.Visible = true;
                     // Alert can run as often as every 15 minutes, defaulting to every 30.
+                    TextScheduleValueAlert.MaxValue = 60;
                     TextScheduleValueAlert.MinValue = 15;
                     TextScheduleValueAlert.Value = 30;
-                    TextScheduleValueAlert.MaxValue = 60;
                     LabelScheduleAlert.Text = QUABEREL.Properties.Resources.ScheduleEvery;
                     LabelScheduleAlert.Visible = true;
                 }
